@@ -9,6 +9,6 @@ public class ButtonAlbum : ButtonBase {
 		_execFlg = true;
 		
 		// アルバムを初期化
-		LoadDataBase < CollectionData > .Instance.collectionInit();
+		LoadDataBase<AlbumData>.Instance.initAlbum();
 	}
 }

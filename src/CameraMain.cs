@@ -58,7 +58,7 @@ public class CameraMain : MonoBehaviour {
 		NowLoading.setVisible(false);
 		NowLoading.fadeIn();
 
-		UtilSound.playVolumeBGM(BGMConst.BGM_HOME, true);
+		UtilSound.playVolumeBGM(BGM.BGMConst.BGM_HOME, true);
 
 		toSceneTakePhoto();
 	}

@@ -8,6 +8,13 @@ public class InstantShop : MonoBehaviour {
 	/// <param name="buyCallback">Buy callback.</param>
 	/// <param name="priority">Priority.</param>
 	public void OpenShopWindow (GameObject ItemShopWindowPrefab, VoidCallback cancelCallback, VoidCallback buyCallback, int priority = 10) {
-		Debug.LogError("not implement.");
+		// ショップと同じ一覧・決済をその場のウィンドウで開く（一覧はShopData.shopInitで読み込み済み）
+		GameObject window = Instantiate(ItemShopWindowPrefab) as GameObject;
+		window.transform.SetParent(transform, false);
+		window.GetComponent<UIPanel>().depth = priority;
+		ShopUISwitcher switcher = window.GetComponent<ShopUISwitcher>();
+		switcher.OnClickScrollItemEvent += (data) => ShopMain.BuyOrExchange(FindObjectOfType(typeof(SceneBase)) as SceneBase, targetDataShop = data, () => { Destroy(window); buyCallback(); });
+		window.transform.FindDeepChild("buttonClose").GetComponent<SimpleButton>().onClickEvent.AddListener(() => { Destroy(window); cancelCallback(); });
+		switcher.Activate(LoadDataBase<ShopData>.Instance.shopSceneMode);
 	}
 }

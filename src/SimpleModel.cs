@@ -228,7 +228,7 @@ public class SimpleModel : MonoBehaviour {
 		if(ready && !init){
 			init = true;
 			// initialize Live2D 初期化
-			Live2D.init();
+			live2d.Live2D.init();
 			
 			load();
 		

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// 確認ダイアログ
+/// プレハブの子 "title" "message"(UILabel)、"buttonYes" "buttonNo" "buttonOK"(SimpleButton) を使う
+/// </summary>
+public class DialogPopup : MonoBehaviour
+{
+	/// <summary>
+	/// ボタンの種類
+	/// </summary>
+	public enum Type
+	{
+		YES_NO,		// はい / いいえ
+		OK,			// OKのみ
+		IIE_HAI,	// いいえ / はい
+	}
+
+	/// <summary>
+	/// 最後に開いたダイアログが閉じたかどうか
+	/// </summary>
+	public static bool isClose = true;
+
+	/// <summary>
+	/// ダイアログを表示する
+	/// </summary>
+	public static void popup(GameObject prefab, string message, string title = null, VoidCallback yesCallback = null, VoidCallback noCallback = null, Type type = Type.YES_NO)
+	{
+		isClose = false;
+
+		GameObject obj = Instantiate(prefab) as GameObject;
+		DialogPopup dialog = obj.GetComponent<DialogPopup>();
+
+		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
+		Transform titleObject = dialog.transform.FindDeepChild("title");
+		titleObject.gameObject.SetActive(title != null);
+		titleObject.GetComponent<UILabel>().text = title;
+
+		setButtons(obj, type, () => dialog.close(yesCallback), () => dialog.close(noCallback));
+	}
+
+	/// <summary>
+	/// ダイアログのボタンを種類に合わせて並べ、押された時の処理を設定する
+	/// OKのみの場合はOKボタンが「はい」になる
+	/// </summary>
+	public static void setButtons(GameObject dialog, Type type, System.Action yes, System.Action no)
+	{
+		SimpleButton yesButton = dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>();
+		SimpleButton noButton = dialog.transform.FindDeepChild("buttonNo").GetComponent<SimpleButton>();
+		SimpleButton okButton = dialog.transform.FindDeepChild("buttonOK").GetComponent<SimpleButton>();
+
+		yesButton.gameObject.SetActive(type != Type.OK);
+		noButton.gameObject.SetActive(type != Type.OK);
+		okButton.gameObject.SetActive(type == Type.OK);
+
+		// いいえ/はい はボタンの左右を入れ替える
+		if (type == Type.IIE_HAI)
+		{
+			Vector3 yesPosition = yesButton.transform.localPosition;
+			yesButton.transform.localPosition = noButton.transform.localPosition;
+			noButton.transform.localPosition = yesPosition;
+		}
+
+		yesButton.onClickEvent.AddListener(() => yes());
+		okButton.onClickEvent.AddListener(() => yes());
+		noButton.onClickEvent.AddListener(() => no());
+	}
+
+	/// <summary>
+	/// 閉じてからコールバックを実行する
+	/// </summary>
+	private void close(VoidCallback callback)
+	{
+		Destroy(gameObject);
+		isClose = true;
+
+		if (callback != null)
+		{
+			callback();
+		}
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// 引数なしのコールバック
+/// </summary>
+public delegate void VoidCallback();

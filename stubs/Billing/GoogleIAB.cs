@@ -1,0 +1,63 @@
+// Stand-in for a Google Play in-app billing plug-in: reports each call; a purchase always ends cancelled (unpaid) unless a test has set GoogleIAB.testPaid, then it succeeds with a purchase JSON and signature.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+using UnityEngine;
+
+// One completed purchase: originalJson is Google's INAPP_PURCHASE_DATA, signature its signature.
+public class GooglePurchase {
+	public string productId, orderId, developerPayload, purchaseToken, originalJson, signature;
+}
+
+public static class GoogleIAB {
+	// Google Play's response code for a purchase the user cancelled.
+	public const int RESULT_USER_CANCELED = 1;
+	public const int RESULT_ITEM_NOT_OWNED = 8;
+
+	// Only tests set this: then purchases are paid. The game never sets it.
+	public static bool testPaid = false;
+
+	// Events are raised inside the call that causes them (before it returns).
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	public static event Action<string, int> purchaseFailedEvent;            // (message, response code)
+	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
+	public static event Action<string, int> consumePurchaseFailedEvent;
+
+	static readonly Dictionary<string, GooglePurchase> owned = new Dictionary<string, GooglePurchase>();
+	static int orders;
+
+	public static void init(string publicKey) { EngineHost.Report("billing", "init"); }
+
+	public static void queryInventory(string[] skus) { EngineHost.Report("billing", "queryInventory " + string.Join(",", skus)); }
+
+	public static void purchaseProduct(string sku, string developerPayload) {
+		EngineHost.Report("billing", "purchase " + sku + " payload " + developerPayload + (testPaid ? " -> paid" : " -> cancelled"));
+		if (!testPaid) {
+			if (purchaseFailedEvent != null) purchaseFailedEvent("User canceled.", RESULT_USER_CANCELED);
+			return;
+		}
+		GooglePurchase p = new GooglePurchase();
+		p.productId = sku;
+		p.developerPayload = developerPayload;
+		p.orderId = "GPA.STANDIN-" + (++orders).ToString("D4");
+		p.purchaseToken = "token." + p.orderId;
+		p.originalJson = JsonSerializer.Serialize(new Dictionary<string, object> {
+			{ "orderId", p.orderId }, { "productId", sku }, { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
+			{ "purchaseState", 0 }, { "developerPayload", developerPayload }, { "purchaseToken", p.purchaseToken } });
+		p.signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(p.originalJson)));
+		owned[sku] = p;
+		if (purchaseSucceededEvent != null) purchaseSucceededEvent(p);
+	}
+
+	public static void consumeProduct(string sku) {
+		GooglePurchase p;
+		bool ok = owned.TryGetValue(sku, out p) && owned.Remove(sku);
+		EngineHost.Report("billing", "consume " + sku + (ok ? "" : " -> not owned"));
+		if (ok) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }
+		else if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent("Item not owned.", RESULT_ITEM_NOT_OWNED);
+	}
+
+	public static void unbindService() { EngineHost.Report("billing", "unbind"); }
+}

@@ -1,0 +1,160 @@
+// Stand-in for NGUI: button, input field, slider, scroll view, grid and centring; the host presses them through OnClick / value / OnPress.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	/// <summary>The click that NGUI's camera sends: runs onClick while the button is enabled.</summary>
+	public void OnClick ()
+	{
+		if (enabled) EventDelegate.Execute(onClick);
+	}
+}
+
+public class UIInput : MonoBehaviour
+{
+	[SerializeField] protected string mValue = "";
+	[SerializeField] protected string mDefaultText = "";
+
+	/// <summary>The typed text.</summary>
+	public string value { get { return mValue; } set { mValue = value ?? ""; } }
+
+	/// <summary>Text shown while nothing is typed.</summary>
+	public string defaultText { get { return mDefaultText; } set { mDefaultText = value ?? ""; } }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+	public delegate void OnDragFinished ();
+
+	public OnDragFinished onDragFinished;
+
+	[SerializeField] protected float mValue = 1f;
+
+	/// <summary>0 to 1.</summary>
+	public float value { get { return mValue; } set { mValue = Mathf.Clamp(value, 0f, 1f); } }
+}
+
+public class UISlider : UIProgressBar
+{
+	/// <summary>The press that NGUI's camera sends: releasing ends the drag and runs onDragFinished.</summary>
+	public void OnPress (bool isPressed)
+	{
+		if (!isPressed && onDragFinished != null) onDragFinished();
+	}
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	/// <summary>The panel on the same object, which clips the contents.</summary>
+	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
+	/// <summary>Scrolls the contents by relative; the clip window stays where it was on screen.</summary>
+	public void MoveRelative (Vector3 relative)
+	{
+		transform.localPosition = transform.localPosition + relative;
+		UIPanel p = panel;
+		if (p == null) return;
+		Vector2 offset = p.clipOffset;
+		offset.x -= relative.x;
+		offset.y -= relative.y;
+		p.clipOffset = offset;
+	}
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+	/// <summary>The scroll view that dragging this object scrolls; the nearest one above if not set.</summary>
+	public UIScrollView scrollView;
+
+	protected virtual void Start ()
+	{
+		if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
+	}
+}
+
+public class UICenterOnChild : MonoBehaviour
+{
+	/// <summary>Scrolls the scroll view above so that the active child nearest the clip centre sits on it.</summary>
+	public void Recenter ()
+	{
+		UIScrollView sv = GetComponentInParent<UIScrollView>();
+		if (sv == null || sv.panel == null) return;
+		UIPanel panel = sv.panel;
+		Vector4 region = panel.baseClipRegion;
+		Vector2 offset = panel.clipOffset;
+		Vector3 center = new Vector3(region.x + offset.x, region.y + offset.y, 0f);
+
+		bool found = false;
+		float min = float.MaxValue;
+		Vector3 best = center;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeInHierarchy) continue;
+			Vector3 pos = panel.transform.InverseTransformPoint(child.position);
+			float dx = pos.x - center.x;
+			float dy = pos.y - center.y;
+			float dist = dx * dx + dy * dy;
+			if (dist < min)
+			{
+				min = dist;
+				best = pos;
+				found = true;
+			}
+		}
+		if (!found) return;
+		sv.MoveRelative(new Vector3(center.x - best.x, center.y - best.y, 0f));
+	}
+}
+
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement
+	{
+		Horizontal,
+		Vertical,
+	}
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	/// <summary>Cells per line before wrapping; 0 means one line.</summary>
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	/// <summary>Order the children by name.</summary>
+	public bool sorted = false;
+	/// <summary>Leave inactive children out of the layout.</summary>
+	public bool hideInactive = true;
+
+	protected virtual void Start ()
+	{
+		Reposition();
+	}
+
+	/// <summary>Puts the children on the grid: right along a line, down to the next line (local positions, z kept).</summary>
+	public void Reposition ()
+	{
+		List<Transform> list = new List<Transform>();
+		foreach (Transform child in transform)
+		{
+			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
+		}
+		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+
+		int x = 0;
+		int y = 0;
+		foreach (Transform t in list)
+		{
+			float z = t.localPosition.z;
+			t.localPosition = arrangement == Arrangement.Horizontal ?
+				new Vector3(cellWidth * x, -cellHeight * y, z) :
+				new Vector3(cellWidth * y, -cellHeight * x, z);
+			if (++x >= maxPerLine && maxPerLine > 0)
+			{
+				x = 0;
+				++y;
+			}
+		}
+	}
+}

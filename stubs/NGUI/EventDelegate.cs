@@ -1,0 +1,123 @@
+// Stand-in for NGUI: EventDelegate (a callback, or a target's method called by name) and NGUITools.AdjustDepth.
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+
+[System.Serializable]
+public class EventDelegate
+{
+	public delegate void Callback ();
+
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+	Callback mCachedCallback;
+
+	public EventDelegate () { }
+
+	public EventDelegate (Callback call) { mCachedCallback = call; }
+
+	/// <summary>What a scene wires in the inspector: a parameterless method of target, found by name.</summary>
+	public EventDelegate (MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	public MonoBehaviour target { get { return mTarget; } }
+
+	public string methodName { get { return mMethodName; } }
+
+	public bool Execute ()
+	{
+		if (mCachedCallback != null)
+		{
+			mCachedCallback();
+			return true;
+		}
+		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+
+		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
+		{
+			MethodInfo method = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+			if (method == null) continue;
+			try
+			{
+				method.Invoke(mTarget, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+			return true;
+		}
+		Debug.LogError("EventDelegate: " + mTarget.GetType().Name + "." + mMethodName + "() not found");
+		return false;
+	}
+
+	public static void Execute (List<EventDelegate> list)
+	{
+		if (list == null) return;
+		for (int i = 0; i < list.Count; ++i)
+		{
+			EventDelegate del = list[i];
+			if (del != null) del.Execute();
+		}
+	}
+
+	/// <summary>Replaces the whole list with the one callback.</summary>
+	public static EventDelegate Set (List<EventDelegate> list, Callback callback)
+	{
+		if (list == null) return null;
+		EventDelegate del = new EventDelegate(callback);
+		list.Clear();
+		list.Add(del);
+		return del;
+	}
+
+	/// <summary>Appends the callback unless the list already holds it.</summary>
+	public static EventDelegate Add (List<EventDelegate> list, Callback callback)
+	{
+		if (list == null) return null;
+		for (int i = 0; i < list.Count; ++i)
+		{
+			if (list[i] != null && list[i].mCachedCallback == callback) return list[i];
+		}
+		EventDelegate del = new EventDelegate(callback);
+		list.Add(del);
+		return del;
+	}
+}
+
+public static class NGUITools
+{
+	/// <summary>
+	/// Adds adjustment to the depth of every panel under go if go is a panel (returns 1),
+	/// else to every widget under go (returns 2). Inactive children count too.
+	/// </summary>
+	public static int AdjustDepth (GameObject go, int adjustment)
+	{
+		if (go == null) return 0;
+		if (go.GetComponent<UIPanel>() != null)
+		{
+			AdjustPanels(go.transform, adjustment);
+			return 1;
+		}
+		AdjustWidgets(go.transform, adjustment);
+		return 2;
+	}
+
+	static void AdjustPanels (Transform t, int adjustment)
+	{
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if (panel != null) panel.depth += adjustment;
+		foreach (Transform child in t) AdjustPanels(child, adjustment);
+	}
+
+	static void AdjustWidgets (Transform t, int adjustment)
+	{
+		UIWidget widget = t.GetComponent<UIWidget>();
+		if (widget != null) widget.depth += adjustment;
+		foreach (Transform child in t) AdjustWidgets(child, adjustment);
+	}
+}
