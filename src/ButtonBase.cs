@@ -79,7 +79,10 @@ public class ButtonBase : MonoBehaviour
 			_camera = SceneBase.NGUICamera;
 		}
 
-		hitTest();
+		if (_camera != null)
+		{
+			hitTest();
+		}
 	}
 
 	/// <summary>
@@ -103,8 +106,8 @@ public class ButtonBase : MonoBehaviour
 		{
 			setPress(false);
 
-			// ボタンの上で指が離れた時だけ実行（外へずらした時は実行しない）
-			if (Input.GetMouseButtonUp(0))
+			// ボタンの上で指が離れた時だけ実行（外へずらしてから離した時は実行しない）
+			if (Util.tapTest(_camera, collider, true, _layerMask) == 1)
 			{
 				exec();
 			}

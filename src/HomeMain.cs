@@ -155,4 +155,12 @@ public class HomeMain : SceneBase
 		nadePoint.updatePushNotification();
 		nadePoint.updateLeftTime();
 	}
+
+	/// <summary>
+	/// カメラガチャへ(メニューのボタンから)
+	/// </summary>
+	public void toCameraGacha()
+	{
+		LoadDataBase<CameraGachaData>.Instance.cameraGachaInit();
+	}
 }

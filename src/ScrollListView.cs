@@ -45,7 +45,7 @@ public class ScrollListView : MonoBehaviour
 	protected void LateUpdate()
 	{
 		Vector3 position = scrollView.transform.localPosition;
-		isScrolling = position != lastScrollPosition;
+		isScrolling = (position - lastScrollPosition).sqrMagnitude > 0f;
 		lastScrollPosition = position;
 	}
 

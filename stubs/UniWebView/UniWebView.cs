@@ -41,14 +41,14 @@ public class UniWebView : MonoBehaviour {
 	public void Hide() { EngineHost.Report("webview", "hide " + url); }
 	public void Stop() { EngineHost.Report("webview", "stop " + url); }
 
-	// Entry points the native side calls by message (host and tests send them the same way):
-	// a page message "uniwebview://..." and the user's close (back button).
+	// Entry points the native side calls by message: a page message "uniwebview://..." and the
+	// user's close (back button; host and tests send it with SendMessage("WebViewDone")).
 	void ReceivedMessage(string rawMessage) {
 		if (OnReceivedMessage != null) OnReceivedMessage(this, new UniWebViewMessage(rawMessage));
-		if (rawMessage == "uniwebview://close") WebViewDone("");
+		if (rawMessage == "uniwebview://close") WebViewDone();
 	}
 
-	void WebViewDone(string unused) {
+	void WebViewDone() {
 		if (OnWebViewShouldClose == null || OnWebViewShouldClose(this)) {
 			EngineHost.Report("webview", "close " + url);
 			Destroy(this);

@@ -31,8 +31,6 @@ namespace UnityEngine
 			_pixels = new Color32[width * height];
 		}
 
-		public Color[] GetPixels() { return Array.ConvertAll(_pixels, c => (Color)c); }
-		public Color32[] GetPixels32() { return (Color32[])_pixels.Clone(); }
 		public void SetPixels(Color[] colors) { SetPixels32(Array.ConvertAll(colors, c => (Color32)c)); }
 
 		public void SetPixels32(Color32[] colors)
@@ -114,13 +112,11 @@ namespace UnityEngine
 	public sealed class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			Sprite sprite = new Sprite();
 			sprite.texture = texture;
-			sprite.rect = rect;
 			return sprite;
 		}
 	}
@@ -172,7 +168,6 @@ namespace UnityEngine
 	{
 		internal AssetBundle(string bundleName) { name = bundleName; }
 
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type) { return Placeholder(name, type); }
 		public void Unload(bool unloadAllLoadedObjects) { }
 

@@ -15,9 +15,10 @@ namespace UnityEngine
 	// playing until its length has passed in game time (always, when looping).
 	public sealed class AudioSource : Behaviour
 	{
-		float _startTime;
-		float _pausedAt = -1f;
-		bool _playing;
+		// A copy made by Instantiate is not playing.
+		[NonSerialized] float _startTime;
+		[NonSerialized] float _pausedAt = -1f;
+		[NonSerialized] bool _playing;
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;

@@ -82,10 +82,8 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get { return _url; } }
 		public bool isDone { get { Wait(); return true; } }
 		public string error { get { Wait(); return _error; } }
-		public byte[] bytes { get { Wait(); return _bytes; } }
 		public string text { get { Wait(); return System.Text.Encoding.UTF8.GetString(_bytes); } }
 
 		// The answer decoded as an image; an answer that is no image gives Unity's 8x8 stand-in.
@@ -123,7 +121,6 @@ namespace UnityEngine
 		readonly List<Tuple<string, byte[], string, string>> _files = new List<Tuple<string, byte[], string, string>>();
 
 		public void AddField(string fieldName, string value) { _fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{

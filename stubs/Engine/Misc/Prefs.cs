@@ -106,7 +106,7 @@ namespace UnityEngine
 	}
 
 	// Java bridge: OpenCVLoader.initDebug() answers true; any other call is reported and answers its default.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected string className;
 
@@ -121,8 +121,6 @@ namespace UnityEngine
 			EngineHost.Report("android", className + "." + methodName + "(" + string.Join(", ", args) + ")");
 			return default(ReturnType);
 		}
-
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
@@ -147,7 +145,8 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		List<UnityAction> _listeners = new List<UnityAction>();
+		// Runtime listeners: Instantiate does not copy them (persistent ones it does).
+		[NonSerialized] List<UnityAction> _listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { _listeners.Add(call); }
 
@@ -176,7 +175,6 @@ namespace UnityEngine.Advertisements
 	{
 		public static bool isSupported { get { return true; } }
 
-		public static bool IsReady() { return true; }
 		public static bool IsReady(string zoneId) { return true; }
 
 		public static void Show(string zoneId, ShowOptions options)

@@ -1,0 +1,121 @@
+// The start: the engine's host part. It registers the scene builders, starts at mediaPlayer, runs frames
+// and reads typed commands, one a line, from standard input, printing the game's log.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+static class Program
+{
+	static int Main()
+	{
+		Console.OutputEncoding = Encoding.UTF8;
+		EngineHost.Echo = line => Console.WriteLine(line);
+		Scenes.Register();
+		Application.LoadLevel("mediaPlayer");
+		EngineHost.Frames(30);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line == "" || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try
+			{
+				if (!Run(line)) break;
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("! " + e.GetType().Name + ": " + e.Message);
+			}
+		}
+		EngineHost.Quit();
+		return 0;
+	}
+
+	static bool Run(string line)
+	{
+		string[] w = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		switch (w[0])
+		{
+			case "tap": Press(Find(w[1]), 1, false); break;
+			case "hold": Press(Find(w[1]), int.Parse(w[2]), false); break;
+			case "swipe": Press(Find(w[1]), int.Parse(w[2]), true); break;
+			case "type": Type(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
+			case "wait": EngineHost.Frames(int.Parse(w[1])); break;
+			case "show": Show(Find(w[1]).transform, ""); break;
+			case "scene": Console.WriteLine("scene " + Application.loadedLevelName); break;
+			case "prefs": Console.WriteLine(File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json"))); break;
+			case "quit": return false;
+			default: Console.WriteLine("! unknown command " + w[0]); break;
+		}
+		return true;
+	}
+
+	static GameObject Find(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null) throw new ArgumentException("no active object " + path);
+		return go;
+	}
+
+	// Where a tap on the object lands: its collider's centre (or its position) seen through the main camera.
+	static Vector2 ScreenPoint(GameObject go)
+	{
+		Collider col = go.GetComponent<Collider>();
+		Vector3 world = col != null ? col.bounds.center : go.transform.position;
+		Camera cam = Camera.main;
+		return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : Vector2.zero;
+	}
+
+	// Presses the pointer on the object for some frames (moving it a little each frame for a swipe), then releases it;
+	// an NGUI button gets the click that NGUI's camera would send.
+	static void Press(GameObject go, int frames, bool move)
+	{
+		Vector2 at = ScreenPoint(go);
+		EngineHost.PointerDown(at);
+		EngineHost.Frame();
+		for (int i = 1; i < frames; i++)
+		{
+			if (move) EngineHost.PointerMove(new Vector2(at.x + (i % 8 < 4 ? 2f : -2f), at.y));
+			EngineHost.Frame();
+		}
+		EngineHost.PointerUp();
+		EngineHost.Frame();
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null) button.OnClick();
+		EngineHost.Frames(2);
+	}
+
+	// Types into an input field, or sets a slider (0..1) and ends its drag.
+	static void Type(GameObject go, string text)
+	{
+		UIInput input = go.GetComponentInChildren<UIInput>();
+		UISlider slider = go.GetComponentInChildren<UISlider>();
+		if (input != null) input.value = text;
+		else if (slider != null)
+		{
+			slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+			slider.OnPress(false);
+		}
+		else throw new ArgumentException("no input or slider under " + go.name);
+		EngineHost.Frame();
+	}
+
+	// Prints the tree under an object: active flags, label texts and sprite names.
+	static void Show(Transform t, string indent)
+	{
+		StringBuilder sb = new StringBuilder(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)"));
+		UILabel label = t.GetComponent<UILabel>();
+		if (label != null) sb.Append(" \"" + label.text + "\"");
+		UI2DSprite sprite2d = t.GetComponent<UI2DSprite>();
+		if (sprite2d != null && sprite2d.sprite2D != null) SpriteName(sb, sprite2d.sprite2D);
+		SpriteRenderer renderer = t.GetComponent<SpriteRenderer>();
+		if (renderer != null && renderer.sprite != null) SpriteName(sb, renderer.sprite);
+		Console.WriteLine(sb.ToString());
+		foreach (Transform child in t) Show(child, indent + "  ");
+	}
+
+	static void SpriteName(StringBuilder sb, Sprite s) { sb.Append(" sprite=" + s.name); }
+}

@@ -1,0 +1,74 @@
+// Runs the game as the README's start does: the server stand-in on a free loopback port, then the host fed typed commands.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Server : IDisposable
+{
+	static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+	static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+	readonly Process process;
+	public readonly string Url;
+
+	// edit changes a copy of the server's data file; fail names actions that answer an error.
+	public Server(Action<JsonNode> edit = null, string fail = null)
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string dll = Built("stubs/GameServer", "GameServer");
+		ProcessStartInfo info = Start(dll, "--urls " + Url);
+		if (edit != null)
+		{
+			JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dll), "data.json")));
+			edit(data);
+			string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data.json");
+			File.WriteAllText(file, data.ToJsonString());
+			info.Environment["GAME_SERVER_DATA"] = file;
+		}
+		if (fail != null) info.Environment["GAME_SERVER_FAIL"] = fail;
+		process = Process.Start(info);
+		for (int i = 0; i < 100 && !process.StandardOutput.ReadLine().Contains("listening"); i++) { }
+		new Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+	}
+
+	static string Built(string project, string name) { return Path.Combine(Root, project, "bin", Config, "net10.0", name + ".dll"); }
+
+	static ProcessStartInfo Start(string dll, string args)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args);
+		info.RedirectStandardInput = info.RedirectStandardOutput = true;
+		info.RedirectStandardError = false;
+		info.UseShellExecute = false;
+		return info;
+	}
+
+	// One launch of the game with a data folder (a new one when null): the commands are typed, the output returned.
+	public string Play(string dataDir, params string[] commands)
+	{
+		ProcessStartInfo info = Start(Built("host", "Host"), "");
+		info.Environment["GAME_SERVER_URL"] = Url;
+		info.Environment["GAME_DATA_DIR"] = dataDir ?? Directory.CreateTempSubdirectory().FullName;
+		using (Process host = Process.Start(info))
+		{
+			host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+			host.StandardInput.Close();
+			string output = host.StandardOutput.ReadToEnd();
+			host.WaitForExit();
+			return output;
+		}
+	}
+
+	public void Dispose()
+	{
+		process.Kill();
+		process.WaitForExit();
+	}
+}

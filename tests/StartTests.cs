@@ -1,0 +1,33 @@
+using System.IO;
+using Xunit;
+
+public class StartTests
+{
+	[Fact]
+	public void FirstStartReachesTheTitleAndRegisters()
+	{
+		using (Server server = new Server())
+		{
+			string data = Directory.CreateTempSubdirectory().FullName;
+			string first = server.Play(data, "wait 60", "scene", "prefs");
+			Assert.Contains("DBAccessor send : Index/regist", first);
+			Assert.Contains("scene title", first);
+			Assert.Contains("\"guid\":", first);
+
+			string second = server.Play(data, "wait 60", "prefs");
+			Assert.DoesNotContain("Index/regist", second);
+			Assert.Contains(first.Substring(first.IndexOf("\"guid\":"), 42), second);
+		}
+	}
+
+	[Fact]
+	public void FailedRegistrationShowsTheDialogAndSavesNoGuid()
+	{
+		using (Server server = new Server(fail: "Index/regist"))
+		{
+			string output = server.Play(null, "wait 60", "show dialogPopup(Clone)", "prefs");
+			Assert.Contains("\"ユーザ登録にしっぱいしたにゃ！\"", output);
+			Assert.DoesNotContain("guid", output.Substring(output.IndexOf("> prefs")));
+		}
+	}
+}
