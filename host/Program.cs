@@ -6,17 +6,24 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static int Main()
 	{
 		Console.OutputEncoding = Encoding.UTF8;
+		Play(Console.In);
+		return 0;
+	}
+
+	// Starts the game at mediaPlayer and runs the commands until quit or their end.
+	public static void Play(TextReader commands)
+	{
 		EngineHost.Echo = line => Console.WriteLine(line);
 		Scenes.Register();
 		Application.LoadLevel("mediaPlayer");
 		EngineHost.Frames(30);
 		string line;
-		while ((line = Console.ReadLine()) != null)
+		while ((line = commands.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line == "" || line.StartsWith("#")) continue;
@@ -31,7 +38,6 @@ static class Program
 			}
 		}
 		EngineHost.Quit();
-		return 0;
 	}
 
 	static bool Run(string line)

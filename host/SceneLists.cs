@@ -1,6 +1,5 @@
 // The start: list scenes (accessoryList, backGroundChange, album) and the scenes the house-cat settings and
-// dress-up move to. Generic helpers first (also used by SceneShop.cs); dialogs, tutorial and close buttons come
-// from the helpers of SceneHome.cs.
+// dress-up move to. Generic helpers first (shared with the other scene files); CloseButton is SceneHome.cs's.
 using UnityEngine;
 
 static partial class Scenes
@@ -16,7 +15,7 @@ static partial class Scenes
 	}
 
 	// A ScrollListView on go: a UIScrollView (with its UIPanel) holding the UIGrid, laid out in the screen's bottom strip.
-	static ScrollListView GridList(GameObject go)
+	static ScrollListView ScrollList(GameObject go)
 	{
 		GameObject view = Child(go, "scrollView");
 		view.AddComponent<UIPanel>();
@@ -29,11 +28,26 @@ static partial class Scenes
 		return go.AddComponent<ScrollListView>();
 	}
 
+	// A dialog prefab with the script T, "title", "message" and the buttons of DialogPopup; callers add their extra children.
+	static GameObject Dialog<T>(string name) where T : Component
+	{
+		GameObject prefab = EngineHost.Prefab(name);
+		prefab.AddComponent<T>();
+		Label(prefab, "title");
+		Label(prefab, "message");
+		Button<SimpleButton>(prefab, "buttonYes");
+		Button<SimpleButton>(prefab, "buttonNo");
+		Button<SimpleButton>(prefab, "buttonOK");
+		return prefab;
+	}
+
+	static GameObject TutorialPrefab() { return EngineHost.Prefab("tutorial").AddComponent<Tutorial>().gameObject; }
+
 	static GameObject ItemConfirmPrefab()
 	{
-		GameObject d = HomeDialog("itemConfirmDialog", "itemIcon");
-		d.AddComponent<ItemConfirmDialog>();
+		GameObject d = Dialog<ItemConfirmDialog>("itemConfirmDialog");
 		Label(d, "count");
+		Sprite(d, "itemIcon");
 		return d;
 	}
 
@@ -63,7 +77,7 @@ static partial class Scenes
 		main.emptyAnnouceLabel = EngineHost.Prefab("emptyAnnouceLabel").AddComponent<UILabel>().gameObject;
 
 		GameObject listObject = new GameObject("accessoryScrollList");
-		GridList(listObject);
+		ScrollList(listObject);
 		AccessoryScrollList list = listObject.AddComponent<AccessoryScrollList>();
 		list.tutorialPrefab = TutorialPrefab();
 
@@ -78,8 +92,8 @@ static partial class Scenes
 		list.scrollItemPrefab = accessory.gameObject;
 
 		FoodScrollItem food = Tappable<FoodScrollItem>("foodScrollItem");
-		food.popUpDialog = HomeDialog("liliyaImaginedDialog", "itemIcon");
-		food.popUpDialog.AddComponent<LiliyaImaginedDialog>();
+		food.popUpDialog = Dialog<LiliyaImaginedDialog>("liliyaImaginedDialog");
+		Sprite(food.popUpDialog, "itemIcon");
 		Label(food.gameObject, "titleLabel");
 		Label(food.gameObject, "itemNameLabel");
 		Label(food.gameObject, "introduceLabel");
@@ -91,7 +105,7 @@ static partial class Scenes
 	static void BackGroundChangeScene()
 	{
 		BackGroundChangeMain main = SceneMain<BackGroundChangeMain>("backGroundChangeMain");
-		main.scrollListViewPrefab = GridList(EngineHost.Prefab("backGroundScrollList")).gameObject;
+		main.scrollListViewPrefab = ScrollList(EngineHost.Prefab("backGroundScrollList")).gameObject;
 
 		BackGroundChangeScrollItem item = Tappable<BackGroundChangeScrollItem>("backGroundChangeScrollItem");
 		item.confirmPopupDialog = ItemConfirmPrefab();
@@ -115,7 +129,7 @@ static partial class Scenes
 		AlbumMain main = SceneMain<AlbumMain>("albumMain");
 
 		GameObject listPrefab = EngineHost.Prefab("albumScrollList");
-		GridList(listPrefab);
+		ScrollList(listPrefab);
 		AlbumScrollList list = listPrefab.AddComponent<AlbumScrollList>();
 		list.emptyAnnoucePrefab = EngineHost.Prefab("emptyAnnouceLabel").AddComponent<UILabel>().gameObject;
 		AlbumScrollItem item = Tappable<AlbumScrollItem>("albumScrollItem");
@@ -129,15 +143,15 @@ static partial class Scenes
 		main.albumCountsPrefab = EngineHost.Prefab("albumCounts");
 		Label(main.albumCountsPrefab, "countLabel");
 
-		main.photoDialogPrefab = HomeDialog("photoDialog", "photo");
-		main.photoDialogPrefab.AddComponent<PhotoDialog>();
+		main.photoDialogPrefab = Dialog<PhotoDialog>("photoDialog");
+		Sprite(main.photoDialogPrefab, "photo");
 
 		GameObject menuPrefab = EngineHost.Prefab("albumPopupMenu");
 		AlbumPopupMenu menu = menuPrefab.AddComponent<AlbumPopupMenu>();
 		menu.photoDialogPrefab = main.photoDialogPrefab;
 		menu.photoPreviewDialogPrefab = main.photoDialogPrefab;
-		menu.errorDialogPrefab = HomeDialog("liliyaAnnounceDialog", "liliyaSad", "liliyaRight", "liliyaGoro");
-		menu.errorDialogPrefab.AddComponent<LiliyaAnnounceDialog>();
+		menu.errorDialogPrefab = Dialog<LiliyaAnnounceDialog>("liliyaAnnounceDialog");
+		foreach (string pose in new string[] { "liliyaSad", "liliyaRight", "liliyaGoro" }) Child(menu.errorDialogPrefab, pose);
 		GameObject window = Child(menuPrefab, "window");
 		Button<SimpleButton>(window, "buttonPreview");
 		Button<SimpleButton>(window, "buttonShare");

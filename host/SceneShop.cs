@@ -30,8 +30,8 @@ static partial class Scenes
 		}
 		Label(root, "exchangeSceneTitle");
 		Label(root, "shopSceneTitle");
-		GridList(Child(root, "ExchangeScrollItemView"));
-		GridList(Child(root, "ShopScrollItemView"));
+		ScrollList(Child(root, "ExchangeScrollItemView"));
+		ScrollList(Child(root, "ShopScrollItemView"));
 
 		GameObject webViewer = EngineHost.Prefab("uniWebViewer");
 		GameObject window = EngineHost.Prefab("uniWebViewerWindow");
