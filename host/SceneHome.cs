@@ -229,7 +229,9 @@ static partial class Scenes
 		HomeScrollList(complete.gameObject, "scrollItemView", -2.4f, 1.6f, 0.35f).GetComponentInChildren<UIGrid>().gameObject.AddComponent<UICenterOnChild>();
 		CloseButton(complete.gameObject, "buttonYes");
 		complete.giftScrollItemPrefab = EngineHost.Prefab("giftReceiveItem");
-		complete.giftScrollItemPrefab.AddComponent<GiftReceiveScrollItem>();
+		GiftReceiveScrollItem received = complete.giftScrollItemPrefab.AddComponent<GiftReceiveScrollItem>();
+		received.bellSprite = (Sprite)Resources.Load("bell");
+		received.goldBellSprite = (Sprite)Resources.Load("goldBell");
 		Sprite(complete.giftScrollItemPrefab, "itemIcon");
 		Label(complete.giftScrollItemPrefab, "countLabel");
 		return gift.gameObject;

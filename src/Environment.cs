@@ -9,9 +9,9 @@ public static class Environment
 	public static readonly string SERVER_URL = readServerURL();
 
 	/// <summary>
-	/// Webリソース(バナー・お知らせ画像)のURL
+	/// Webリソース(バナー・お知らせ画像)のURL(末尾の/なし。呼び出し側が"/"を付ける)
 	/// </summary>
-	public static readonly string HTML_RESOURCE_URL = SERVER_URL + "/resource/";
+	public static readonly string HTML_RESOURCE_URL = SERVER_URL + "/resource";
 
 	/// <summary>
 	/// アセットバンドルのURL
