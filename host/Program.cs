@@ -59,9 +59,11 @@ public static class Program
 		return true;
 	}
 
+	// A path, or PARENT#N for the parent's N-th child (copies of one prefab share a name).
 	static GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		int k = path.LastIndexOf('#');
+		GameObject go = k > 0 ? Find(path.Substring(0, k)).transform.GetChild(int.Parse(path.Substring(k + 1))).gameObject : GameObject.Find(path);
 		if (go == null) throw new ArgumentException("no active object " + path);
 		return go;
 	}
