@@ -16,6 +16,8 @@ public sealed class Server : IDisposable
 	readonly Process process;
 	public readonly string Url;
 
+	public Server() : this(null, null) { }
+
 	// edit changes a copy of the server's data file; fail names actions that answer an error.
 	public Server(Action<JsonNode> edit = null, string fail = null)
 	{
@@ -64,6 +66,35 @@ public sealed class Server : IDisposable
 			host.WaitForExit();
 			return output;
 		}
+	}
+
+	// A new data folder, its PlayerPrefs set beforehand (ints and strings), as a device that has played before.
+	public static string DataDir(params (string key, object value)[] prefs)
+	{
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		JsonObject json = new JsonObject();
+		foreach ((string key, object value) in prefs) json[key] = value is int number ? JsonValue.Create(number) : JsonValue.Create((string)value);
+		File.WriteAllText(Path.Combine(dir, "prefs.json"), json.ToJsonString());
+		return dir;
+	}
+
+	// The same launch inside this process, for a test that sets a stand-in first (only one such test may run a game).
+	public string PlayHere(string dataDir, params string[] commands)
+	{
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir ?? Directory.CreateTempSubdirectory().FullName);
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			Program.Play(new StringReader(string.Join("\n", commands) + "\nquit\n"));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 
 	public void Dispose()
