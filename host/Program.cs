@@ -111,7 +111,7 @@ public static class Program
 		EngineHost.Frame();
 	}
 
-	// Prints the tree under an object: active flags, label texts and sprite names.
+	// Prints the tree under an object: active flags, label texts, sprite names, hidden widgets and slider values.
 	static void Show(Transform t, string indent)
 	{
 		StringBuilder sb = new StringBuilder(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)"));
@@ -121,6 +121,10 @@ public static class Program
 		if (sprite2d != null && sprite2d.sprite2D != null) SpriteName(sb, sprite2d.sprite2D);
 		SpriteRenderer renderer = t.GetComponent<SpriteRenderer>();
 		if (renderer != null && renderer.sprite != null) SpriteName(sb, renderer.sprite);
+		UIWidget widget = t.GetComponent<UIWidget>();
+		if (widget != null && !widget.enabled) sb.Append(" (hidden)");
+		UIProgressBar bar = t.GetComponent<UIProgressBar>();
+		if (bar != null) sb.Append(" value=" + bar.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Console.WriteLine(sb.ToString());
 		foreach (Transform child in t) Show(child, indent + "  ");
 	}

@@ -128,6 +128,7 @@ static partial class Scenes
 		NoticeMain notice = EngineHost.Prefab("notice").AddComponent<NoticeMain>();
 		notice.uniWebViewerWindowPrefab = EngineHost.Prefab("uniWebViewerWindow").AddComponent<UniWebViewerWindow>();
 		notice.uniWebViewerWindowPrefab.uniWebViewerPrefab = EngineHost.Prefab("uniWebViewer").AddComponent<UniWebViewer>();
+		OnClick(Button<SimpleButton>(notice.uniWebViewerWindowPrefab.gameObject, "buttonClose"), notice.uniWebViewerWindowPrefab.Close);
 		banner.noticePrefab = notice.gameObject;
 		main.bannerPrefab = banner.gameObject;
 		main.bannerManagerPrefab = EngineHost.Prefab("urlBannerManager");

@@ -136,6 +136,7 @@ public class CameraMain : MonoBehaviour {
 	}
 	void toSceneDetectResultCallback_Free() {
 		sceneTakePhoto.gameObject.SetActive(false);
+		Util.setHitEnable (true);
 		if (LoadDataBase<HomeData>.Instance.SelfCameraGachaNum > 0) {
 			if (LoadDataBase<UserData>.Instance.status.catMax <= LoadDataBase<HomeData>.Instance.houseCatData.Count) {
 

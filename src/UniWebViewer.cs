@@ -75,6 +75,7 @@ public class UniWebViewer : UniWebViewerBase {
 
     public override void Close()
     {
+        if (uniWebView == null) return;
         Destroy(uniWebView);
 
         uniWebView.OnLoadComplete -= OnLoadComplete;
@@ -109,6 +110,7 @@ public class UniWebViewer : UniWebViewerBase {
         // Only the view this object holds is released, and returning true lets that view close.
         if (uniWebView == webView)
         {
+            webViewShouldCloseEvent();
             uniWebView = null;
             return true;
         }

@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+// Food, accessories and dresses (issue 11): the accessory list, put food, refill a bowl, place and pick up an accessory, give a dress.
+public class ItemTests : IClassFixture<ItemTests.Shared>
+{
+	// A default server shared by a test class (xunit wants a fixture with one public constructor, which Server has not).
+	public sealed class Shared : IDisposable
+	{
+		public readonly Server Server = new Server();
+		public void Dispose() { Server.Dispose(); }
+	}
+
+	readonly Server server;
+	public ItemTests(Shared shared) { server = shared.Server; }
+
+	internal static readonly string[] Home = { "wait 60", "tap titleMain/buttonStart", "wait 120" };
+	static readonly string[] List = [.. Home, "tap homeUI/ButtonAccessoryList", "wait 60"];
+	const string Row = "accessoryScrollList/scrollView/grid#";
+	const string Bowl = "homeMain/foodPlace2/foodPutItem(Clone)";
+
+	// The tree that `show PATH` printed (the first such show after `from`).
+	internal static string Shown(string output, string path, string from = "")
+	{
+		int i = output.IndexOf("> show " + path + "\n", output.IndexOf(from, StringComparison.Ordinal), StringComparison.Ordinal);
+		Assert.True(i >= 0, "no show " + path + " in:\n" + output);
+		i = output.IndexOf('\n', i) + 1;
+		int end = output.IndexOf("\n> ", i, StringComparison.Ordinal);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+
+	[Fact]
+	public void ListShowsFoodsFirstThenTheAccessoriesBySize()
+	{
+		string grid = Shown(server.Play(null, [.. List, "show " + Row.TrimEnd('#')]), Row.TrimEnd('#'));
+		string[] rows = grid.Split("\n  accessoryScrollItem").Skip(1).ToArray();
+		Assert.Equal(new[] { "Food001", "Food002", "Food003", "Accessory001", "Accessory002", "Accessory003", "Accessory004" }, rows.Select(r => r.Split('\n')[0]));
+		Assert.Contains("titleLabel \"ごはん\"", rows[0]);
+		Assert.Contains("countLabel (inactive) \"× 1\"", rows[0]);
+		Assert.Contains("countLabel \"× 3\"", rows[1]);
+		Assert.Contains("sizeLabel \"S\"", rows[3]);
+		Assert.Contains("sizeLabel \"L\"", rows[5]);
+		Assert.Contains("itemNameLabel \"すず\"", rows[3]);
+	}
+
+	[Fact]
+	public void PutNowMarksExactlyTheAccessoriesPlacedAtHome()
+	{
+		using (Server placed = new Server(edit: d => d["template"]["accessories_put"] = JsonNode.Parse("[{\"place_id\":3,\"accessory_id\":103}]")))
+		{
+			string output = placed.Play(null, [.. List, "show " + Row + "3", "show " + Row + "5"]);
+			Assert.Contains("putNow (inactive)", Shown(output, Row + "3"));
+			Assert.DoesNotContain("putNow (inactive)", Shown(output, Row + "5"));
+		}
+	}
+
+	[Fact]
+	public void PutFoodPlacesABowlThatTheNextHomeInitShows()
+	{
+		string data = Server.DataDir();
+		string output = server.Play(data, [.. List, "tap " + Row + "1", "wait 60", "show homeMain/foodPlace3", "tap homeMain/foodPlace3/foodSpot(Clone)", "wait 60"]);
+		Assert.Contains("foodSpot(Clone)", Shown(output, "homeMain/foodPlace3"));
+		Assert.Contains("DBAccessor send : PutFood/put", output);
+		output = server.Play(data, [.. Home, "show homeMain/foodPlace3", "tap homeUI/ButtonAccessoryList", "wait 60", "show " + Row + "1"]);
+		Assert.Contains("foodPutItem(Clone) sprite=food_002_", Shown(output, "homeMain/foodPlace3"));
+		Assert.Contains("countLabel \"× 2\"", Shown(output, Row + "1"));
+	}
+
+	[Fact]
+	public void NoFoodOffersTheShopFromTheListAndTheBowl()
+	{
+		string output = server.Play(null, [.. List, "tap " + Row + "2", "wait 5", "show liliyaImaginedDialog(Clone)", "tap liliyaImaginedDialog(Clone)/buttonNo", "wait 5", "scene",
+			"tap accessoryListMain/buttonHome", "wait 60", "tap " + Bowl, "wait 5", "tap refillFoodDialog(Clone)/buttonRight", "tap refillFoodDialog(Clone)/buttonOK", "wait 5",
+			"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 60", "scene"]);
+		Assert.Contains("title \"ごはんがないにゃ\"", Shown(output, "liliyaImaginedDialog(Clone)"));
+		Assert.Contains("> scene\nscene accessoryList", output);
+		Assert.DoesNotContain("PutFood/put", output);
+		Assert.Contains("> scene\nscene shop", output);
+	}
+
+	[Fact]
+	public void RefillCyclesTheFoodsAndFillsTheBowl()
+	{
+		const string dialog = "refillFoodDialog(Clone)";
+		string output = server.Play(null, [.. Home, "tap " + Bowl, "wait 5", "show " + dialog, "tap " + dialog + "/buttonRight", "tap " + dialog + "/buttonRight",
+			"show " + dialog, "tap " + dialog + "/buttonOK", "wait 60", "show homeMain/foodPlace2"]);
+		string first = Shown(output, dialog);
+		Assert.Contains("messageLabel \"高級かつおぶしを補充するにゃ？\"", first);
+		Assert.Contains("countLabel \"×3\"", first);
+		Assert.DoesNotContain("gaugeBG (inactive)", first);
+		string eternal = Shown(output, dialog, "> tap " + dialog + "/buttonRight");
+		Assert.Contains("messageLabel \"かつおぶしを補充するにゃ？\"", eternal);
+		Assert.Contains("countBG (inactive)", eternal);
+		Assert.Contains("DBAccessor send : PutFood/put", output);
+		Assert.Contains("sprite=food_001_", Shown(output, "homeMain/foodPlace2"));
+	}
+
+	[Fact]
+	public void EternalFoodIsUsableWithNoneLeft()
+	{
+		using (Server none = new Server(edit: d => d["template"]["items"][0]["item_num"] = 0))
+		{
+			string output = none.Play(null, [.. List, "show " + Row + "0", "tap " + Row + "0", "wait 60", "tap homeMain/foodPlace3/foodSpot(Clone)", "wait 60", "show homeMain/foodPlace3"]);
+			Assert.Contains("countLabel (inactive)", Shown(output, Row + "0"));
+			Assert.Contains("foodPutItem(Clone) sprite=food_001_", Shown(output, "homeMain/foodPlace3"));
+		}
+	}
+
+	[Fact]
+	public void PlaceAnAccessoryShowsItAtHomeAndMarksItPutNow()
+	{
+		string output = server.Play(null, [.. List, "show " + Row + "4", "tap " + Row + "4", "wait 60", "tap homeMain/accessoryPlace3/accessorySpot(Clone)", "wait 60",
+			"show homeMain/accessoryPlace3", "tap homeUI/ButtonAccessoryList", "wait 60", "show " + Row + "4"]);
+		Assert.Contains("putNow (inactive)", Shown(output, Row + "4"));
+		Assert.Contains("DBAccessor send : Accessory/putAccessory", output);
+		Assert.Contains("accessory sprite=accessory_102_m", Shown(output, "homeMain/accessoryPlace3"));
+		Assert.DoesNotContain("putNow (inactive)", Shown(output, Row + "4", "putAccessory"));
+	}
+
+	[Fact]
+	public void PickUpAfterYesDropsTheAccessoryFromHome()
+	{
+		const string dialog = "itemConfirmDialog(Clone)";
+		string output = server.Play(null, [.. List, "tap " + Row + "3", "wait 5", "show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog,
+			"tap " + Row + "3", "wait 5", "tap " + dialog + "/buttonYes", "wait 60", "show " + Row + "3", "tap accessoryListMain/buttonHome", "wait 60", "show homeMain/accessoryPlace1"]);
+		Assert.Contains("\"設置中のアクセサリにゃ\n回収するにゃ？\"", Shown(output, dialog));
+		Assert.Contains("! ArgumentException: no active object " + dialog, output);
+		Assert.Equal(1, output.Split("DBAccessor send : Accessory/pickAccessory").Length - 1);
+		Assert.Contains("putNow (inactive)", Shown(output, Row + "3"));
+		Assert.Equal("accessoryPlace1", Shown(output, "homeMain/accessoryPlace1"));
+	}
+
+	[Fact]
+	public void GiveADressAsksForTheCatAndYesOpensTheDressUp()
+	{
+		string[] steps = Enum.GetNames(typeof(TutorialState));
+		string data = Server.DataDir(steps.Select(s => ("tutorial_" + s, (object)1)).ToArray());
+		const string dialog = "confirmPresentDressDialog(Clone)";
+		string output = server.Play(data, [.. Home, "tap cat(Clone)/picParent", "wait 5", "show " + dialog, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5",
+			"show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog, "tap cat(Clone)/picParent", "wait 5", "tap " + dialog + "/buttonYes", "wait 60", "scene"]);
+		Assert.Equal(2, output.Split("no active object " + dialog + "\n").Length - 1);
+		string shown = Shown(output, dialog, "buttonDress");
+		Assert.Contains("dressNameLabel \"ゆかた\"", shown);
+		Assert.Contains("catNameLabel \"ミケ\"", shown);
+		Assert.Contains("scene dressUp", output);
+	}
+}

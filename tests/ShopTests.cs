@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The shop (issue 13): the exchange, the store purchase (cancelled by the unpaid stand-in, or paid inside a test), the tabs.
+public class ShopTests : IClassFixture<ItemTests.Shared>
+{
+	readonly Server server;
+	public ShopTests(ItemTests.Shared shared) { server = shared.Server; }
+
+	static readonly string[] Exchange = [.. ItemTests.Home, "tap homeUI/ButtonMenuExchange", "wait 60"];
+	static readonly string[] Buy = [.. Exchange, "tap shopUISwitcher/buttonToShop", "wait 120", "tap shopUISwitcher/ShopScrollItemView/scrollView/grid#1", "wait 60",
+		"show dialogPopup(Clone)", "show shopMain", "prefs"];
+	const string Rows = "shopUISwitcher/ExchangeScrollItemView/scrollView/grid";
+
+	[Fact]
+	public void ExchangeLowersTheShownBalance()
+	{
+		string output = server.Play(null, [.. Exchange, "show shopMain", "tap " + Rows + "#0", "wait 30", "show shopMain/bellLabel"]);
+		Assert.Contains("bellLabel \"1200\"", ItemTests.Shown(output, "shopMain"));
+		Assert.Contains("DBAccessor send : Shop/ExchangeItem", output);
+		Assert.Contains("bellLabel \"1100\"", ItemTests.Shown(output, "shopMain/bellLabel"));
+	}
+
+	// The unpaid store cancels: the cancel dialog, and the payload is gone at the server (deleting it again is refused).
+	[Fact]
+	public void PurchaseCancelledDeletesThePayload()
+	{
+		string output = server.Play(null, Buy);
+		Assert.Contains("message \"キャンセルしたにゃ！\"", ItemTests.Shown(output, "dialogPopup(Clone)"));
+		Assert.DoesNotContain("BuyItemForAndroid", output);
+		string payload = Regex.Match(output, @"\[billing\] purchase shop_item_1 payload (\w+) -> cancelled").Groups[1].Value;
+		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
+		Assert.Contains("DBAccessor send : Shop/deletePayloadID", output);
+		using (HttpClient http = new HttpClient())
+		{
+			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid }, { "payloadID", payload } });
+			string answer = http.PostAsync(server.Url + "/Shop/deletePayloadID", form).Result.Content.ReadAsStringAsync().Result;
+			Assert.Equal(400, (int)JsonNode.Parse(answer)["result_code"]);
+		}
+	}
+
+	// Only here is the store stand-in set paid; the game runs in this process for it.
+	[Fact]
+	public void PurchasePaidBuysTheItemAndConsumesIt()
+	{
+		GoogleIAB.testPaid = true;
+		string output;
+		try
+		{
+			output = server.PlayHere(null, Buy);
+		}
+		finally
+		{
+			GoogleIAB.testPaid = false;
+		}
+		Assert.Contains("-> paid", output);
+		Assert.Contains("DBAccessor send : Shop/BuyItemForAndroid", output);
+		Assert.Contains("[billing] consume shop_item_1\n", output);
+		Assert.Contains("goldBellLabel \"22\"", ItemTests.Shown(output, "shopMain"));
+		Assert.DoesNotContain("キャンセル", output);
+	}
+
+	[Fact]
+	public void TabsFilterTheRowsByItemType()
+	{
+		string output = server.Play(null, [.. Exchange, "show " + Rows, "tap shopUISwitcher/itemWindow/tab2", "wait 10", "show " + Rows]);
+		string first = ItemTests.Shown(output, Rows), second = ItemTests.Shown(output, Rows, "tab2");
+		Assert.Contains("nameLabel \"猫缶\"", first);
+		Assert.DoesNotContain("ShopScrollAccessory", first);
+		Assert.Contains("nameLabel \"まくら\"", second);
+		Assert.Contains("nameLabel \"メイドふく\"", second);
+		Assert.DoesNotContain("猫缶", second);
+	}
+}
