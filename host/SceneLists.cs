@@ -28,19 +28,6 @@ static partial class Scenes
 		return go.AddComponent<ScrollListView>();
 	}
 
-	// A dialog prefab with the script T, "title", "message" and the buttons of DialogPopup; callers add their extra children.
-	static GameObject Dialog<T>(string name) where T : Component
-	{
-		GameObject prefab = EngineHost.Prefab(name);
-		prefab.AddComponent<T>();
-		Label(prefab, "title");
-		Label(prefab, "message");
-		Button<SimpleButton>(prefab, "buttonYes");
-		Button<SimpleButton>(prefab, "buttonNo");
-		Button<SimpleButton>(prefab, "buttonOK");
-		return prefab;
-	}
-
 	static GameObject TutorialPrefab() { return EngineHost.Prefab("tutorial").AddComponent<Tutorial>().gameObject; }
 
 	static GameObject ItemConfirmPrefab()

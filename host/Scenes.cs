@@ -65,11 +65,11 @@ static partial class Scenes
 		return go;
 	}
 
-	// The common dialog prefab (DialogPopup): title, message and the yes, no and OK buttons.
-	static GameObject DialogPrefab()
+	// A dialog prefab with the script T, "title", "message" and the buttons of DialogPopup; callers add their extra children.
+	static GameObject Dialog<T>(string name) where T : Component
 	{
-		GameObject prefab = EngineHost.Prefab("dialogPopup");
-		prefab.AddComponent<DialogPopup>();
+		GameObject prefab = EngineHost.Prefab(name);
+		prefab.AddComponent<T>();
 		Label(prefab, "title");
 		Label(prefab, "message");
 		Button<SimpleButton>(prefab, "buttonYes");
@@ -77,6 +77,9 @@ static partial class Scenes
 		Button<SimpleButton>(prefab, "buttonOK");
 		return prefab;
 	}
+
+	// The common dialog prefab (DialogPopup), every SceneBase's confirmPopupPrefab.
+	static GameObject DialogPrefab() { return Dialog<DialogPopup>("dialogPopup"); }
 
 	// ---- mediaPlayer, title, load ----
 
