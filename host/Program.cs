@@ -50,6 +50,7 @@ public static class Program
 			case "swipe": Press(Find(w[1]), int.Parse(w[2]), true); break;
 			case "type": Type(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
 			case "wait": EngineHost.Frames(int.Parse(w[1])); break;
+			case "send": Find(w[1]).SendMessage(w[2]); EngineHost.Frame(); break;
 			case "show": Show(Find(w[1]).transform, ""); break;
 			case "scene": Console.WriteLine("scene " + Application.loadedLevelName); break;
 			case "prefs": Console.WriteLine(File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json"))); break;
@@ -111,7 +112,7 @@ public static class Program
 		EngineHost.Frame();
 	}
 
-	// Prints the tree under an object: active flags, label texts, sprite names, hidden widgets and slider values.
+	// Prints the tree under an object: active flags, label texts, sprite names, hidden widgets, slider values and audio.
 	static void Show(Transform t, string indent)
 	{
 		StringBuilder sb = new StringBuilder(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)"));
@@ -119,6 +120,8 @@ public static class Program
 		if (label != null) sb.Append(" \"" + label.text + "\"");
 		UI2DSprite sprite2d = t.GetComponent<UI2DSprite>();
 		if (sprite2d != null && sprite2d.sprite2D != null) SpriteName(sb, sprite2d.sprite2D);
+		AudioSource audio = t.GetComponent<AudioSource>();
+		if (audio != null) sb.Append(" audio=" + (audio.clip != null ? audio.clip.name : "none") + " vol " + audio.volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + (audio.isPlaying ? " playing" : " stopped"));
 		SpriteRenderer renderer = t.GetComponent<SpriteRenderer>();
 		if (renderer != null && renderer.sprite != null) SpriteName(sb, renderer.sprite);
 		UIWidget widget = t.GetComponent<UIWidget>();

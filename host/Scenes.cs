@@ -102,7 +102,7 @@ static partial class Scenes
 		Button<ButtonHome>(main.gameObject, "buttonStart");
 	}
 
-	// The additive "load" scene: the shared NGUI camera and panel and the loading overlay, kept across scenes.
+	// The additive "load" scene: the shared NGUI camera and panel, the loading overlay and the ad SDK's handler, kept across scenes.
 	static void LoadScene()
 	{
 		GameObject root = new GameObject("load");
@@ -111,6 +111,7 @@ static partial class Scenes
 		loading.nguiCamera.transform.SetParent(root.transform, false);
 		loading.nguiPanel = Child(root, "Panel");
 		loading.nguiPanel.AddComponent<UIPanel>();
+		Add<NoahHandler>(root, "NoahHandler");
 		loading.loadingWidget = Add<UIWidget>(loading.nguiPanel, "nowLoading");
 	}
 }

@@ -102,9 +102,9 @@ public class AdvertisementData : LoadDataBase<AdvertisementData>
 
         if (resultCallBack != null)
         {
-            // The first argument is true on failure, not on success. By the time it runs, the
+            // The first argument is true on success. By the time it runs, the
             // advert list and user data have already been replaced from the response.
-            resultCallBack.Invoke(isFailure, message);
+            resultCallBack.Invoke(!isFailure, message);
         }
     }
 }

@@ -16,8 +16,6 @@ public sealed class Server : IDisposable
 	readonly Process process;
 	public readonly string Url;
 
-	public Server() : this(null, null) { }
-
 	// edit changes a copy of the server's data file; fail names actions that answer an error.
 	public Server(Action<JsonNode> edit = null, string fail = null)
 	{

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 // The shop (issue 13): the exchange, the store purchase (cancelled by the unpaid stand-in, or paid inside a test), the tabs.
@@ -26,7 +27,7 @@ public class ShopTests : IClassFixture<ItemTests.Shared>
 
 	// The unpaid store cancels: the cancel dialog, and the payload is gone at the server (deleting it again is refused).
 	[Fact]
-	public void PurchaseCancelledDeletesThePayload()
+	public async Task PurchaseCancelledDeletesThePayload()
 	{
 		string output = server.Play(null, Buy);
 		Assert.Contains("message \"キャンセルしたにゃ！\"", ItemTests.Shown(output, "dialogPopup(Clone)"));
@@ -37,8 +38,8 @@ public class ShopTests : IClassFixture<ItemTests.Shared>
 		using (HttpClient http = new HttpClient())
 		{
 			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid }, { "payloadID", payload } });
-			string answer = http.PostAsync(server.Url + "/Shop/deletePayloadID", form).Result.Content.ReadAsStringAsync().Result;
-			Assert.Equal(400, (int)JsonNode.Parse(answer)["result_code"]);
+			HttpResponseMessage answer = await http.PostAsync(server.Url + "/Shop/deletePayloadID", form);
+			Assert.Equal(400, (int)JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result_code"]);
 		}
 	}
 

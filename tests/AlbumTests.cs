@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The photo album (issue 16): photos kept in PlayerPrefs as "w,h,base64 PNG"; share, favourite, delete, the full album.
+public class AlbumTests : IClassFixture<ItemTests.Shared>
+{
+	readonly Server server;
+	public AlbumTests(ItemTests.Shared shared) { server = shared.Server; }
+
+	const string Photo = "albumScrollList(Clone)/scrollView/grid#";
+	const string Menu = "albumPopupMenu(Clone)";
+	static readonly string[] Album = [.. ItemTests.Home, "tap homeUI/ButtonAlbum", "wait 60"];
+	static readonly byte[][] Colours = { new byte[] { 255, 0, 0 }, new byte[] { 0, 255, 0 }, new byte[] { 0, 0, 255 } };
+
+	// A 4x3 picture of one colour as a PNG.
+	static byte[] Png(byte[] rgb)
+	{
+		MemoryStream png = new MemoryStream();
+		new StbImageWriteSharp.ImageWriter().WritePng(Enumerable.Repeat(rgb, 12).SelectMany(c => c).ToArray(), 4, 3, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);
+		return png.ToArray();
+	}
+
+	// A device with three photos (ids 0, 1, 2) in its PlayerPrefs.
+	static string ThreePhotos()
+	{
+		return Server.DataDir([("TEST_SHOOT_DATA_LIST", "0,1,2"), .. Colours.Select((c, i) => ("TEST_SHOOT_DATA00" + i, (object)("4,3," + Convert.ToBase64String(Png(c)))))]);
+	}
+
+	[Fact]
+	public void LoadShowsEachStoredPhotoAndTheCount()
+	{
+		string output = server.Play(ThreePhotos(), [.. Album, "show albumCounts(Clone)", "show albumScrollList(Clone)"]);
+		Assert.Contains("countLabel \"003/100\"", output);
+		Assert.Equal(3, Regex.Matches(ItemTests.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
+		Assert.Equal(3, Regex.Matches(output, @"load data\[hit!\]").Count);
+	}
+
+	[Fact]
+	public void ShareWritesThePhotoAsAPng()
+	{
+		string output = server.Play(ThreePhotos(), [.. Album, "tap " + Photo + "1", "wait 30", "tap " + Menu + "/window/buttonShare", "wait 5"]);
+		string path = Regex.Match(output, @"\[share\] .* image=(.+\.png)").Groups[1].Value;
+		StbImageSharp.ImageResult image = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlue);
+		Assert.Equal((4, 3), (image.Width, image.Height));
+		Assert.Equal(Enumerable.Repeat(Colours[1], 12).SelectMany(c => c), image.Data);
+	}
+
+	[Fact]
+	public void FavouriteCannotBeDeleted()
+	{
+		string output = server.Play(ThreePhotos(), [.. Album, "hold " + Photo + "0 100", "wait 30", "show " + Photo + "0", "tap " + Menu + "/buttonClose", "wait 10",
+			"tap " + Photo + "0", "wait 30", "tap " + Menu + "/window/buttonDelete", "wait 10", "show photoDialog(Clone)", "prefs"]);
+		Assert.StartsWith("albumScrollItem(Clone)\n  cursor\n  favorite\n", ItemTests.Shown(output, Photo + "0"));
+		Assert.Contains("no active object photoDialog(Clone)", output);
+		Assert.Contains("\"TEST_SHOOT_DATA_LIST\":\"0,1,2\"", output);
+		Assert.Contains("\"TEST_SHOOT_DATA000_FAVORITE\":1", output);
+	}
+
+	[Fact]
+	public void DeleteRemovesThePhotoAndLowersTheCount()
+	{
+		string output = server.Play(ThreePhotos(), [.. Album, "tap " + Photo + "2", "wait 30", "tap " + Menu + "/window/buttonDelete", "wait 10",
+			"tap photoDialog(Clone)/buttonYes", "wait 10", "show photoDialog(Clone)/message", "show albumCounts(Clone)", "show albumScrollList(Clone)", "prefs"]);
+		Assert.Contains("\"写真を削除したにゃ！\"", output);
+		Assert.Contains("countLabel \"002/100\"", ItemTests.Shown(output, "albumCounts(Clone)"));
+		Assert.Equal(2, Regex.Matches(ItemTests.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
+		Assert.Contains("\"TEST_SHOOT_DATA_LIST\":\"0,1\"", output);
+		Assert.DoesNotContain("TEST_SHOOT_DATA002", output.Substring(output.LastIndexOf("> prefs")));
+	}
+
+	// Saving takes the first free slot; with 100 photos it reports the full album and saves nothing (the game's own AlbumData, here in-process).
+	[Fact]
+	public void SaveFillsTheFirstFreeSlotThenTheFullAlbumRefuses()
+	{
+		string dir = Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100).Where(i => i != 5))));
+		string before = System.Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		try
+		{
+			EngineHost.Reset();
+			UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
+			int saved = -1;
+			string error = null;
+			LoadDataBase<AlbumData>.Instance.SavePhotoInEmpty(sprite, id => saved = id, e => error = e);
+			Assert.Equal((5, null), (saved, error));
+			saved = -1;
+			LoadDataBase<AlbumData>.Instance.SavePhotoInEmpty(sprite, id => saved = id, e => error = e);
+			Assert.Equal((-1, "アルバムがいっぱいで\n保存できないにゃ！"), (saved, error));
+			Assert.Equal(100, PlayerPrefs.GetString("TEST_SHOOT_DATA_LIST").Split(',').Length);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
+			EngineHost.Reset();
+		}
+	}
+}
