@@ -37,6 +37,7 @@ public class AdsTests
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
 			Assert.Contains("title \"猫缶プレゼントにゃ\"", run);
+			Assert.Contains("  liliyaRight\n", run.Replace("\r", ""));
 			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
 
