@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using StbImageWriteSharp;
+using Xunit;
+
+// The self camera, the birth of a cat and its name (issue 14): the webcam stand-in shows a PNG made here.
+public class CameraTests : IClassFixture<ItemTests.Shared>
+{
+	readonly Server server;
+	public CameraTests(ItemTests.Shared shared) { server = shared.Server; }
+
+	internal static readonly string[] Shot = [.. ItemTests.Home, "tap homeUI/ButtonCamera", "wait 120", "tap sceneTakePhoto/takePhotoButton", "wait 120"];
+	static readonly string[] Born = [.. Shot, "tap sceneResult/selectConfirm", "wait 360", "show Panel", "tap birth(Clone)/buttonNext", "wait 30"];
+	const string Input = "userCatNameInputWindow(Clone)";
+	const string Confirm = "userCatNameInputConfirmWindow(Clone)";
+
+	// A 64x64 picture: red and white checks, or plain grey.
+	internal static string Picture(bool red)
+	{
+		byte[] rgb = new byte[64 * 64 * 3];
+		for (int i = 0; i < 64 * 64; i++)
+		{
+			bool dark = (i % 64 / 8 + i / 64 / 8) % 2 == 1;
+			rgb[i * 3] = (byte)(red ? (dark ? 200 : 240) : 128);
+			rgb[i * 3 + 1] = rgb[i * 3 + 2] = (byte)(red ? (dark ? 30 : 240) : 128);
+		}
+		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "frame.png");
+		using (FileStream stream = File.Create(file)) new ImageWriter().WritePng(rgb, 64, 64, ColorComponents.RedGreenBlue, stream);
+		return file;
+	}
+
+	internal static string PlayWith(Server server, bool red, params string[] commands)
+	{
+		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", Picture(red));
+		try { return server.Play(null, commands); }
+		finally { System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", null); }
+	}
+
+	[Fact]
+	public void TwoPicturesGiveTwoColoursAndStarCounts()
+	{
+		string red = ItemTests.Shown(PlayWith(server, true, [.. Shot, "show sceneResult"]), "sceneResult");
+		string grey = ItemTests.Shown(PlayWith(server, false, [.. Shot, "show sceneResult"]), "sceneResult");
+		Assert.Contains("labelColor \"茶\"", red);
+		Assert.DoesNotContain("(inactive)", red.Substring(red.IndexOf("stars")));
+		Assert.Contains("labelColor \"青・灰\"", grey);
+		Assert.Contains("star2 (inactive)", grey);
+		Assert.Contains("labelNumToday \"3\"", grey);
+		Assert.Contains("closeConfirm (inactive)", grey);
+	}
+
+	// Shutter, birth, a name: the server's next Home/init holds the named house cat, and one draw less today.
+	[Fact]
+	public async Task ShutterBirthAndNameGiveANamedHouseCat()
+	{
+		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName タマ", "tap " + Input + "/buttonDecide", "wait 30",
+			"tap " + Confirm + "/buttonSend", "wait 30", "show catIconDialog(Clone)", "tap catIconDialog(Clone)/buttonOK", "wait 120", "scene", "prefs"]);
+		Assert.Contains("DBAccessor send : CameraGacha/doSelfCameraGasya", output);
+		Assert.Contains("Label \"しずかなのがすきにゃ\"", ItemTests.Shown(output, "Panel"));
+		Assert.Contains("message \"タマ\"", ItemTests.Shown(output, "catIconDialog(Clone)"));
+		Assert.Contains("scene camera", output);
+		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
+		using (HttpClient http = new HttpClient())
+		{
+			HttpResponseMessage answer = await http.PostAsync(server.Url + "/Home/init", new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid } }));
+			JsonNode result = JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result"];
+			Assert.Contains("タマ", result["UserHouseCatData"].AsArray().Select(c => (string)c["cat_name"]));
+			Assert.Equal(2, (int)result["selfCameraGachaNum"]);
+		}
+	}
+
+	// An empty name takes the default without asking the server; a refused name shows the server's reason.
+	[Fact]
+	public void EmptyNameTakesTheDefaultAndARefusedNameShowsTheReason()
+	{
+		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName", "tap " + Input + "/buttonDecide", "wait 30",
+			"show " + Confirm, "tap " + Confirm + "/buttonBack", "wait 30",
+			"type " + Input + "/userCatName あいうえおかきくけこさし", "tap " + Input + "/buttonDecide", "wait 30", "show liliyaAnnounceDialog(Clone)"]);
+		Assert.Contains("userCatName \"ハイ\"", ItemTests.Shown(output, Confirm));
+		Assert.DoesNotContain("Index/validate", output.Substring(0, output.IndexOf("> show " + Confirm)));
+		Assert.Contains("DBAccessor send : Index/validate", output);
+		Assert.Contains("message \"なまえが長すぎるにゃ！\\n10文字までにゃ\"", ItemTests.Shown(output, "liliyaAnnounceDialog(Clone)"));
+		Assert.DoesNotContain("sendUserCatName", output);
+	}
+
+	// With as many house cats as places, the result offers the house-cat settings instead.
+	[Fact]
+	public void HouseFullOffersTheHouseCatSettings()
+	{
+		using (Server full = new Server(edit: data => data["template"]["UserData"]["house_cat_max"] = 3))
+		{
+			string output = PlayWith(full, false, [.. Shot, "show liliyaAnnounceDialog(Clone)", "tap liliyaAnnounceDialog(Clone)/buttonYes", "wait 120", "scene"]);
+			Assert.Contains("家猫枠が空いてないにゃ！", ItemTests.Shown(output, "liliyaAnnounceDialog(Clone)"));
+			Assert.Contains("scene houseCat", output);
+		}
+	}
+}
