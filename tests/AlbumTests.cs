@@ -6,14 +6,14 @@ using UnityEngine;
 using Xunit;
 
 // The photo album (issue 16): photos kept in PlayerPrefs as "w,h,base64 PNG"; share, favourite, delete, the full album.
-public class AlbumTests : IClassFixture<ItemTests.Shared>
+public class AlbumTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
-	public AlbumTests(ItemTests.Shared shared) { server = shared.Server; }
+	public AlbumTests(SharedServer shared) { server = shared.Server; }
 
 	const string Photo = "albumScrollList(Clone)/scrollView/grid#";
 	const string Menu = "albumPopupMenu(Clone)";
-	static readonly string[] Album = [.. ItemTests.Home, "tap homeUI/ButtonAlbum", "wait 60"];
+	static readonly string[] Album = [.. Server.ToHome, "tap homeUI/ButtonAlbum", "wait 60"];
 	static readonly byte[][] Colours = { new byte[] { 255, 0, 0 }, new byte[] { 0, 255, 0 }, new byte[] { 0, 0, 255 } };
 
 	// A 4x3 picture of one colour as a PNG.

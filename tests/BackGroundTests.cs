@@ -2,12 +2,12 @@ using System.Linq;
 using Xunit;
 
 // Changing the home background (issue 12): the parts list, the room lock, the change kept by the server.
-public class BackGroundTests : IClassFixture<ItemTests.Shared>
+public class BackGroundTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
-	public BackGroundTests(ItemTests.Shared shared) { server = shared.Server; }
+	public BackGroundTests(SharedServer shared) { server = shared.Server; }
 
-	static readonly string[] Change = [.. ItemTests.Home, "show HomeBg", "tap homeUI/ButtonBackGroundChange", "wait 60"];
+	static readonly string[] Change = [.. Server.ToHome, "show HomeBg", "tap homeUI/ButtonBackGroundChange", "wait 60"];
 	const string Part = "backGroundScrollList(Clone)/scrollView/grid#";
 	const string Dialog = "itemConfirmDialog(Clone)";
 
@@ -23,7 +23,7 @@ public class BackGroundTests : IClassFixture<ItemTests.Shared>
 		Assert.Contains("putNow (inactive)", Shown(output, Part + "0"));
 		Assert.DoesNotContain("putNow (inactive)", Shown(output, Part + "1"));
 		Assert.Contains("sprite=homebg_21121", Shown(output, "backGroundChangePreview/previewSprite"));
-		Assert.Contains("HomeBg sprite=homebg_21121", server.Play(data, [.. ItemTests.Home, "show HomeBg"]));
+		Assert.Contains("HomeBg sprite=homebg_21121", server.Play(data, [.. Server.ToHome, "show HomeBg"]));
 	}
 
 	// Room 3's parts are locked below roomMaxNum 3 (the server's room_step): marked "impossible" and not choosable.

@@ -10,12 +10,12 @@ using StbImageWriteSharp;
 using Xunit;
 
 // The self camera, the birth of a cat and its name (issue 14): the webcam stand-in shows a PNG made here.
-public class CameraTests : IClassFixture<ItemTests.Shared>
+public class CameraTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
-	public CameraTests(ItemTests.Shared shared) { server = shared.Server; }
+	public CameraTests(SharedServer shared) { server = shared.Server; }
 
-	internal static readonly string[] Shot = [.. ItemTests.Home, "tap homeUI/ButtonCamera", "wait 120", "tap sceneTakePhoto/takePhotoButton", "wait 120"];
+	internal static readonly string[] Shot = [.. Server.ToHome, "tap homeUI/ButtonCamera", "wait 120", "tap sceneTakePhoto/takePhotoButton", "wait 120"];
 	static readonly string[] Born = [.. Shot, "tap sceneResult/selectConfirm", "wait 360", "show Panel", "tap birth(Clone)/buttonNext", "wait 30"];
 	const string Input = "userCatNameInputWindow(Clone)";
 	const string Confirm = "userCatNameInputConfirmWindow(Clone)";

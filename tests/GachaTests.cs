@@ -2,12 +2,12 @@ using System.Linq;
 using Xunit;
 
 // The camera gacha (issue 15): the fish draw, the fish and SR checks, the instant shop, the line-up, the banners.
-public class GachaTests : IClassFixture<ItemTests.Shared>
+public class GachaTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
-	public GachaTests(ItemTests.Shared shared) { server = shared.Server; }
+	public GachaTests(SharedServer shared) { server = shared.Server; }
 
-	static readonly string[] Gacha = [.. ItemTests.Home, "tap homeUI/ButtonCameraGacha", "wait 120"];
+	static readonly string[] Gacha = [.. Server.ToHome, "tap homeUI/ButtonCameraGacha", "wait 120"];
 	const string Draw = "cameraGacha(Clone)/";
 	const string Input = "userCatNameInputWindow(Clone)";
 	const string Shop = "cameraGachaInstantShop(Clone)/itemShopWindow(Clone)/";

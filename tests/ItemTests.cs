@@ -4,19 +4,13 @@ using System.Text.Json.Nodes;
 using Xunit;
 
 // Food, accessories and dresses (issue 11): the accessory list, put food, refill a bowl, place and pick up an accessory, give a dress.
-public class ItemTests : IClassFixture<ItemTests.Shared>
+public class ItemTests : IClassFixture<SharedServer>
 {
 	// A default server shared by a test class (xunit wants a fixture with one public constructor, which Server has not).
-	public sealed class Shared : IDisposable
-	{
-		public readonly Server Server = new Server();
-		public void Dispose() { Server.Dispose(); }
-	}
-
 	readonly Server server;
-	public ItemTests(Shared shared) { server = shared.Server; }
+	public ItemTests(SharedServer shared) { server = shared.Server; }
 
-	internal static readonly string[] Home = { "wait 60", "tap titleMain/buttonStart", "wait 120" };
+	static readonly string[] Home = Server.ToHome;
 	static readonly string[] List = [.. Home, "tap homeUI/ButtonAccessoryList", "wait 60"];
 	const string Row = "accessoryScrollList/scrollView/grid#";
 	const string Bowl = "homeMain/foodPlace2/foodPutItem(Clone)";

@@ -9,8 +9,18 @@ using System.Threading;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
+// One server for all the tests of a class (each launch with a new data folder registers a user of its own).
+public sealed class SharedServer : IDisposable
+{
+	public readonly Server Server = new Server();
+	public void Dispose() { Server.Dispose(); }
+}
+
 public sealed class Server : IDisposable
 {
+	// A new launch's way from the title to the home screen.
+	public static readonly string[] ToHome = { "wait 60", "tap titleMain/buttonStart", "wait 120" };
+
 	static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 	static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
 	readonly Process process;

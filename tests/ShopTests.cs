@@ -6,12 +6,12 @@ using System.Threading.Tasks;
 using Xunit;
 
 // The shop (issue 13): the exchange, the store purchase (cancelled by the unpaid stand-in, or paid inside a test), the tabs.
-public class ShopTests : IClassFixture<ItemTests.Shared>
+public class ShopTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
-	public ShopTests(ItemTests.Shared shared) { server = shared.Server; }
+	public ShopTests(SharedServer shared) { server = shared.Server; }
 
-	static readonly string[] Exchange = [.. ItemTests.Home, "tap homeUI/ButtonMenuExchange", "wait 60"];
+	static readonly string[] Exchange = [.. Server.ToHome, "tap homeUI/ButtonMenuExchange", "wait 60"];
 	static readonly string[] Buy = [.. Exchange, "tap shopUISwitcher/buttonToShop", "wait 120", "tap shopUISwitcher/ShopScrollItemView/scrollView/grid#1", "wait 60",
 		"show dialogPopup(Clone)", "show shopMain", "prefs"];
 	const string Rows = "shopUISwitcher/ExchangeScrollItemView/scrollView/grid";

@@ -30,4 +30,16 @@ public class StartTests
 			Assert.DoesNotContain("guid", output.Substring(output.IndexOf("> prefs")));
 		}
 	}
+
+	[Fact]
+	public void TwoSceneChangesInARowBothComplete()
+	{
+		using (Server server = new Server())
+		{
+			string output = server.Play(null, "wait 60", "tap titleMain/buttonStart", "wait 120", "scene", "tap homeUI/ButtonAlbum", "wait 120", "scene", "show load");
+			Assert.Contains("scene home", output);
+			Assert.Contains("scene album", output);
+			Assert.Contains("nowLoading (inactive)", output.Substring(output.LastIndexOf("> show load")));
+		}
+	}
 }

@@ -29,7 +29,6 @@ namespace live2d
 		public float getCanvasWidth() { return CANVAS_SIZE; }
 		public float getCanvasHeight() { return CANVAS_SIZE; }
 		public void setParamFloat(string paramID, float value) { parameters[paramID] = value; }
-		public float getParamFloat(string paramID) { float v; return parameters.TryGetValue(paramID, out v) ? v : 0f; }
 		public void update() { }
 	}
 

@@ -1,0 +1,99 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Stroking and caring for the home cats (issue 8): CatHome's voices, hearts and reports, ButtonUseCan, NadePoint.
+public class CareTests : IClassFixture<SharedServer>
+{
+	const string Cat = "cat(Clone)/picParent";
+	readonly Server server;
+
+	public CareTests(SharedServer shared) { server = shared.Server; }
+
+	static string[] With(params string[] more) { return Server.ToHome.Concat(more).ToArray(); }
+
+	static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
+
+	// What each command of the given kind printed, in order.
+	static string[] Steps(string output, string command) { return output.Split("\n> ").Where(s => s.StartsWith(command)).ToArray(); }
+
+	[Fact]
+	public void StrokingACatPlaysVoicesHeartsAndReports()
+	{
+		string output = server.Play(null, With("swipe " + Cat + " 300", "show heart(Clone)"));
+		Assert.Equal(3, Count(output, @"\[sound\] play 001_0\d\d vol"));
+		Assert.Equal(3, Count(output, "DBAccessor send : Home/nadeVoice"));
+		Assert.Equal(3, Count(output, @"voiceID:\d+ charaID:1\n"));
+		Assert.Equal(300 / 16, Count(output, @"\[sound\] play 11_nadenade"));
+		Assert.Contains("heart(Clone)", Steps(output, "show")[0]);
+		Assert.DoesNotContain("[error]", output);
+	}
+
+	[Fact]
+	public void VoicesComePast10And120And240StrokingFramesAndResetAfter300IdleFrames()
+	{
+		string output = server.Play(null, With("swipe " + Cat + " 10", "swipe " + Cat + " 1", "swipe " + Cat + " 109", "swipe " + Cat + " 1",
+			"swipe " + Cat + " 119", "swipe " + Cat + " 1", "wait 200", "swipe " + Cat + " 11", "wait 320", "swipe " + Cat + " 11"));
+		Assert.Equal(new[] { 0, 1, 0, 1, 0, 1, 0, 1 }, Steps(output, "swipe").Select(s => Count(s, @"play 001_0\d\d vol")).ToArray());
+	}
+
+	[Fact]
+	public void OnlyOneVoiceReportIsInFlightForAllCats()
+	{
+		// all cats at one spot, ミケ asleep: one swipe strokes them all at once
+		using (Server stacked = new Server(edit: data => {
+			foreach (JsonNode place in data["master"]["house_places"].AsArray()) { place["pos_x"] = 0.0; place["pos_y"] = -1.0; }
+			data["template"]["cats"][0]["anime_type"] = 10;
+		}))
+		{
+			string[] steps = Steps(stacked.Play(null, With("swipe " + Cat + " 11", "swipe " + Cat + " 110")), "swipe");
+			Assert.Matches(@"play 001_10[89] vol", steps[0]);
+			Assert.Matches(@"play 004_0\d\d vol", steps[0]);
+			Assert.Matches(@"play 003_0\d\d vol", steps[0]);
+			Assert.Equal(1, Count(steps[0], "Home/nadeVoice"));
+			Assert.Equal(2, Count(steps[1], @"play 00[34]_0\d\d vol"));
+			Assert.Equal(1, Count(steps[1], "Home/nadeVoice"));
+		}
+	}
+
+	[Fact]
+	public void CansHealFromTheCatAndTheNadePoints()
+	{
+		string output = server.Play(null, With("tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 5",
+			"show loveUpLabel(Clone)", "show homeMain/canNum", "tap nadePoint(Clone)/buttonHeal", "show itemConfirmDialog(Clone)/count",
+			"tap itemConfirmDialog(Clone)/buttonYes", "show nadePoint(Clone)"));
+		Assert.Contains("ミケを回復するにゃ？", output);
+		Assert.Equal(2, Count(output, "DBAccessor send : Home/canHeal"));
+		Assert.Contains("Label \"なつき+10\"", output);
+		Assert.Contains("canNum \"1\"", output);
+		Assert.Contains("count \"× 1\"", output);
+		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", output);
+
+		using (Server none = new Server(edit: data => data["template"]["UserData"]["can"] = 0))
+		{
+			output = none.Play(null, With("tap nadePoint(Clone)/buttonHeal", "show canShortageDialog(Clone)", "tap cat(Clone)/ButtonUseCan",
+				"show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 60", "scene"));
+			Assert.DoesNotContain("Home/canHeal", output);
+			Assert.Contains("canShortageDialog(Clone)\n", output);
+			Assert.Contains("猫缶がないのにゃあ", output);
+			Assert.Contains("scene shop", output);
+		}
+	}
+
+	[Fact]
+	public void NadePointsCountDownRecoverAndScheduleTheNotification()
+	{
+		// the template user has 2 points and np_left_time 120: the next point in 180 s
+		string output = server.Play(null, With("show nadePoint(Clone)/timeLabel", "wait 600", "show nadePoint(Clone)/timeLabel", "wait 6600",
+			"tap cat(Clone)/ButtonUseCan", "tap dialogPopup(Clone)/buttonYes", "wait 10900", "show nadePoint(Clone)"));
+		string[] shown = Steps(output, "show");
+		int[] left = shown.Take(2).Select(s => Regex.Match(s, "あと(\\d):(\\d\\d)\"")).Select(m => int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value)).ToArray();
+		Assert.InRange(left[0], 170, 179);
+		Assert.Equal(10, left[0] - left[1]);
+		// scheduled once the np_left_time has passed (here on the can use, through HomeMain.updateNadePoint)
+		Assert.DoesNotContain("[fellopush] schedule", output.Substring(0, output.IndexOf("> tap cat")));
+		Assert.Matches(@"\[fellopush\] schedule \d+ at .*: なでポイントが回復したにゃ！", output);
+		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[2]);
+	}
+}

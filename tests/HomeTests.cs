@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The home screen (issue 7): built from Home/init, the information image, homeReload.
+public class HomeTests : IClassFixture<SharedServer>
+{
+	readonly Server server;
+
+	public HomeTests(SharedServer shared) { server = shared.Server; }
+
+	static string[] With(params string[] more) { return Server.ToHome.Concat(more).ToArray(); }
+
+	[Fact]
+	public void HomeIsBuiltFromTheServersData()
+	{
+		string output = server.Play(null, With("scene", "show homeMain", "show HomeBg", "show homeUI/ButtonPresent", "show cat(Clone)", "show accessory_102", "show accessory_108",
+			"show nadePoint(Clone)", "show Panel", "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message"));
+		Assert.Contains("DBAccessor send : Home/init", output);
+		Assert.Contains("scene home", output);
+		Assert.Contains("canNum \"2\"", output);
+		// bowls at places 1 and 2, accessories 101 and 108 at places 1 and 2, place 3 empty
+		Assert.Matches("foodPlace1\\s+foodPutItem\\(Clone\\) sprite=food_001_.*\\s+accessoryPlace1\\s+accessoryPutItem\\(Clone\\)\\s+accessory sprite=accessory_101_m", output);
+		Assert.Matches("foodPlace2\\s+foodPutItem\\(Clone\\) sprite=food_002_.*\\s+accessoryPlace2\\s+accessoryPutItem\\(Clone\\)\\s+accessory sprite=accessory_108_m", output);
+		Assert.Matches("foodPlace3\\s+accessoryPlace3\\s+>", output);
+		Assert.Contains("HomeBg sprite=homebg_11121", output);
+		Assert.Contains("  HomePresentNum\n", output.Replace("\r", ""));
+		// the first cat (ミケ, cat 1) and the accessories worn by クロ (102) and モモ (108)
+		Assert.Contains("pic sprite=basecat_001_", output);
+		Assert.Contains("accessory_102 sprite=accessory_102_m", output);
+		Assert.Contains("accessory_108 sprite=accessory_108_m", output);
+		Assert.Contains("ミケを回復するにゃ？", output);
+		// nade points 2 of 3, the menu and the unseen information image under the panel
+		Assert.Matches("heart2\\s+heart3 \\(inactive\\)", output);
+		Assert.Contains("homeMenu(Clone)", output);
+		Assert.Contains("information(Clone)", output);
+		Assert.DoesNotContain("[error]", output);
+	}
+
+	[Fact]
+	public void HomeWithNoCatsAndNoGiftsBuildsTheRestWithoutTheBadge()
+	{
+		using (Server empty = new Server(edit: data =>
+		{
+			foreach (JsonNode cat in data["template"]["cats"].AsArray()) cat["place_id"] = 0;
+			data["template"]["gifts"] = new JsonArray();
+		}))
+		{
+			string output = empty.Play(null, With("show cat(Clone)", "show homeMain/canNum", "show nadePoint(Clone)/timeLabel", "show homeUI/ButtonPresent"));
+			Assert.Contains("HomePresentNum (hidden)", output);
+			Assert.Contains("no active object cat(Clone)", output);
+			Assert.Contains("canNum \"2\"", output);
+			Assert.Contains("timeLabel \"あと", output);
+			Assert.DoesNotContain("[error]", output);
+		}
+	}
+
+	[Fact]
+	public void InformationImageShowsUntilClosed()
+	{
+		string data = Directory.CreateTempSubdirectory().FullName;
+		string first = server.Play(data, With("show Panel", "tap information(Clone)/frame/ButtonInformationClose", "show Panel", "prefs"));
+		string[] steps = first.Split("\n> ");
+		Assert.Contains("information(Clone)", steps[4]);
+		Assert.DoesNotContain("information(Clone)", steps[6]);
+		Assert.Contains("\"info_id_2\":2", steps[7]);
+
+		// once seen, the image stays away (info id 1 has a newer number, but only id 2 counts)
+		Assert.DoesNotContain("information(Clone)", server.Play(data, With("show Panel")));
+		Assert.DoesNotContain("information(Clone)", server.Play(Server.DataDir(("info_id_2", 2)), With("show Panel")));
+	}
+
+	[Fact]
+	public void HomeReloadKeepsTheScene()
+	{
+		// closing the gift box reloads the home data in place
+		string output = server.Play(null, With("tap homeUI/ButtonPresent", "wait 30", "tap giftPanel(Clone)/buttonClose", "wait 30", "scene", "show cat(Clone)/picParent", "show homeMain/canNum"));
+		Assert.Equal(2, Regex.Matches(output, "DBAccessor send : Home/init").Count);
+		Assert.Single(Regex.Matches(output, "move next scene : home"));
+		Assert.Contains("scene home", output);
+		Assert.Contains("picParent", output.Substring(output.IndexOf("> scene")));
+		Assert.Contains("canNum \"2\"", output);
+		Assert.DoesNotContain("[error]", output);
+	}
+}
