@@ -11,8 +11,8 @@ public enum TutorialState
 	SELECT_PUT_ACCESSORY,		// 置くアクセサリーを選ぶ
 	MENU_TO_BUY_DRESS,			// メニューから衣装を買いに行く
 	SELECT_BUY_DRESS,			// 買う衣装を選ぶ
+	MENU_TO_HOME,				// ホームに戻る(ここからホームの猫を選べる)
 	MENU_TO_DRESSUP,			// メニューからきせかえ
-	USE_DRESS_CONFIRM,			// 衣装を使う確認
+	USE_DRESS_CONFIRM,			// 衣装を使う確認(猫を選んで出る)
 	DRESSUP_START,				// きせかえ開始
-	MENU_TO_HOME,				// ホームに戻る
 }

@@ -129,7 +129,8 @@ public class ItemTests : IClassFixture<SharedServer>
 	[Fact]
 	public void GiveADressAsksForTheCatAndYesOpensTheDressUp()
 	{
-		string[] steps = Enum.GetNames(typeof(TutorialState));
+		// a player whose tutorial has come as far as the dress-up step: cats answer from there on
+		string[] steps = Enum.GetNames(typeof(TutorialState)).TakeWhile(s => s != "MENU_TO_DRESSUP").ToArray();
 		string data = Server.DataDir(steps.Select(s => ("tutorial_" + s, (object)1)).ToArray());
 		const string dialog = "confirmPresentDressDialog(Clone)";
 		string output = server.Play(data, [.. Home, "tap cat(Clone)/picParent", "wait 5", "show " + dialog, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5",
