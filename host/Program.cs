@@ -78,8 +78,7 @@ public static class Program
 		return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : Vector2.zero;
 	}
 
-	// Presses the pointer on the object for some frames (moving it a little each frame for a swipe), then releases it;
-	// an NGUI button gets the click that NGUI's camera would send.
+	// Presses the pointer on the object for some frames (moving it a little each frame for a swipe), then releases it.
 	static void Press(GameObject go, int frames, bool move)
 	{
 		Vector2 at = ScreenPoint(go);
@@ -92,8 +91,6 @@ public static class Program
 		}
 		EngineHost.PointerUp();
 		EngineHost.Frame();
-		UIButton button = go.GetComponent<UIButton>();
-		if (button != null) button.OnClick();
 		EngineHost.Frames(2);
 	}
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal const float Step = 1f / 60f;
 
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static readonly Dictionary<string, List<ClipEvent>> clipEvents = new Dictionary<string, List<ClipEvent>>();
 
 		// Live objects in creation order (prefabs included).
@@ -54,13 +53,6 @@ namespace UnityEngine
 		// ---- the host door ----
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
-
-		internal static Object RegisteredResource(string path)
-		{
-			Object asset;
-			return resources.TryGetValue(path, out asset) ? asset : null;
-		}
 
 		// An inert placeholder prefab: no Awake/Update, not found by Find, survives LoadLevel; Instantiate makes a live copy.
 		// Children parented to it before their components are added stay inert too.
@@ -103,7 +95,7 @@ namespace UnityEngine
 		}
 
 		// Destroys every object (kept ones and prefabs too; a level load asked meanwhile is dropped) and forgets scenes,
-		// assets, clip events, time, input; PlayerPrefs is read again from its file. The log stays.
+		// clip events, time, input; PlayerPrefs is read again from its file. The log stays.
 		public static void Reset()
 		{
 			loading = true;
@@ -120,7 +112,6 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			loads.Clear();
 			scenes.Clear();
-			resources.Clear();
 			clipEvents.Clear();
 			frameCount = 0;
 			batch = 0;

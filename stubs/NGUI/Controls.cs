@@ -1,16 +1,10 @@
-// Stand-in for NGUI: button, input field, slider, scroll view, grid and centring; the host presses them through OnClick / value / OnPress.
+// Stand-in for NGUI: button, input field, slider, scroll view, grid and centring; the host sets values and ends drags through value / OnPress.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-
-	/// <summary>The click that NGUI's camera sends: runs onClick while the button is enabled.</summary>
-	public void OnClick ()
-	{
-		if (enabled) EventDelegate.Execute(onClick);
-	}
 }
 
 public class UIInput : MonoBehaviour

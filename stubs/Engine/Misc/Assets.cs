@@ -161,8 +161,7 @@ namespace UnityEngine
 		public byte[] bytes { get; set; } = new byte[0];
 	}
 
-	// A bundle holds whatever is asked of it: the asset the host registered under that name,
-	// else a blank placeholder of the asked type named after the request. Asked for no type
+	// A bundle holds whatever is asked of it: a blank placeholder of the asked type named after the request. Asked for no type
 	// (Resources.Load), a path under "sound/" gives an AudioClip and anything else a Sprite.
 	public sealed class AssetBundle : Object
 	{
@@ -173,8 +172,6 @@ namespace UnityEngine
 
 		internal static Object Placeholder(string path, Type type)
 		{
-			Object registered = EngineHost.RegisteredResource(path);
-			if (registered != null && type.IsInstanceOfType(registered)) return registered;
 			string assetName = Path.GetFileNameWithoutExtension(path);
 			Object asset;
 			if (type == typeof(Object) && path.StartsWith("sound/")) type = typeof(AudioClip);
