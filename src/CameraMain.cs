@@ -136,10 +136,10 @@ public class CameraMain : MonoBehaviour {
 	}
 	void toSceneDetectResultCallback_Free() {
 		sceneTakePhoto.gameObject.SetActive(false);
-		Util.setHitEnable (true);
 		if (LoadDataBase<HomeData>.Instance.SelfCameraGachaNum > 0) {
 			if (LoadDataBase<UserData>.Instance.status.catMax <= LoadDataBase<HomeData>.Instance.houseCatData.Count) {
 
+				Util.setHitEnable (true);
 				var dialog = LiliyaAnnounceDialog.Popup(liliyaAnnounceDialogPrefab,"にゃんこ化するにゃ","家猫枠が空いてないにゃ！\n設定画面に行くにゃ？",DialogPopup.Type.IIE_HAI, LiliyaAnnounceDialog.LiliyaPose.Sad);
 				dialog.OnAgreeEvent += new System.Action(() => {
 					LoadDataBase<HouseCatData>.Instance.Init();

@@ -24,15 +24,11 @@ public class CatIconDialog : MonoBehaviour
 
 		DialogPopup.setButtons(obj, type, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnAgreeEvent != null)
 			{
 				dialog.OnAgreeEvent();
 			}
-		}, () =>
-		{
-			Destroy(obj);
-		});
+		}, null);
 
 		return dialog;
 	}

@@ -75,13 +75,13 @@ public class DBAccessor : MonoBehaviour
 				int select = 0;
 				if ((bool)request["retry"])
 				{
-					DialogPopup.popup(GetComponent<SceneBase>().confirmPopupPrefab, "通信に失敗したにゃ\nもう一度ためすにゃ？", "エラー",
-					                  () => { select = 1; }, () => { select = 2; }, DialogPopup.Type.IIE_HAI);
+					GetComponent<SceneBase>().displayPopup("通信に失敗したにゃ\nもう一度ためすにゃ？", "エラー",
+					                                       () => { select = 1; }, () => { select = 2; }, DialogPopup.Type.IIE_HAI);
 				}
 				else
 				{
-					DialogPopup.popup(GetComponent<SceneBase>().confirmPopupPrefab, "通信に失敗したにゃ\nタイトルにもどるにゃ", "エラー",
-					                  () => { select = 2; }, null, DialogPopup.Type.OK);
+					GetComponent<SceneBase>().displayPopup("通信に失敗したにゃ\nタイトルにもどるにゃ", "エラー",
+					                                       () => { select = 2; }, null, DialogPopup.Type.OK);
 				}
 				while (select == 0)
 				{

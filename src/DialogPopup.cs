@@ -36,11 +36,11 @@ public class DialogPopup : MonoBehaviour
 		titleObject.gameObject.SetActive(title != null);
 		titleObject.GetComponent<UILabel>().text = title;
 
-		setButtons(obj, type, () => dialog.close(yesCallback), () => dialog.close(noCallback));
+		setButtons(obj, type, () => close(yesCallback), () => close(noCallback));
 	}
 
 	/// <summary>
-	/// ダイアログのボタンを種類に合わせて並べ、押された時の処理を設定する
+	/// ダイアログのボタンを種類に合わせて並べ、押されたらダイアログを閉じてyes/no(nullなら何もしない)を呼ぶ
 	/// OKのみの場合はOKボタンが「はい」になる
 	/// </summary>
 	public static void setButtons(GameObject dialog, Type type, System.Action yes, System.Action no)
@@ -61,17 +61,25 @@ public class DialogPopup : MonoBehaviour
 			noButton.transform.localPosition = yesPosition;
 		}
 
-		yesButton.onClickEvent.AddListener(() => yes());
-		okButton.onClickEvent.AddListener(() => yes());
-		noButton.onClickEvent.AddListener(() => no());
+		yesButton.onClickEvent.AddListener(() => answer(dialog, yes));
+		okButton.onClickEvent.AddListener(() => answer(dialog, yes));
+		noButton.onClickEvent.AddListener(() => answer(dialog, no));
+	}
+
+	private static void answer(GameObject dialog, System.Action callback)
+	{
+		Destroy(dialog);
+		if (callback != null)
+		{
+			callback();
+		}
 	}
 
 	/// <summary>
-	/// 閉じてからコールバックを実行する
+	/// 閉じた印を付けてからコールバックを実行する
 	/// </summary>
-	private void close(VoidCallback callback)
+	private static void close(VoidCallback callback)
 	{
-		Destroy(gameObject);
 		isClose = true;
 
 		if (callback != null)

@@ -13,7 +13,7 @@ public class InstantShop : MonoBehaviour {
 		window.transform.SetParent(transform, false);
 		window.GetComponent<UIPanel>().depth = priority;
 		ShopUISwitcher switcher = window.GetComponent<ShopUISwitcher>();
-		switcher.OnClickScrollItemEvent += (data) => ShopMain.BuyOrExchange(FindObjectOfType(typeof(SceneBase)) as SceneBase, targetDataShop = data, () => { Destroy(window); buyCallback(); });
+		switcher.OnClickScrollItemEvent += (data) => ShopMain.BuyOrExchange(FindObjectOfType(typeof(SceneBase)) as SceneBase, data, () => { Destroy(window); buyCallback(); });
 		window.transform.FindDeepChild("buttonClose").GetComponent<SimpleButton>().onClickEvent.AddListener(() => { Destroy(window); cancelCallback(); });
 		switcher.Activate(LoadDataBase<ShopData>.Instance.shopSceneMode);
 	}

@@ -34,12 +34,11 @@ public class ItemConfirmDialog : MonoBehaviour
 
 		DialogPopup.setButtons(obj, DialogPopup.Type.IIE_HAI, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnYesClickEvent != null)
 			{
 				dialog.OnYesClickEvent();
 			}
-		}, () => Destroy(obj));
+		}, null);
 
 		return dialog;
 	}

@@ -44,14 +44,12 @@ public class LiliyaAnnounceDialog : MonoBehaviour
 
 		DialogPopup.setButtons(obj, type, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnAgreeEvent != null)
 			{
 				dialog.OnAgreeEvent();
 			}
 		}, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnDegreeEvent != null)
 			{
 				dialog.OnDegreeEvent();

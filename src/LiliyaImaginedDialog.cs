@@ -31,12 +31,11 @@ public class LiliyaImaginedDialog : MonoBehaviour
 
 		DialogPopup.setButtons(obj, type, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnAgreeEvent != null)
 			{
 				dialog.OnAgreeEvent();
 			}
-		}, () => Destroy(obj));
+		}, null);
 
 		return dialog;
 	}

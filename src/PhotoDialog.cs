@@ -30,15 +30,11 @@ public class PhotoDialog : MonoBehaviour
 
 		DialogPopup.setButtons(obj, type == Type.IIE_HAI ? DialogPopup.Type.IIE_HAI : DialogPopup.Type.OK, () =>
 		{
-			Destroy(obj);
 			if (dialog.OnAgreeEvent != null)
 			{
 				dialog.OnAgreeEvent();
 			}
-		}, () =>
-		{
-			Destroy(obj);
-		});
+		}, null);
 
 		return dialog;
 	}

@@ -102,18 +102,10 @@ public class ScrollListView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// アイテムを並べ直し、スクロール位置を先頭に戻す
-	/// </summary>
-	public void Reload()
-	{
-		Reload(true);
-	}
-
-	/// <summary>
 	/// アイテムを並べ直す
 	/// </summary>
 	/// <param name="resetScroll">trueならスクロール位置を先頭に戻す</param>
-	public void Reload(bool resetScroll)
+	public void Reload(bool resetScroll = true)
 	{
 		grid.Reposition();
 

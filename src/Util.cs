@@ -143,16 +143,18 @@ public class Util
 				return "お部屋";
 			case GiftData.GiftType.ACCESSORY:
 				var accessoryList = LoadDataBase<AccessoryData>.Instance.accessoryDataList;
-				if (accessoryList != null && accessoryList.Any(i => i.accessory_id == id))
+				var accessory = accessoryList == null ? null : accessoryList.FirstOrDefault(i => i.accessory_id == id);
+				if (accessory != null)
 				{
-					return accessoryList.First(i => i.accessory_id == id).name;
+					return accessory.name;
 				}
 				return "アクセサリ";
 			case GiftData.GiftType.DRESS:
 				var dressList = LoadDataBase<DressData>.Instance.userDressList;
-				if (dressList != null && dressList.Any(i => i.dressId == id))
+				var dress = dressList == null ? null : dressList.FirstOrDefault(i => i.dressId == id);
+				if (dress != null)
 				{
-					return dressList.First(i => i.dressId == id).name;
+					return dress.name;
 				}
 				return "コーディネート";
 			case GiftData.GiftType.HOUSE_CAT:
@@ -162,9 +164,10 @@ public class Util
 			case GiftData.GiftType.BG:
 			default:
 				var partList = LoadDataBase<BackGroundChangeData>.Instance.BackGroundPartData;
-				if (partList != null && partList.Any(i => i.bgId == id))
+				var part = partList == null ? null : partList.FirstOrDefault(i => i.bgId == id);
+				if (part != null)
 				{
-					return partList.First(i => i.bgId == id).name;
+					return part.name;
 				}
 				return "背景";
 		}

@@ -15,7 +15,6 @@ namespace ZalroTec.BELTEVEX.Sound
 		private static SoundManager _instance;
 
 		private BGMPlayer _bgmPlayer = new BGMPlayer();
-		private string _bgmPath;			// 流している(流す予定の)BGM
 		private string _nextBGMPath;		// フェードアウト後に流すBGM
 		private float _nextBGMFadeTime;
 		private float _nextBGMVolume;
@@ -39,16 +38,10 @@ namespace ZalroTec.BELTEVEX.Sound
 		}
 
 		/// <summary>
-		/// 今のBGMをフェードアウトしてから、BGMをフェードインで流す. 同じBGMなら何もしない.
+		/// 今のBGMをフェードアウトしてから、BGMをフェードインで流す. (同じBGMかどうかは UtilSound.bgmID で見ている)
 		/// </summary>
 		public void FadePlayBGM(string path, float fadeOutTime, float fadeInTime, float volume)
 		{
-			if (path == _bgmPath)
-			{
-				return;
-			}
-			_bgmPath = path;
-
 			if (_bgmPlayer.IsPlaying())
 			{
 				_nextBGMPath = path;
@@ -64,15 +57,10 @@ namespace ZalroTec.BELTEVEX.Sound
 		}
 
 		/// <summary>
-		/// フェードなしでBGMを流す. 同じBGMなら何もしない.
+		/// フェードなしでBGMを流す.
 		/// </summary>
 		public void PlayBGM(string path, float volume)
 		{
-			if (path == _bgmPath)
-			{
-				return;
-			}
-			_bgmPath = path;
 			_nextBGMPath = null;
 
 			if (_bgmPlayer.IsPlaying())
@@ -105,7 +93,6 @@ namespace ZalroTec.BELTEVEX.Sound
 
 		public void StopBGM()
 		{
-			_bgmPath = null;
 			_nextBGMPath = null;
 			_bgmPlayer.StopBGM();
 		}
