@@ -8,7 +8,7 @@ using UnityEngine;
 
 // One completed purchase: originalJson is Google's INAPP_PURCHASE_DATA, signature its signature.
 public class GooglePurchase {
-	public string productId, orderId, developerPayload, purchaseToken, originalJson, signature;
+	public string productId, developerPayload, originalJson, signature;
 }
 
 public static class GoogleIAB {
@@ -41,11 +41,10 @@ public static class GoogleIAB {
 		GooglePurchase p = new GooglePurchase();
 		p.productId = sku;
 		p.developerPayload = developerPayload;
-		p.orderId = "GPA.STANDIN-" + (++orders).ToString("D4");
-		p.purchaseToken = "token." + p.orderId;
+		string orderId = "GPA.STANDIN-" + (++orders).ToString("D4");
 		p.originalJson = JsonSerializer.Serialize(new Dictionary<string, object> {
-			{ "orderId", p.orderId }, { "productId", sku }, { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
-			{ "purchaseState", 0 }, { "developerPayload", developerPayload }, { "purchaseToken", p.purchaseToken } });
+			{ "orderId", orderId }, { "productId", sku }, { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
+			{ "purchaseState", 0 }, { "developerPayload", developerPayload }, { "purchaseToken", "token." + orderId } });
 		p.signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(p.originalJson)));
 		owned[sku] = p;
 		if (purchaseSucceededEvent != null) purchaseSucceededEvent(p);

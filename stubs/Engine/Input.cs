@@ -8,13 +8,11 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
@@ -69,7 +67,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			if (index >= touchCount) throw new UnityException("Index out of bounds.");
-			return new Touch() { fingerId = 0, position = _position, phase = _phase };
+			return new Touch() { position = _position, phase = _phase };
 		}
 
 		public static Touch[] touches

@@ -102,7 +102,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		IPhonePlayer = 8,
 		Android = 11
 	}
 
@@ -161,7 +160,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// The registered asset, else a blank placeholder named after the path.
+		// A blank placeholder named after the path.
 		public static Object Load(string path) { return AssetBundle.Placeholder(path, typeof(Object)); }
 	}
 

@@ -26,17 +26,9 @@ var server = new GameServer(Environment.GetEnvironmentVariable("GAME_SERVER_DATA
 app.MapGet("/resource/{**path}", () => Results.Bytes(GameServer.BlankPng, "image/png"));
 app.MapPost("/{**path}", async (HttpContext ctx, string path) => {
 	var f = new Form { Base = ctx.Request.Scheme + "://" + ctx.Request.Host };
-	foreach (var q in ctx.Request.Query)
-		f.V[q.Key] = q.Value.ToString();
-	if (ctx.Request.HasFormContentType) {
+	if (ctx.Request.HasFormContentType)
 		foreach (var p in await ctx.Request.ReadFormAsync())
 			f.V[p.Key] = p.Value.ToString();
-	} else if (ctx.Request.ContentType != null && ctx.Request.ContentType.Contains("json")) {
-		var body = await JsonNode.ParseAsync(ctx.Request.Body);
-		if (body is JsonObject o)
-			foreach (var p in o)
-				f.V[p.Key] = p.Value is JsonValue v && v.TryGetValue(out string s) ? s : p.Value?.ToJsonString();
-	}
 	var seg = (path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
 	var (status, envelope) = seg.Length < 2 ? (404, GameServer.Envelope(404, new JsonObject(), "no controller/action"))
 		: server.Handle(seg[^2], seg[^1], f);
@@ -141,20 +133,20 @@ class GameServer
 	public (int, JsonObject) Handle(string controller, string action, Form f)
 	{
 		string name = controller + "/" + action;
-		string key = handlers.Keys.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
+		handlers.TryGetValue(name, out var handler);
 		int code = 200;
 		string error = null;
 		JsonNode result = new JsonObject();
 		lock (gate) {
 			try {
-				if (key == null)
+				if (handler == null)
 					throw new ApiError(404, "unknown action " + name);
-				if (fail.Any(x => string.Equals(x, key, StringComparison.OrdinalIgnoreCase)))
+				if (fail.Contains(name, StringComparer.OrdinalIgnoreCase))
 					throw new ApiError(503, "failure set by GAME_SERVER_FAIL");
 				JsonObject u = null;
-				if (key != "Index/regist" && !users.TryGetValue(f.Str("uniqueID") ?? "", out u))
+				if (!name.Equals("Index/regist", StringComparison.OrdinalIgnoreCase) && !users.TryGetValue(f.Str("uniqueID") ?? "", out u))
 					throw new ApiError(404, "unknown user " + f.Str("uniqueID"));
-				result = handlers[key](u, f);
+				result = handler(u, f);
 			} catch (ApiError e) {
 				code = e.Code;
 				error = e.Message;
@@ -162,7 +154,7 @@ class GameServer
 			}
 		}
 		Console.WriteLine("[GameServer] " + name + " " + (f.Str("uniqueID") ?? "-") + " -> " + code + (error != null ? " " + error : ""));
-		return (key == null ? 404 : 200, Envelope(code, result, error));
+		return (handler == null ? 404 : 200, Envelope(code, result, error));
 	}
 
 	// ---- small helpers over the JSON state ----
@@ -385,7 +377,6 @@ class GameServer
 		if (!users.TryGetValue(id, out var u)) {
 			u = template.DeepClone().AsObject();
 			u["UserData"]["user_id"] = nextUserId++;
-			u["os_type"] = f.Str("os_type");
 			int left = I(u["UserData"]["np_left_time"]);
 			u["np_due"] = I(u["UserData"]["nade_point"]) < I(master["nade_point_max"]) ? Now() + left : 0L;
 			users[id] = u;
@@ -551,7 +542,6 @@ class GameServer
 	JsonNode NadeVoice(JsonObject u, Form f)
 	{
 		var c = HouseCatAt(u, f);
-		c["last_voice_id"] = f.Int("voiceID");
 		return new JsonObject { ["voice_id"] = f.Int("voiceID"), ["chara_id"] = I(MasterRow("cats", "cat_id", I(c["cat_id"]))["cat_chara_id"]) };
 	}
 
@@ -637,7 +627,6 @@ class GameServer
 		if (I(u["selfCameraGachaNum"]) <= 0)
 			throw new ApiError(400, "no self-camera draw left today");
 		var candidates = SelfCameraCandidates(f.Int("cameraColor"), f.Int("rank"));
-		f.Int("colorImpossible");
 		var m = candidates[Random.Shared.Next(candidates.Count)];
 		Add(u, "selfCameraGachaNum", -1);
 		AddCat(u, m, true);

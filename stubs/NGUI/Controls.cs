@@ -116,30 +116,20 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	/// <summary>Order the children by name.</summary>
-	public bool sorted = false;
-	/// <summary>Leave inactive children out of the layout.</summary>
-	public bool hideInactive = true;
 
 	protected virtual void Start ()
 	{
 		Reposition();
 	}
 
-	/// <summary>Puts the children on the grid: right along a line, down to the next line (local positions, z kept).</summary>
+	/// <summary>Puts the active children on the grid: right along a line, down to the next line (local positions, z kept).</summary>
 	public void Reposition ()
 	{
-		List<Transform> list = new List<Transform>();
-		foreach (Transform child in transform)
-		{
-			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
-		}
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-
 		int x = 0;
 		int y = 0;
-		foreach (Transform t in list)
+		foreach (Transform t in transform)
 		{
+			if (!t.gameObject.activeSelf) continue;
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal ?
 				new Vector3(cellWidth * x, -cellHeight * y, z) :

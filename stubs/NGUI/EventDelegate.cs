@@ -1,7 +1,6 @@
 // Stand-in for NGUI: EventDelegate (a callback, or a target's method called by name) and NGUITools.AdjustDepth.
+using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 
 [System.Serializable]
@@ -24,10 +23,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-
-	public string methodName { get { return mMethodName; } }
-
 	public bool Execute ()
 	{
 		if (mCachedCallback != null)
@@ -37,20 +32,9 @@ public class EventDelegate
 		}
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 
-		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo method = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (method == null) continue;
-			try
-			{
-				method.Invoke(mTarget, null);
-			}
-			catch (TargetInvocationException e)
-			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-			}
-			return true;
-		}
+		// Found and called as the engine calls messages (an exception in it is logged).
+		IEnumerator ignored;
+		if (EngineHost.Call(mTarget, mMethodName, new object[0], out ignored)) return true;
 		Debug.LogError("EventDelegate: " + mTarget.GetType().Name + "." + mMethodName + "() not found");
 		return false;
 	}

@@ -4,22 +4,13 @@ using UnityEngine;
 
 namespace NoahUnity
 {
-	// The callbacks the native SDK sends to the handler object, each with a JSON argument.
+	// The callbacks this stand-in sends to the handler object, each with a JSON argument.
 	public interface NoahHandlerInterface {
-		void On15minutes();
 		void OnCommit(string arg);
 		void OnConnect(string arg);
-		void OnDelete(string arg);
-		void OnGetPoint(string arg);
 		void OnGUID(string arg);
-		void OnPurchased(string arg);
-		void OnUsedPoint(string arg);
 		void OnBannerView(string arg);
-		void NoahBannerWallViewControllerDidFnish(string arg);
-		void OnReview(string arg);
-		void OnRewardView(string arg);
 		void OnOffer(string arg);
-		void OnShop(string arg);
 		void NoahOfferViewControllerDidDisappear(string arg);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the UniWebView plug-in (1.x/2.x event API): loads nothing, reports the URL and each show/hide, raises OnLoadComplete, and closes on a close message or when the native side reports the view done.
+// Stand-in for the UniWebView plug-in (1.x/2.x event API): loads nothing, reports the URL and each show/hide, raises OnLoadComplete, and closes when the native side reports the view done.
 using System;
 using UnityEngine;
 
@@ -12,10 +12,9 @@ public class UniWebViewEdgeInsets {
 	public override string ToString() { return "(" + top + "," + left + "," + bottom + "," + right + ")"; }
 }
 
+// No page sends messages here, so none is ever made.
 public struct UniWebViewMessage {
 	public string rawMessage { get; private set; }
-
-	public UniWebViewMessage(string rawMessage) : this() { this.rawMessage = rawMessage; }
 }
 
 public class UniWebView : MonoBehaviour {
@@ -41,13 +40,8 @@ public class UniWebView : MonoBehaviour {
 	public void Hide() { EngineHost.Report("webview", "hide " + url); }
 	public void Stop() { EngineHost.Report("webview", "stop " + url); }
 
-	// Entry points the native side calls by message: a page message "uniwebview://..." and the
-	// user's close (back button; host and tests send it with SendMessage("WebViewDone")).
-	void ReceivedMessage(string rawMessage) {
-		if (OnReceivedMessage != null) OnReceivedMessage(this, new UniWebViewMessage(rawMessage));
-		if (rawMessage == "uniwebview://close") WebViewDone();
-	}
-
+	// The entry point the native side calls by message when the user closes the view
+	// (back button; host and tests send it with SendMessage("WebViewDone")).
 	void WebViewDone() {
 		if (OnWebViewShouldClose == null || OnWebViewShouldClose(this)) {
 			EngineHost.Report("webview", "close " + url);

@@ -6,7 +6,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -43,23 +43,7 @@ namespace UnityEngine
 		public void Apply() { }
 
 		// Reads a PNG or JPG; the texture takes the image's size. False (texture unchanged) if it is no image.
-		public bool LoadImage(byte[] data)
-		{
-			ImageResult image;
-			try
-			{
-				image = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
-			}
-			catch (Exception)
-			{
-				return false;
-			}
-			if (image == null) return false;
-			_width = image.Width;
-			_height = image.Height;
-			_pixels = FromTopDown(image.Data, _width, _height);
-			return true;
-		}
+		public bool LoadImage(byte[] data) { return Decode(data, ref _width, ref _height, ref _pixels); }
 
 		public byte[] EncodeToPNG()
 		{
@@ -94,18 +78,31 @@ namespace UnityEngine
 			return data;
 		}
 
-		internal static Color32[] FromTopDown(byte[] data, int width, int height)
+		// A PNG or JPG as bottom-up pixels and its size; false (nothing changed) if it is no image.
+		internal static bool Decode(byte[] data, ref int width, ref int height, ref Color32[] pixels)
 		{
-			Color32[] pixels = new Color32[width * height];
+			ImageResult image;
+			try
+			{
+				image = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+			if (image == null) return false;
+			width = image.Width;
+			height = image.Height;
+			pixels = new Color32[width * height];
 			for (int y = 0; y < height; y++)
 			{
 				for (int x = 0; x < width; x++)
 				{
 					int i = (y * width + x) * 4;
-					pixels[(height - 1 - y) * width + x] = new Color32(data[i], data[i + 1], data[i + 2], data[i + 3]);
+					pixels[(height - 1 - y) * width + x] = new Color32(image.Data[i], image.Data[i + 1], image.Data[i + 2], image.Data[i + 3]);
 				}
 			}
-			return pixels;
+			return true;
 		}
 	}
 
@@ -224,10 +221,7 @@ namespace UnityEngine
 		{
 			string path = FramePath;
 			if (string.IsNullOrEmpty(path) || !File.Exists(path)) return;
-			ImageResult image = ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlueAlpha);
-			_width = image.Width;
-			_height = image.Height;
-			_frame = Texture2D.FromTopDown(image.Data, _width, _height);
+			Texture2D.Decode(File.ReadAllBytes(path), ref _width, ref _height, ref _frame);
 		}
 
 		public void Play() { isPlaying = true; ReadFrame(); }

@@ -267,17 +267,10 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 	}
 
-	// System.Random underneath; a fixed first seed keeps runs repeatable, and seed restarts the sequence.
+	// System.Random underneath; a fixed seed keeps runs repeatable.
 	public static class Random
 	{
-		static int _seed = 1;
-		static System.Random _rng = new System.Random(1);
-
-		public static int seed
-		{
-			get { return _seed; }
-			set { _seed = value; _rng = new System.Random(value); }
-		}
+		static readonly System.Random _rng = new System.Random(1);
 
 		public static float Range(float min, float max) { return min + (float)_rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : _rng.Next(min, max); }

@@ -13,15 +13,7 @@ namespace UnityEngine
 	{
 		static Dictionary<string, object> _values;
 
-		static string FilePath
-		{
-			get
-			{
-				string dir = System.Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-				if (string.IsNullOrEmpty(dir)) dir = "gamedata";
-				return Path.Combine(Path.GetFullPath(dir), "prefs.json");
-			}
-		}
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.json"); } }
 
 		// EngineHost.Reset calls this so the next access reads the file again.
 		internal static void Reload() { _values = null; }
@@ -68,11 +60,9 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			string path = FilePath;
 			try
 			{
-				Directory.CreateDirectory(Path.GetDirectoryName(path));
-				File.WriteAllText(path, JsonSerializer.Serialize(Values));
+				File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 			}
 			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 			{
@@ -163,7 +153,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Failed, Finished }
 
 	public class ShowOptions
 	{
