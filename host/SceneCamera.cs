@@ -51,15 +51,14 @@ static partial class Scenes
 		for (int i = 1; i <= 5; i++) result.stars.stars.Add(Sprite(result.stars.gameObject, "star" + i).gameObject);
 
 		main.userCatNameInputWindowPrefab = CamNameInputPrefab();
-		main.liliyaAnnounceDialogPrefab = CamLiliyaPrefab();
+		main.liliyaAnnounceDialogPrefab = LiliyaPrefab();
 		GameObject list = EngineHost.Prefab("cameraGachaListDialog");
 		CameraGachaListDialog dialog = list.AddComponent<CameraGachaListDialog>();
 		ScrollList(Child(list, "scrollItemView"));
 		dialog.scrollItemPrefab = EngineHost.Prefab("cameraGachaListDialogItem");
 		Sprite(dialog.scrollItemPrefab, "icon");
 		Label(dialog.scrollItemPrefab, "nameLabel");
-		SimpleButton listClose = Button<SimpleButton>(list, "buttonClose");
-		OnClick(listClose, listClose.gameObject.AddComponent<PrefabDestroyer>().DestroyParent);
+		CloseButton(list, "buttonClose");
 		main.cameraGachaListPrefab = list;
 	}
 
@@ -77,18 +76,11 @@ static partial class Scenes
 		GameObject window = EngineHost.Prefab("userCatNameInputWindow");
 		UserCatNameInputWindow w = window.AddComponent<UserCatNameInputWindow>();
 		w.userCatName = Add<UIInput>(window, "userCatName");
-		w.dialogPopupPrefab = CamLiliyaPrefab();
+		w.dialogPopupPrefab = LiliyaPrefab();
 		w.confirmPopupPrefab = confirm;
 		OnClick(Button<SimpleButton>(window, "buttonDecide"), w.ToWindowCheckInputUserCatName);
 		OnClick(Button<SimpleButton>(window, "buttonClose"), w.ClosePopup);
 		return window;
-	}
-
-	static GameObject CamLiliyaPrefab()
-	{
-		GameObject d = Dialog<LiliyaAnnounceDialog>("liliyaAnnounceDialog");
-		foreach (LiliyaAnnounceDialog.LiliyaPose pose in System.Enum.GetValues(typeof(LiliyaAnnounceDialog.LiliyaPose))) Sprite(d, "liliya" + pose);
-		return d;
 	}
 
 	// ---- cameraGacha ----
@@ -126,9 +118,7 @@ static partial class Scenes
 		UrlBanner banner = Tappable<UrlBanner>("urlBanner");
 		banner.gameObject.AddComponent<UI2DSprite>();
 		NoticeMain notice = EngineHost.Prefab("notice").AddComponent<NoticeMain>();
-		notice.uniWebViewerWindowPrefab = EngineHost.Prefab("uniWebViewerWindow").AddComponent<UniWebViewerWindow>();
-		notice.uniWebViewerWindowPrefab.uniWebViewerPrefab = EngineHost.Prefab("uniWebViewer").AddComponent<UniWebViewer>();
-		OnClick(Button<SimpleButton>(notice.uniWebViewerWindowPrefab.gameObject, "buttonClose"), notice.uniWebViewerWindowPrefab.Close);
+		notice.uniWebViewerWindowPrefab = WebViewerWindowPrefab();
 		banner.noticePrefab = notice.gameObject;
 		main.bannerPrefab = banner.gameObject;
 		main.bannerManagerPrefab = EngineHost.Prefab("urlBannerManager");
@@ -146,21 +136,9 @@ static partial class Scenes
 		window.AddComponent<UIPanel>();
 		ShopUISwitcher switcher = window.AddComponent<ShopUISwitcher>();
 		foreach (string name in new string[] { "buttonToShop", "exchangeSceneTitle", "buttonToExchange", "webLinkButtons", "shopSceneTitle" }) Child(window, name);
-		ScrollList(Child(window, "ExchangeScrollItemView"));
-		ScrollList(Child(window, "ShopScrollItemView"));
 		Button<SimpleButton>(window, "buttonClose");
-		ShopItemWindow tabs = Add<ShopItemWindow>(window, "itemWindow");
+		ShopItemWindow tabs = ShopSwitcher(switcher, WebViewerWindowPrefab().gameObject);
 		tabs.tabs = new ShopItemWindow.Tab[] { Tab(tabs, "tab1", ShopMain.Mode.Shop, new int[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 1) };
-		switcher.ItemWindow = tabs;
-		switcher.offerButton = Tappable<ButtonOffer>("buttonOffer").gameObject;
-		switcher.scrollItemPrefab = ShopRow<ShopItem>("shopItem");
-		Sprite(switcher.scrollItemPrefab, "priceIcon");
-		switcher.purchasedScrollItemPrefab = ShopRow<ShopPurchasedScrollItem>("shopPurchasedScrollItem");
-		ButtonOpenUniWebviewDialog link = Tappable<ButtonOpenUniWebviewDialog>("webLinkButton");
-		link.linkType = ButtonOpenUniWebviewDialog.LinkType.TokuteiSyouhou;
-		link.dialogPrefab = EngineHost.Prefab("uniWebViewerWindow");
-		link.dialogPrefab.AddComponent<UniWebViewerWindow>().uniWebViewerPrefab = EngineHost.Prefab("uniWebViewer").AddComponent<UniWebViewer>();
-		switcher.webLinkButtonPrefab = link.gameObject;
 		return window;
 	}
 
@@ -230,20 +208,14 @@ static partial class Scenes
 		model.colliderList1 = lists[0];
 		model.colliderList2 = lists[1];
 		model.colliderList3 = lists[2];
-		model.heartPrefab = EngineHost.Prefab("heart");
-		LoveUp loveUp = EngineHost.Prefab("loveUp").AddComponent<LoveUp>();
-		loveUp.labelPrefab = EngineHost.Prefab("loveUpLabel");
-		Label(loveUp.labelPrefab, "Label");
-		model.loveUpText = loveUp.gameObject;
+		model.heartPrefab = HeartPrefab();
+		model.loveUpText = LoveUpPrefab();
 		TextWindow text = EngineHost.Prefab("textWindow").AddComponent<TextWindow>();
 		text.label = Label(text.gameObject, "label");
 		model.textWindow = text.gameObject;
 		model.lvUpEffect = EngineHost.Prefab("lvUpEffect");
 		model.voiceReleaseEffect = EngineHost.Prefab("voiceReleaseEffect");
-		NadePoint nade = EngineHost.Prefab("nadePoint").AddComponent<NadePoint>();
-		nade.nadeHeart = new GameObject[] { Child(nade.gameObject, "heart1"), Child(nade.gameObject, "heart2"), Child(nade.gameObject, "heart3") };
-		nade.timeLabel = Label(nade.gameObject, "timeLabel");
-		model.nadePointPrefab = nade.gameObject;
+		model.nadePointPrefab = NadePointPrefab().gameObject;
 		LoveStatus love = EngineHost.Prefab("loveStatus").AddComponent<LoveStatus>();
 		love.lvLabel = Label(love.gameObject, "lvLabel");
 		love.gauge = Child(love.gameObject, "gauge").transform;

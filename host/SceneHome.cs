@@ -49,10 +49,7 @@ static partial class Scenes
 	{
 		ScrollListView list = Add<ScrollListView>(parent, name);
 		list.transform.position = new Vector3(x, y, 0f);
-		GameObject view = Child(list.gameObject, "scrollView");
-		view.AddComponent<UIScrollView>();
-		view.AddComponent<UIPanel>();
-		UIGrid grid = Add<UIGrid>(view, "grid");
+		UIGrid grid = ScrollView(list.gameObject);
 		grid.arrangement = UIGrid.Arrangement.Vertical;
 		grid.cellHeight = step;
 		return list;
@@ -75,10 +72,8 @@ static partial class Scenes
 
 		// Shared dialogs
 		GameObject confirm = DialogPrefab();
-		GameObject announce = Dialog<LiliyaAnnounceDialog>("liliyaAnnounceDialog");
-		foreach (string pose in new[] { "liliyaSad", "liliyaRight", "liliyaGoro" }) Child(announce, pose);
-		GameObject imagined = Dialog<LiliyaImaginedDialog>("liliyaImaginedDialog");
-		Sprite(imagined, "itemIcon");
+		GameObject announce = LiliyaPrefab();
+		GameObject imagined = ImaginedPrefab();
 		GameObject itemConfirm = ItemConfirmPrefab();
 		GameObject tutorial = TutorialPrefab();
 
@@ -104,14 +99,8 @@ static partial class Scenes
 		pic.AddComponent<SpriteRenderer>();
 		pic.AddComponent<CatHomeAnimation>();
 		catHome.accessoryRoot = Child(pic, "accessoryRoot");
-		catHome.heartPrefab = EngineHost.Prefab("heart");
-		catHome.heartPrefab.AddComponent<SpriteRenderer>();
-		catHome.heartPrefab.AddComponent<NadeEffect>();
-		LoveUp loveUp = EngineHost.Prefab("loveUp").AddComponent<LoveUp>();
-		catHome.loveUpText = loveUp.gameObject;
-		loveUp.labelPrefab = EngineHost.Prefab("loveUpLabel");
-		loveUp.labelPrefab.AddComponent<LoveUplLabel>();
-		Label(loveUp.labelPrefab, "Label");
+		catHome.heartPrefab = HeartPrefab();
+		catHome.loveUpText = LoveUpPrefab();
 		catHome.tutorialPrefab = tutorial;
 		Hit<ButtonUseCan>(cat, "ButtonUseCan", 0f, 0.95f, 0.25f);
 
@@ -153,10 +142,8 @@ static partial class Scenes
 		Button<ButtonInformationClose>(Child(info.gameObject, "frame"), "ButtonInformationClose");
 
 		// Nade points
-		NadePoint nade = EngineHost.Prefab("nadePoint").AddComponent<NadePoint>();
+		NadePoint nade = NadePointPrefab();
 		main.nadePointPrefab = nade.gameObject;
-		nade.nadeHeart = new GameObject[] { Child(nade.gameObject, "heart1"), Child(nade.gameObject, "heart2"), Child(nade.gameObject, "heart3") };
-		nade.timeLabel = Label(nade.gameObject, "timeLabel");
 		nade.itemDialogPrefab = itemConfirm;
 		nade.canShortageDialogPrefab = EngineHost.Prefab("canShortageDialog");
 		CloseButton(nade.canShortageDialogPrefab, "buttonClose");
@@ -259,8 +246,7 @@ static partial class Scenes
 	static GameObject HelpPrefab()
 	{
 		HelpMain help = EngineHost.Prefab("help").AddComponent<HelpMain>();
-		help.uniWebViewerWindowPrefab = EngineHost.Prefab("uniWebViewerWindow").AddComponent<UniWebViewerWindow>();
-		help.uniWebViewerWindowPrefab.uniWebViewerPrefab = EngineHost.Prefab("uniWebViewer").AddComponent<UniWebViewer>();
+		help.uniWebViewerWindowPrefab = WebViewerWindowPrefab();
 		return help.gameObject;
 	}
 }

@@ -4,23 +4,19 @@ using UnityEngine;
 
 static partial class Scenes
 {
-	// A prefab whose root is tappable: its script and a box collider at a screen spot of its own (a list moves it).
-	static T Tappable<T>(string name) where T : Component
-	{
-		GameObject prefab = EngineHost.Prefab(name);
-		int n = spot++ % 300;
-		prefab.transform.position = new Vector3(-2.6f + (n % 14) * 0.4f, 4.8f - (n / 14) * 0.4f, 0f);
-		prefab.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
-		return prefab.AddComponent<T>();
-	}
-
-	// A ScrollListView on go: a UIScrollView (with its UIPanel) holding the UIGrid, laid out in the screen's bottom strip.
-	static ScrollListView ScrollList(GameObject go)
+	// A scroll view under go: "scrollView" (UIPanel, UIScrollView) holding "grid", whose UIGrid is returned.
+	static UIGrid ScrollView(GameObject go)
 	{
 		GameObject view = Child(go, "scrollView");
 		view.AddComponent<UIPanel>();
 		view.AddComponent<UIScrollView>();
-		UIGrid grid = Add<UIGrid>(view, "grid");
+		return Add<UIGrid>(view, "grid");
+	}
+
+	// A ScrollListView on go with its scroll view, the grid laid out in the screen's bottom strip.
+	static ScrollListView ScrollList(GameObject go)
+	{
+		UIGrid grid = ScrollView(go);
 		grid.transform.position = new Vector3(-2.65f, -3.95f, 0f);
 		grid.maxPerLine = 18;
 		grid.cellWidth = 0.3f;
@@ -79,8 +75,7 @@ static partial class Scenes
 		list.scrollItemPrefab = accessory.gameObject;
 
 		FoodScrollItem food = Tappable<FoodScrollItem>("foodScrollItem");
-		food.popUpDialog = Dialog<LiliyaImaginedDialog>("liliyaImaginedDialog");
-		Sprite(food.popUpDialog, "itemIcon");
+		food.popUpDialog = ImaginedPrefab();
 		Label(food.gameObject, "titleLabel");
 		Label(food.gameObject, "itemNameLabel");
 		Label(food.gameObject, "introduceLabel");
@@ -137,8 +132,7 @@ static partial class Scenes
 		AlbumPopupMenu menu = menuPrefab.AddComponent<AlbumPopupMenu>();
 		menu.photoDialogPrefab = main.photoDialogPrefab;
 		menu.photoPreviewDialogPrefab = main.photoDialogPrefab;
-		menu.errorDialogPrefab = Dialog<LiliyaAnnounceDialog>("liliyaAnnounceDialog");
-		foreach (string pose in new string[] { "liliyaSad", "liliyaRight", "liliyaGoro" }) Child(menu.errorDialogPrefab, pose);
+		menu.errorDialogPrefab = LiliyaPrefab();
 		GameObject window = Child(menuPrefab, "window");
 		Button<SimpleButton>(window, "buttonPreview");
 		Button<SimpleButton>(window, "buttonShare");

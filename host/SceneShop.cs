@@ -30,36 +30,39 @@ static partial class Scenes
 		}
 		Label(root, "exchangeSceneTitle");
 		Label(root, "shopSceneTitle");
-		ScrollList(Child(root, "ExchangeScrollItemView"));
-		ScrollList(Child(root, "ShopScrollItemView"));
 
-		GameObject webViewer = EngineHost.Prefab("uniWebViewer");
-		GameObject window = EngineHost.Prefab("uniWebViewerWindow");
-		UniWebViewerWindow windowScript = window.AddComponent<UniWebViewerWindow>();
-		windowScript.uniWebViewerPrefab = webViewer.AddComponent<UniWebViewer>();
-		OnClick(Button<SimpleButton>(window, "buttonClose"), windowScript.Close);
+		GameObject window = WebViewerWindowPrefab().gameObject;
 		ButtonOpenUniWebviewDialog link = Button<ButtonOpenUniWebviewDialog>(Child(root, "webLinkButtons"), "buttonShikinKessai");
 		link.linkType = ButtonOpenUniWebviewDialog.LinkType.ShikinKessai;
 		link.dialogPrefab = window;
-		link = Tappable<ButtonOpenUniWebviewDialog>("webLinkButton");
-		link.linkType = ButtonOpenUniWebviewDialog.LinkType.TokuteiSyouhou;
-		link.dialogPrefab = window;
-		switcher.webLinkButtonPrefab = link.gameObject;
 
 		// Tabs: the exchange's cans and food, accessories and dresses, the rest; the shop's real-money rows.
-		ShopItemWindow tabs = Add<ShopItemWindow>(root, "itemWindow");
+		ShopItemWindow tabs = ShopSwitcher(switcher, window);
 		tabs.tabs = new ShopItemWindow.Tab[] {
 			Tab(tabs, "tab1", ShopMain.Mode.Exchange, new int[] { 3, 4 }, 2),
 			Tab(tabs, "tab2", ShopMain.Mode.Exchange, new int[] { 6, 7 }, 2),
 			Tab(tabs, "tab3", ShopMain.Mode.Exchange, new int[] { 1, 2, 5, 8 }, 2),
 			Tab(tabs, "tab4", ShopMain.Mode.Shop, new int[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 1),
 		};
-		switcher.ItemWindow = tabs;
-		switcher.offerButton = Tappable<ButtonOffer>("buttonOffer").gameObject;
+	}
 
+	// What the shop scene and the camera gacha's instant shop window share: the two row lists, the tab window (returned),
+	// the offer button, the row prefabs and the web link row (opening webWindow).
+	static ShopItemWindow ShopSwitcher(ShopUISwitcher switcher, GameObject webWindow)
+	{
+		GameObject root = switcher.gameObject;
+		ScrollList(Child(root, "ExchangeScrollItemView"));
+		ScrollList(Child(root, "ShopScrollItemView"));
+		switcher.ItemWindow = Add<ShopItemWindow>(root, "itemWindow");
+		switcher.offerButton = Tappable<ButtonOffer>("buttonOffer").gameObject;
 		switcher.scrollItemPrefab = ShopRow<ShopItem>("shopItem");
 		Sprite(switcher.scrollItemPrefab, "priceIcon");
 		switcher.purchasedScrollItemPrefab = ShopRow<ShopPurchasedScrollItem>("shopPurchasedScrollItem");
+		ButtonOpenUniWebviewDialog link = Tappable<ButtonOpenUniWebviewDialog>("webLinkButton");
+		link.linkType = ButtonOpenUniWebviewDialog.LinkType.TokuteiSyouhou;
+		link.dialogPrefab = webWindow;
+		switcher.webLinkButtonPrefab = link.gameObject;
+		return switcher.ItemWindow;
 	}
 
 	static ShopItemWindow.Tab Tab(ShopItemWindow window, string name, ShopMain.Mode mode, int[] itemTypes, int paymentType)

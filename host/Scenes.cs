@@ -40,12 +40,15 @@ static partial class Scenes
 	}
 
 	// A tappable object: its script and a box collider at a place of its own on screen, so that taps don't overlap.
-	static T Button<T>(GameObject parent, string name) where T : Component
+	static T Button<T>(GameObject parent, string name) where T : Component { return OnSpot<T>(Child(parent, name)); }
+
+	// A prefab whose root is tappable the same way (a list moves it).
+	static T Tappable<T>(string name) where T : Component { return OnSpot<T>(EngineHost.Prefab(name)); }
+
+	static T OnSpot<T>(GameObject go) where T : Component
 	{
-		GameObject go = Child(parent, name);
 		int n = spot++ % 300;
-		Vector3 world = new Vector3(-2.6f + (n % 14) * 0.4f, 4.8f - (n / 14) * 0.4f, 0f);
-		go.transform.position = world;
+		go.transform.position = new Vector3(-2.6f + (n % 14) * 0.4f, 4.8f - (n / 14) * 0.4f, 0f);
 		go.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1f);
 		return go.AddComponent<T>();
 	}
@@ -80,6 +83,50 @@ static partial class Scenes
 
 	// The common dialog prefab (DialogPopup), every SceneBase's confirmPopupPrefab.
 	static GameObject DialogPrefab() { return Dialog<DialogPopup>("dialogPopup"); }
+
+	// LiliyaAnnounceDialog: one child per pose ("liliya" + pose), the one asked for shown.
+	static GameObject LiliyaPrefab()
+	{
+		GameObject d = Dialog<LiliyaAnnounceDialog>("liliyaAnnounceDialog");
+		foreach (LiliyaAnnounceDialog.LiliyaPose pose in Enum.GetValues(typeof(LiliyaAnnounceDialog.LiliyaPose))) Child(d, "liliya" + pose);
+		return d;
+	}
+
+	static GameObject ImaginedPrefab()
+	{
+		GameObject d = Dialog<LiliyaImaginedDialog>("liliyaImaginedDialog");
+		Sprite(d, "itemIcon");
+		return d;
+	}
+
+	// A web page window (UniWebViewerWindow with its UniWebViewer prefab) and its close button.
+	static UniWebViewerWindow WebViewerWindowPrefab()
+	{
+		UniWebViewerWindow window = EngineHost.Prefab("uniWebViewerWindow").AddComponent<UniWebViewerWindow>();
+		window.uniWebViewerPrefab = EngineHost.Prefab("uniWebViewer").AddComponent<UniWebViewer>();
+		OnClick(Button<SimpleButton>(window.gameObject, "buttonClose"), window.Close);
+		return window;
+	}
+
+	// The stroking heart, the "なつき+N" text and the nade points, shared by the home cat and the Live2D cat.
+	static GameObject HeartPrefab() { return EngineHost.Prefab("heart").AddComponent<NadeEffect>().gameObject; }
+
+	static GameObject LoveUpPrefab()
+	{
+		LoveUp loveUp = EngineHost.Prefab("loveUp").AddComponent<LoveUp>();
+		loveUp.labelPrefab = EngineHost.Prefab("loveUpLabel");
+		loveUp.labelPrefab.AddComponent<LoveUplLabel>();
+		Label(loveUp.labelPrefab, "Label");
+		return loveUp.gameObject;
+	}
+
+	static NadePoint NadePointPrefab()
+	{
+		NadePoint nade = EngineHost.Prefab("nadePoint").AddComponent<NadePoint>();
+		nade.nadeHeart = new GameObject[] { Child(nade.gameObject, "heart1"), Child(nade.gameObject, "heart2"), Child(nade.gameObject, "heart3") };
+		nade.timeLabel = Label(nade.gameObject, "timeLabel");
+		return nade;
+	}
 
 	// ---- mediaPlayer, title, load ----
 

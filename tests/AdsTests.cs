@@ -5,8 +5,6 @@ using Xunit;
 
 public class AdsTests
 {
-	static readonly string[] Home = { "wait 60", "tap titleMain/buttonStart", "wait 120" };
-
 	static AdsData Ads(int count, int max, params int[] table)
 	{
 		return new AdsData(new Dictionary<string, object> { { "ads_id", 1L }, { "reward_count", (long)count }, { "max_count", (long)max },
@@ -31,8 +29,8 @@ public class AdsTests
 		using (Server server = new Server(edit: data => data["template"]["ads"][0]["max_count"] = 1))
 		{
 			string dir = Server.DataDir();
-			string run = server.Play(dir, Home.Concat(new[] { "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
-				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI" }).ToArray());
+			string run = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
+				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI"]);
 			Assert.Contains("猫缶が貰えるにゃ！", run);
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
@@ -41,7 +39,7 @@ public class AdsTests
 			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
 
-			string next = server.Play(dir, Home.Concat(new[] { "show homeUI", "show homeMain/canNum" }).ToArray());
+			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "show homeMain/canNum"]);
 			Assert.Contains("ads. receive max.", next);
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", next);
 			Assert.Contains("canNum \"3\"", next);

@@ -35,7 +35,7 @@ public class AlbumTests : IClassFixture<SharedServer>
 	{
 		string output = server.Play(ThreePhotos(), [.. Album, "show albumCounts(Clone)", "show albumScrollList(Clone)"]);
 		Assert.Contains("countLabel \"003/100\"", output);
-		Assert.Equal(3, Regex.Matches(ItemTests.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
+		Assert.Equal(3, Regex.Matches(Server.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
 		Assert.Equal(3, Regex.Matches(output, @"load data\[hit!\]").Count);
 	}
 
@@ -54,7 +54,7 @@ public class AlbumTests : IClassFixture<SharedServer>
 	{
 		string output = server.Play(ThreePhotos(), [.. Album, "hold " + Photo + "0 100", "wait 30", "show " + Photo + "0", "tap " + Menu + "/buttonClose", "wait 10",
 			"tap " + Photo + "0", "wait 30", "tap " + Menu + "/window/buttonDelete", "wait 10", "show photoDialog(Clone)", "prefs"]);
-		Assert.StartsWith("albumScrollItem(Clone)\n  cursor\n  favorite\n", ItemTests.Shown(output, Photo + "0"));
+		Assert.StartsWith("albumScrollItem(Clone)\n  cursor\n  favorite\n", Server.Shown(output, Photo + "0"));
 		Assert.Contains("no active object photoDialog(Clone)", output);
 		Assert.Contains("\"TEST_SHOOT_DATA_LIST\":\"0,1,2\"", output);
 		Assert.Contains("\"TEST_SHOOT_DATA000_FAVORITE\":1", output);
@@ -66,8 +66,8 @@ public class AlbumTests : IClassFixture<SharedServer>
 		string output = server.Play(ThreePhotos(), [.. Album, "tap " + Photo + "2", "wait 30", "tap " + Menu + "/window/buttonDelete", "wait 10",
 			"tap photoDialog(Clone)/buttonYes", "wait 10", "show photoDialog(Clone)/message", "show albumCounts(Clone)", "show albumScrollList(Clone)", "prefs"]);
 		Assert.Contains("\"写真を削除したにゃ！\"", output);
-		Assert.Contains("countLabel \"002/100\"", ItemTests.Shown(output, "albumCounts(Clone)"));
-		Assert.Equal(2, Regex.Matches(ItemTests.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
+		Assert.Contains("countLabel \"002/100\"", Server.Shown(output, "albumCounts(Clone)"));
+		Assert.Equal(2, Regex.Matches(Server.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
 		Assert.Contains("\"TEST_SHOOT_DATA_LIST\":\"0,1\"", output);
 		Assert.DoesNotContain("TEST_SHOOT_DATA002", output.Substring(output.LastIndexOf("> prefs")));
 	}

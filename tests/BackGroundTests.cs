@@ -18,11 +18,11 @@ public class BackGroundTests : IClassFixture<SharedServer>
 		string output = server.Play(data, [.. Change, "tap " + Part + "1", "wait 5", "show " + Dialog, "tap " + Dialog + "/buttonYes", "wait 60",
 			"show " + Part + "0", "show " + Part + "1", "show backGroundChangePreview/previewSprite"]);
 		Assert.Contains("HomeBg sprite=homebg_11121", output);
-		Assert.Contains("message \"この背景にするにゃ？\"", Shown(output, Dialog));
+		Assert.Contains("message \"この背景にするにゃ？\"", Server.Shown(output, Dialog));
 		Assert.Contains("DBAccessor send : HomeBg/updateHomeLayout", output);
-		Assert.Contains("putNow (inactive)", Shown(output, Part + "0"));
-		Assert.DoesNotContain("putNow (inactive)", Shown(output, Part + "1"));
-		Assert.Contains("sprite=homebg_21121", Shown(output, "backGroundChangePreview/previewSprite"));
+		Assert.Contains("putNow (inactive)", Server.Shown(output, Part + "0"));
+		Assert.DoesNotContain("putNow (inactive)", Server.Shown(output, Part + "1"));
+		Assert.Contains("sprite=homebg_21121", Server.Shown(output, "backGroundChangePreview/previewSprite"));
 		Assert.Contains("HomeBg sprite=homebg_21121", server.Play(data, [.. Server.ToHome, "show HomeBg"]));
 	}
 
@@ -32,17 +32,17 @@ public class BackGroundTests : IClassFixture<SharedServer>
 	{
 		string[] look = [.. Change, "show backGroundChangePreview", "show " + Part + "3", "show " + Part + "5", "tap " + Part + "5", "wait 5", "show " + Dialog];
 		string output = server.Play(null, look);
-		Assert.Contains("lock01 (inactive)", Shown(output, "backGroundChangePreview"));
-		Assert.DoesNotContain("lock02 (inactive)", Shown(output, "backGroundChangePreview"));
-		Assert.Contains("impossible (inactive)", Shown(output, Part + "3"));
-		Assert.DoesNotContain("impossible (inactive)", Shown(output, Part + "5"));
+		Assert.Contains("lock01 (inactive)", Server.Shown(output, "backGroundChangePreview"));
+		Assert.DoesNotContain("lock02 (inactive)", Server.Shown(output, "backGroundChangePreview"));
+		Assert.Contains("impossible (inactive)", Server.Shown(output, Part + "3"));
+		Assert.DoesNotContain("impossible (inactive)", Server.Shown(output, Part + "5"));
 		Assert.Contains("no active object " + Dialog, output);
 		using (Server open = new Server(edit: d => d["template"]["UserData"]["room_step"] = 3))
 		{
 			output = open.Play(null, look);
-			Assert.Contains("lock02 (inactive)", Shown(output, "backGroundChangePreview"));
-			Assert.Contains("impossible (inactive)", Shown(output, Part + "5"));
-			Assert.Contains("message \"この背景にするにゃ？\"", Shown(output, Dialog));
+			Assert.Contains("lock02 (inactive)", Server.Shown(output, "backGroundChangePreview"));
+			Assert.Contains("impossible (inactive)", Server.Shown(output, Part + "5"));
+			Assert.Contains("message \"この背景にするにゃ？\"", Server.Shown(output, Dialog));
 		}
 	}
 
@@ -53,6 +53,4 @@ public class BackGroundTests : IClassFixture<SharedServer>
 		Assert.Contains("no active object " + Dialog, output);
 		Assert.DoesNotContain("updateHomeLayout", output);
 	}
-
-	static string Shown(string output, string path) { return ItemTests.Shown(output, path); }
 }

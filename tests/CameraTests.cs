@@ -15,13 +15,13 @@ public class CameraTests : IClassFixture<SharedServer>
 	readonly Server server;
 	public CameraTests(SharedServer shared) { server = shared.Server; }
 
-	internal static readonly string[] Shot = [.. Server.ToHome, "tap homeUI/ButtonCamera", "wait 120", "tap sceneTakePhoto/takePhotoButton", "wait 120"];
+	static readonly string[] Shot = [.. Server.ToHome, "tap homeUI/ButtonCamera", "wait 120", "tap sceneTakePhoto/takePhotoButton", "wait 120"];
 	static readonly string[] Born = [.. Shot, "tap sceneResult/selectConfirm", "wait 360", "show Panel", "tap birth(Clone)/buttonNext", "wait 30"];
 	const string Input = "userCatNameInputWindow(Clone)";
 	const string Confirm = "userCatNameInputConfirmWindow(Clone)";
 
 	// A 64x64 picture: red and white checks, or plain grey.
-	internal static string Picture(bool red)
+	static string Picture(bool red)
 	{
 		byte[] rgb = new byte[64 * 64 * 3];
 		for (int i = 0; i < 64 * 64; i++)
@@ -35,7 +35,7 @@ public class CameraTests : IClassFixture<SharedServer>
 		return file;
 	}
 
-	internal static string PlayWith(Server server, bool red, params string[] commands)
+	static string PlayWith(Server server, bool red, params string[] commands)
 	{
 		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", Picture(red));
 		try { return server.Play(null, commands); }
@@ -45,8 +45,8 @@ public class CameraTests : IClassFixture<SharedServer>
 	[Fact]
 	public void TwoPicturesGiveTwoColoursAndStarCounts()
 	{
-		string red = ItemTests.Shown(PlayWith(server, true, [.. Shot, "show sceneResult"]), "sceneResult");
-		string grey = ItemTests.Shown(PlayWith(server, false, [.. Shot, "show sceneResult"]), "sceneResult");
+		string red = Server.Shown(PlayWith(server, true, [.. Shot, "show sceneResult"]), "sceneResult");
+		string grey = Server.Shown(PlayWith(server, false, [.. Shot, "show sceneResult"]), "sceneResult");
 		Assert.Contains("labelColor \"茶\"", red);
 		Assert.DoesNotContain("(inactive)", red.Substring(red.IndexOf("stars")));
 		Assert.Contains("labelColor \"青・灰\"", grey);
@@ -62,8 +62,8 @@ public class CameraTests : IClassFixture<SharedServer>
 		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName タマ", "tap " + Input + "/buttonDecide", "wait 30",
 			"tap " + Confirm + "/buttonSend", "wait 30", "show catIconDialog(Clone)", "tap catIconDialog(Clone)/buttonOK", "wait 120", "scene", "prefs"]);
 		Assert.Contains("DBAccessor send : CameraGacha/doSelfCameraGasya", output);
-		Assert.Contains("Label \"しずかなのがすきにゃ\"", ItemTests.Shown(output, "Panel"));
-		Assert.Contains("message \"タマ\"", ItemTests.Shown(output, "catIconDialog(Clone)"));
+		Assert.Contains("Label \"しずかなのがすきにゃ\"", Server.Shown(output, "Panel"));
+		Assert.Contains("message \"タマ\"", Server.Shown(output, "catIconDialog(Clone)"));
 		Assert.Contains("scene camera", output);
 		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
 		using (HttpClient http = new HttpClient())
@@ -82,10 +82,10 @@ public class CameraTests : IClassFixture<SharedServer>
 		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName", "tap " + Input + "/buttonDecide", "wait 30",
 			"show " + Confirm, "tap " + Confirm + "/buttonBack", "wait 30",
 			"type " + Input + "/userCatName あいうえおかきくけこさし", "tap " + Input + "/buttonDecide", "wait 30", "show liliyaAnnounceDialog(Clone)"]);
-		Assert.Contains("userCatName \"ハイ\"", ItemTests.Shown(output, Confirm));
+		Assert.Contains("userCatName \"ハイ\"", Server.Shown(output, Confirm));
 		Assert.DoesNotContain("Index/validate", output.Substring(0, output.IndexOf("> show " + Confirm)));
 		Assert.Contains("DBAccessor send : Index/validate", output);
-		Assert.Contains("message \"なまえが長すぎるにゃ！\\n10文字までにゃ\"", ItemTests.Shown(output, "liliyaAnnounceDialog(Clone)"));
+		Assert.Contains("message \"なまえが長すぎるにゃ！\\n10文字までにゃ\"", Server.Shown(output, "liliyaAnnounceDialog(Clone)"));
 		Assert.DoesNotContain("sendUserCatName", output);
 	}
 
@@ -96,7 +96,7 @@ public class CameraTests : IClassFixture<SharedServer>
 		using (Server full = new Server(edit: data => data["template"]["UserData"]["house_cat_max"] = 3))
 		{
 			string output = PlayWith(full, false, [.. Shot, "show liliyaAnnounceDialog(Clone)", "tap liliyaAnnounceDialog(Clone)/buttonYes", "wait 120", "scene"]);
-			Assert.Contains("家猫枠が空いてないにゃ！", ItemTests.Shown(output, "liliyaAnnounceDialog(Clone)"));
+			Assert.Contains("家猫枠が空いてないにゃ！", Server.Shown(output, "liliyaAnnounceDialog(Clone)"));
 			Assert.Contains("scene houseCat", output);
 		}
 	}

@@ -11,8 +11,6 @@ public class CareTests : IClassFixture<SharedServer>
 
 	public CareTests(SharedServer shared) { server = shared.Server; }
 
-	static string[] With(params string[] more) { return Server.ToHome.Concat(more).ToArray(); }
-
 	static int Count(string text, string pattern) { return Regex.Matches(text, pattern).Count; }
 
 	// What each command of the given kind printed, in order.
@@ -21,7 +19,7 @@ public class CareTests : IClassFixture<SharedServer>
 	[Fact]
 	public void StrokingACatPlaysVoicesHeartsAndReports()
 	{
-		string output = server.Play(null, With("swipe " + Cat + " 300", "show heart(Clone)"));
+		string output = server.Play(null, [.. Server.ToHome, "swipe " + Cat + " 300", "show heart(Clone)"]);
 		Assert.Equal(3, Count(output, @"\[sound\] play 001_0\d\d vol"));
 		Assert.Equal(3, Count(output, "DBAccessor send : Home/nadeVoice"));
 		Assert.Equal(3, Count(output, @"voiceID:\d+ charaID:1\n"));
@@ -33,8 +31,8 @@ public class CareTests : IClassFixture<SharedServer>
 	[Fact]
 	public void VoicesComePast10And120And240StrokingFramesAndResetAfter300IdleFrames()
 	{
-		string output = server.Play(null, With("swipe " + Cat + " 10", "swipe " + Cat + " 1", "swipe " + Cat + " 109", "swipe " + Cat + " 1",
-			"swipe " + Cat + " 119", "swipe " + Cat + " 1", "wait 200", "swipe " + Cat + " 11", "wait 320", "swipe " + Cat + " 11"));
+		string output = server.Play(null, [.. Server.ToHome, "swipe " + Cat + " 10", "swipe " + Cat + " 1", "swipe " + Cat + " 109", "swipe " + Cat + " 1",
+			"swipe " + Cat + " 119", "swipe " + Cat + " 1", "wait 200", "swipe " + Cat + " 11", "wait 320", "swipe " + Cat + " 11"]);
 		Assert.Equal(new[] { 0, 1, 0, 1, 0, 1, 0, 1 }, Steps(output, "swipe").Select(s => Count(s, @"play 001_0\d\d vol")).ToArray());
 	}
 
@@ -47,7 +45,7 @@ public class CareTests : IClassFixture<SharedServer>
 			data["template"]["cats"][0]["anime_type"] = 10;
 		}))
 		{
-			string[] steps = Steps(stacked.Play(null, With("swipe " + Cat + " 11", "swipe " + Cat + " 110")), "swipe");
+			string[] steps = Steps(stacked.Play(null, [.. Server.ToHome, "swipe " + Cat + " 11", "swipe " + Cat + " 110"]), "swipe");
 			Assert.Matches(@"play 001_10[89] vol", steps[0]);
 			Assert.Matches(@"play 004_0\d\d vol", steps[0]);
 			Assert.Matches(@"play 003_0\d\d vol", steps[0]);
@@ -60,9 +58,9 @@ public class CareTests : IClassFixture<SharedServer>
 	[Fact]
 	public void CansHealFromTheCatAndTheNadePoints()
 	{
-		string output = server.Play(null, With("tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 5",
+		string output = server.Play(null, [.. Server.ToHome, "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 5",
 			"show loveUpLabel(Clone)", "show homeMain/canNum", "tap nadePoint(Clone)/buttonHeal", "show itemConfirmDialog(Clone)/count",
-			"tap itemConfirmDialog(Clone)/buttonYes", "show nadePoint(Clone)"));
+			"tap itemConfirmDialog(Clone)/buttonYes", "show nadePoint(Clone)"]);
 		Assert.Contains("ミケを回復するにゃ？", output);
 		Assert.Equal(2, Count(output, "DBAccessor send : Home/canHeal"));
 		Assert.Contains("Label \"なつき+10\"", output);
@@ -72,8 +70,8 @@ public class CareTests : IClassFixture<SharedServer>
 
 		using (Server none = new Server(edit: data => data["template"]["UserData"]["can"] = 0))
 		{
-			output = none.Play(null, With("tap nadePoint(Clone)/buttonHeal", "show canShortageDialog(Clone)", "tap cat(Clone)/ButtonUseCan",
-				"show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 60", "scene"));
+			output = none.Play(null, [.. Server.ToHome, "tap nadePoint(Clone)/buttonHeal", "show canShortageDialog(Clone)", "tap cat(Clone)/ButtonUseCan",
+				"show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 60", "scene"]);
 			Assert.DoesNotContain("Home/canHeal", output);
 			Assert.Contains("canShortageDialog(Clone)\n", output);
 			Assert.Contains("猫缶がないのにゃあ", output);
@@ -85,8 +83,8 @@ public class CareTests : IClassFixture<SharedServer>
 	public void NadePointsCountDownRecoverAndScheduleTheNotification()
 	{
 		// the template user has 2 points and np_left_time 120: the next point in 180 s
-		string output = server.Play(null, With("show nadePoint(Clone)/timeLabel", "wait 600", "show nadePoint(Clone)/timeLabel", "wait 6600",
-			"tap cat(Clone)/ButtonUseCan", "tap dialogPopup(Clone)/buttonYes", "wait 10900", "show nadePoint(Clone)"));
+		string output = server.Play(null, [.. Server.ToHome, "show nadePoint(Clone)/timeLabel", "wait 600", "show nadePoint(Clone)/timeLabel", "wait 6600",
+			"tap cat(Clone)/ButtonUseCan", "tap dialogPopup(Clone)/buttonYes", "wait 10900", "show nadePoint(Clone)"]);
 		string[] shown = Steps(output, "show");
 		int[] left = shown.Take(2).Select(s => Regex.Match(s, "あと(\\d):(\\d\\d)\"")).Select(m => int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value)).ToArray();
 		Assert.InRange(left[0], 170, 179);

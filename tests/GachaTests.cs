@@ -20,13 +20,13 @@ public class GachaTests : IClassFixture<SharedServer>
 	{
 		string output = server.Play(null, [.. Gacha, "show cameraGachaLabel(Clone)", "tap " + Draw + "ButtonCameraGachaOne", "wait 30", "show dialogPopup(Clone)",
 			"tap dialogPopup(Clone)/buttonYes", "wait 30", "scene", .. Name("ポチ"), "scene", "show cameraGachaLabel(Clone)"]);
-		Assert.Contains("fishNum \"12\"", ItemTests.Shown(output, "cameraGachaLabel(Clone)"));
-		Assert.Contains("おさかな5個を使用してにゃんこするかにゃ？", ItemTests.Shown(output, "dialogPopup(Clone)"));
+		Assert.Contains("fishNum \"12\"", Server.Shown(output, "cameraGachaLabel(Clone)"));
+		Assert.Contains("おさかな5個を使用してにゃんこするかにゃ？", Server.Shown(output, "dialogPopup(Clone)"));
 		Assert.Contains("scene birth", output);
 		Assert.Contains("DBAccessor send : CameraLot/sendUserCatName", output);
-		Assert.Contains("message \"ポチ\"", ItemTests.Shown(output, "catIconDialog(Clone)"));
+		Assert.Contains("message \"ポチ\"", Server.Shown(output, "catIconDialog(Clone)"));
 		Assert.Contains("scene cameraGacha", output.Substring(output.IndexOf("catIconDialog(Clone)/buttonOK")));
-		Assert.Contains("fishNum \"7\"", ItemTests.Shown(output, "cameraGachaLabel(Clone)", "catIconDialog(Clone)/buttonOK"));
+		Assert.Contains("fishNum \"7\"", Server.Shown(output, "cameraGachaLabel(Clone)", "catIconDialog(Clone)/buttonOK"));
 	}
 
 	// Too few fish: the shop offer; Yes opens the instant shop, whose unpaid purchase ends cancelled; closing it restores the labels.
@@ -39,16 +39,16 @@ public class GachaTests : IClassFixture<SharedServer>
 			string output = poor.Play(null, [.. Gacha, "tap " + Draw + "ButtonCameraGachaOne", "wait 30", "show dialogPopup(Clone)", "tap dialogPopup(Clone)/buttonYes", "wait 120",
 				"show " + Shop + "ShopScrollItemView", "tap " + Shop + "ShopScrollItemView/scrollView/grid#1", "wait 60", "show dialogPopup(Clone)", "tap dialogPopup(Clone)/buttonOK", "wait 30",
 				"tap " + Shop + "buttonClose", "wait 30", "show Panel", "tap " + Draw + "ButtonCameraGachaSR", "wait 30", "show dialogPopup(Clone)"]);
-			Assert.Contains("おさかなが足りないにゃ！おみせで買うにゃ？", ItemTests.Shown(output, "dialogPopup(Clone)"));
+			Assert.Contains("おさかなが足りないにゃ！おみせで買うにゃ？", Server.Shown(output, "dialogPopup(Clone)"));
 			Assert.DoesNotContain("doRareGasya", output);
-			Assert.Contains("nameLabel \"おさかな10個\"", ItemTests.Shown(output, Shop + "ShopScrollItemView"));
+			Assert.Contains("nameLabel \"おさかな10個\"", Server.Shown(output, Shop + "ShopScrollItemView"));
 			Assert.Contains("-> cancelled", output);
-			Assert.Contains("キャンセルしたにゃ！", ItemTests.Shown(output, "dialogPopup(Clone)", "grid#1"));
-			string panel = ItemTests.Shown(output, "Panel");
+			Assert.Contains("キャンセルしたにゃ！", Server.Shown(output, "dialogPopup(Clone)", "grid#1"));
+			string panel = Server.Shown(output, "Panel");
 			Assert.Contains("nowLoading (inactive)", panel);
 			Assert.Contains("cameraGachaLabel(Clone)\n", panel);
 			Assert.Contains("urlBannerManager(Clone)\n", panel);
-			Assert.Contains("にゃんこがいっぱいにゃ！", ItemTests.Shown(output, "dialogPopup(Clone)", "ButtonCameraGachaSR"));
+			Assert.Contains("にゃんこがいっぱいにゃ！", Server.Shown(output, "dialogPopup(Clone)", "ButtonCameraGachaSR"));
 			Assert.DoesNotContain("doSRTicketGasya", output);
 		}
 	}
@@ -60,9 +60,9 @@ public class GachaTests : IClassFixture<SharedServer>
 		string output = server.Play(null, [.. Gacha, "tap " + Draw + "ButtonCameraGachaSR", "wait 30", "tap dialogPopup(Clone)/buttonYes", "wait 30", .. Name(""),
 			"show cameraGachaLabel(Clone)", "tap " + Draw + "ButtonCameraGachaSR", "wait 30", "show dialogPopup(Clone)"]);
 		Assert.Contains("DBAccessor send : CameraGacha/doSRTicketGasya", output);
-		Assert.Matches("message \"(シロ|キング)\"", ItemTests.Shown(output, "catIconDialog(Clone)"));
-		Assert.Contains("SRTicketNum \"0\"", ItemTests.Shown(output, "cameraGachaLabel(Clone)"));
-		Assert.Contains("SRチケットをもってないにゃ！", ItemTests.Shown(output, "dialogPopup(Clone)", "cameraGachaLabel(Clone)"));
+		Assert.Matches("message \"(シロ|キング)\"", Server.Shown(output, "catIconDialog(Clone)"));
+		Assert.Contains("SRTicketNum \"0\"", Server.Shown(output, "cameraGachaLabel(Clone)"));
+		Assert.Contains("SRチケットをもってないにゃ！", Server.Shown(output, "dialogPopup(Clone)", "cameraGachaLabel(Clone)"));
 		Assert.Single(output.Split("doSRTicketGasya").Skip(1));
 	}
 
@@ -73,10 +73,10 @@ public class GachaTests : IClassFixture<SharedServer>
 		const string List = "cameraGachaList(Clone)";
 		string output = server.Play(null, [.. Gacha, "tap " + Draw + "ButtonCameraGachaList_SR", "wait 60", "show " + List, "tap " + List + "/buttonClose", "wait 30",
 			"tap " + Draw + "ButtonCameraGachaList_Rare", "wait 60", "show " + List]);
-		string[] sr = ItemTests.Shown(output, List).Split("cameraGachaListItem(Clone)\n").Skip(1).ToArray();
+		string[] sr = Server.Shown(output, List).Split("cameraGachaListItem(Clone)\n").Skip(1).ToArray();
 		Assert.Equal(new[] { "シロ", "キング" }, sr.Select(r => r.Split('"')[1]));
 		Assert.All(sr, r => Assert.Contains("SR\n", r));
-		string rare = ItemTests.Shown(output, List, "List_Rare");
+		string rare = Server.Shown(output, List, "List_Rare");
 		Assert.Equal(8, rare.Split("cameraGachaListItem(Clone)\n").Length - 1);
 		Assert.Contains("name \"ミケ\"\n        catPic sprite=reward_09_001_s\n        N\n", rare);
 	}
@@ -86,7 +86,7 @@ public class GachaTests : IClassFixture<SharedServer>
 	{
 		const string Banners = "Panel/urlBannerManager(Clone)";
 		string output = server.Play(null, [.. Gacha, "show " + Banners, "wait 300", "show " + Banners]);
-		string before = ItemTests.Shown(output, Banners), after = ItemTests.Shown(output, Banners, "wait 300");
+		string before = Server.Shown(output, Banners), after = Server.Shown(output, Banners, "wait 300");
 		Assert.Equal(new[] { false, true }, before.Split('\n').Skip(1).Select(l => l.EndsWith("(hidden)")));
 		Assert.Equal(new[] { true, false }, after.Split('\n').Skip(1).Select(l => l.EndsWith("(hidden)")));
 	}

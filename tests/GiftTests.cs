@@ -6,7 +6,7 @@ public class GiftTests
 {
 	const string Panel = "giftPanel(Clone)";
 	const string Grid = Panel + "/giftList/scrollView/grid";
-	static readonly string[] OpenBox = { "wait 60", "tap titleMain/buttonStart", "wait 120", "tap homeUI/ButtonPresent", "wait 10" };
+	static readonly string[] OpenBox = [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 10"];
 
 	// The template user's gifts kept by index (0 and 1: 100 and 50 bells, 2: 5 gold bells, 5: a cat); catMax > 0 limits the cat box.
 	static Server Gifts(int catMax, params int[] keep)

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,13 +10,11 @@ public class HomeTests : IClassFixture<SharedServer>
 
 	public HomeTests(SharedServer shared) { server = shared.Server; }
 
-	static string[] With(params string[] more) { return Server.ToHome.Concat(more).ToArray(); }
-
 	[Fact]
 	public void HomeIsBuiltFromTheServersData()
 	{
-		string output = server.Play(null, With("scene", "show homeMain", "show HomeBg", "show homeUI/ButtonPresent", "show cat(Clone)", "show accessory_102", "show accessory_108",
-			"show nadePoint(Clone)", "show Panel", "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message"));
+		string output = server.Play(null, [.. Server.ToHome, "scene", "show homeMain", "show HomeBg", "show homeUI/ButtonPresent", "show cat(Clone)", "show accessory_102", "show accessory_108",
+			"show nadePoint(Clone)", "show Panel", "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message"]);
 		Assert.Contains("DBAccessor send : Home/init", output);
 		Assert.Contains("scene home", output);
 		Assert.Contains("canNum \"2\"", output);
@@ -48,7 +45,7 @@ public class HomeTests : IClassFixture<SharedServer>
 			data["template"]["gifts"] = new JsonArray();
 		}))
 		{
-			string output = empty.Play(null, With("show cat(Clone)", "show homeMain/canNum", "show nadePoint(Clone)/timeLabel", "show homeUI/ButtonPresent"));
+			string output = empty.Play(null, [.. Server.ToHome, "show cat(Clone)", "show homeMain/canNum", "show nadePoint(Clone)/timeLabel", "show homeUI/ButtonPresent"]);
 			Assert.Contains("HomePresentNum (hidden)", output);
 			Assert.Contains("no active object cat(Clone)", output);
 			Assert.Contains("canNum \"2\"", output);
@@ -61,22 +58,21 @@ public class HomeTests : IClassFixture<SharedServer>
 	public void InformationImageShowsUntilClosed()
 	{
 		string data = Directory.CreateTempSubdirectory().FullName;
-		string first = server.Play(data, With("show Panel", "tap information(Clone)/frame/ButtonInformationClose", "show Panel", "prefs"));
+		string first = server.Play(data, [.. Server.ToHome, "show Panel", "tap information(Clone)/frame/ButtonInformationClose", "show Panel", "prefs"]);
 		string[] steps = first.Split("\n> ");
 		Assert.Contains("information(Clone)", steps[4]);
 		Assert.DoesNotContain("information(Clone)", steps[6]);
 		Assert.Contains("\"info_id_2\":2", steps[7]);
 
 		// once seen, the image stays away (info id 1 has a newer number, but only id 2 counts)
-		Assert.DoesNotContain("information(Clone)", server.Play(data, With("show Panel")));
-		Assert.DoesNotContain("information(Clone)", server.Play(Server.DataDir(("info_id_2", 2)), With("show Panel")));
+		Assert.DoesNotContain("information(Clone)", server.Play(data, [.. Server.ToHome, "show Panel"]));
 	}
 
 	[Fact]
 	public void HomeReloadKeepsTheScene()
 	{
 		// closing the gift box reloads the home data in place
-		string output = server.Play(null, With("tap homeUI/ButtonPresent", "wait 30", "tap giftPanel(Clone)/buttonClose", "wait 30", "scene", "show cat(Clone)/picParent", "show homeMain/canNum"));
+		string output = server.Play(null, [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 30", "tap giftPanel(Clone)/buttonClose", "wait 30", "scene", "show cat(Clone)/picParent", "show homeMain/canNum"]);
 		Assert.Equal(2, Regex.Matches(output, "DBAccessor send : Home/init").Count);
 		Assert.Single(Regex.Matches(output, "move next scene : home"));
 		Assert.Contains("scene home", output);

@@ -15,20 +15,10 @@ public class ItemTests : IClassFixture<SharedServer>
 	const string Row = "accessoryScrollList/scrollView/grid#";
 	const string Bowl = "homeMain/foodPlace2/foodPutItem(Clone)";
 
-	// The tree that `show PATH` printed (the first such show after `from`).
-	internal static string Shown(string output, string path, string from = "")
-	{
-		int i = output.IndexOf("> show " + path + "\n", output.IndexOf(from, StringComparison.Ordinal), StringComparison.Ordinal);
-		Assert.True(i >= 0, "no show " + path + " in:\n" + output);
-		i = output.IndexOf('\n', i) + 1;
-		int end = output.IndexOf("\n> ", i, StringComparison.Ordinal);
-		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
-	}
-
 	[Fact]
 	public void ListShowsFoodsFirstThenTheAccessoriesBySize()
 	{
-		string grid = Shown(server.Play(null, [.. List, "show " + Row.TrimEnd('#')]), Row.TrimEnd('#'));
+		string grid = Server.Shown(server.Play(null, [.. List, "show " + Row.TrimEnd('#')]), Row.TrimEnd('#'));
 		string[] rows = grid.Split("\n  accessoryScrollItem").Skip(1).ToArray();
 		Assert.Equal(new[] { "Food001", "Food002", "Food003", "Accessory001", "Accessory002", "Accessory003", "Accessory004" }, rows.Select(r => r.Split('\n')[0]));
 		Assert.Contains("titleLabel \"ごはん\"", rows[0]);
@@ -45,8 +35,8 @@ public class ItemTests : IClassFixture<SharedServer>
 		using (Server placed = new Server(edit: d => d["template"]["accessories_put"] = JsonNode.Parse("[{\"place_id\":3,\"accessory_id\":103}]")))
 		{
 			string output = placed.Play(null, [.. List, "show " + Row + "3", "show " + Row + "5"]);
-			Assert.Contains("putNow (inactive)", Shown(output, Row + "3"));
-			Assert.DoesNotContain("putNow (inactive)", Shown(output, Row + "5"));
+			Assert.Contains("putNow (inactive)", Server.Shown(output, Row + "3"));
+			Assert.DoesNotContain("putNow (inactive)", Server.Shown(output, Row + "5"));
 		}
 	}
 
@@ -55,11 +45,11 @@ public class ItemTests : IClassFixture<SharedServer>
 	{
 		string data = Server.DataDir();
 		string output = server.Play(data, [.. List, "tap " + Row + "1", "wait 60", "show homeMain/foodPlace3", "tap homeMain/foodPlace3/foodSpot(Clone)", "wait 60"]);
-		Assert.Contains("foodSpot(Clone)", Shown(output, "homeMain/foodPlace3"));
+		Assert.Contains("foodSpot(Clone)", Server.Shown(output, "homeMain/foodPlace3"));
 		Assert.Contains("DBAccessor send : PutFood/put", output);
 		output = server.Play(data, [.. Home, "show homeMain/foodPlace3", "tap homeUI/ButtonAccessoryList", "wait 60", "show " + Row + "1"]);
-		Assert.Contains("foodPutItem(Clone) sprite=food_002_", Shown(output, "homeMain/foodPlace3"));
-		Assert.Contains("countLabel \"× 2\"", Shown(output, Row + "1"));
+		Assert.Contains("foodPutItem(Clone) sprite=food_002_", Server.Shown(output, "homeMain/foodPlace3"));
+		Assert.Contains("countLabel \"× 2\"", Server.Shown(output, Row + "1"));
 	}
 
 	[Fact]
@@ -68,7 +58,7 @@ public class ItemTests : IClassFixture<SharedServer>
 		string output = server.Play(null, [.. List, "tap " + Row + "2", "wait 5", "show liliyaImaginedDialog(Clone)", "tap liliyaImaginedDialog(Clone)/buttonNo", "wait 5", "scene",
 			"tap accessoryListMain/buttonHome", "wait 60", "tap " + Bowl, "wait 5", "tap refillFoodDialog(Clone)/buttonRight", "tap refillFoodDialog(Clone)/buttonOK", "wait 5",
 			"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 60", "scene"]);
-		Assert.Contains("title \"ごはんがないにゃ\"", Shown(output, "liliyaImaginedDialog(Clone)"));
+		Assert.Contains("title \"ごはんがないにゃ\"", Server.Shown(output, "liliyaImaginedDialog(Clone)"));
 		Assert.Contains("> scene\nscene accessoryList", output);
 		Assert.DoesNotContain("PutFood/put", output);
 		Assert.Contains("> scene\nscene shop", output);
@@ -80,15 +70,15 @@ public class ItemTests : IClassFixture<SharedServer>
 		const string dialog = "refillFoodDialog(Clone)";
 		string output = server.Play(null, [.. Home, "tap " + Bowl, "wait 5", "show " + dialog, "tap " + dialog + "/buttonRight", "tap " + dialog + "/buttonRight",
 			"show " + dialog, "tap " + dialog + "/buttonOK", "wait 60", "show homeMain/foodPlace2"]);
-		string first = Shown(output, dialog);
+		string first = Server.Shown(output, dialog);
 		Assert.Contains("messageLabel \"高級かつおぶしを補充するにゃ？\"", first);
 		Assert.Contains("countLabel \"×3\"", first);
 		Assert.DoesNotContain("gaugeBG (inactive)", first);
-		string eternal = Shown(output, dialog, "> tap " + dialog + "/buttonRight");
+		string eternal = Server.Shown(output, dialog, "> tap " + dialog + "/buttonRight");
 		Assert.Contains("messageLabel \"かつおぶしを補充するにゃ？\"", eternal);
 		Assert.Contains("countBG (inactive)", eternal);
 		Assert.Contains("DBAccessor send : PutFood/put", output);
-		Assert.Contains("sprite=food_001_", Shown(output, "homeMain/foodPlace2"));
+		Assert.Contains("sprite=food_001_", Server.Shown(output, "homeMain/foodPlace2"));
 	}
 
 	[Fact]
@@ -97,8 +87,8 @@ public class ItemTests : IClassFixture<SharedServer>
 		using (Server none = new Server(edit: d => d["template"]["items"][0]["item_num"] = 0))
 		{
 			string output = none.Play(null, [.. List, "show " + Row + "0", "tap " + Row + "0", "wait 60", "tap homeMain/foodPlace3/foodSpot(Clone)", "wait 60", "show homeMain/foodPlace3"]);
-			Assert.Contains("countLabel (inactive)", Shown(output, Row + "0"));
-			Assert.Contains("foodPutItem(Clone) sprite=food_001_", Shown(output, "homeMain/foodPlace3"));
+			Assert.Contains("countLabel (inactive)", Server.Shown(output, Row + "0"));
+			Assert.Contains("foodPutItem(Clone) sprite=food_001_", Server.Shown(output, "homeMain/foodPlace3"));
 		}
 	}
 
@@ -107,10 +97,10 @@ public class ItemTests : IClassFixture<SharedServer>
 	{
 		string output = server.Play(null, [.. List, "show " + Row + "4", "tap " + Row + "4", "wait 60", "tap homeMain/accessoryPlace3/accessorySpot(Clone)", "wait 60",
 			"show homeMain/accessoryPlace3", "tap homeUI/ButtonAccessoryList", "wait 60", "show " + Row + "4"]);
-		Assert.Contains("putNow (inactive)", Shown(output, Row + "4"));
+		Assert.Contains("putNow (inactive)", Server.Shown(output, Row + "4"));
 		Assert.Contains("DBAccessor send : Accessory/putAccessory", output);
-		Assert.Contains("accessory sprite=accessory_102_m", Shown(output, "homeMain/accessoryPlace3"));
-		Assert.DoesNotContain("putNow (inactive)", Shown(output, Row + "4", "putAccessory"));
+		Assert.Contains("accessory sprite=accessory_102_m", Server.Shown(output, "homeMain/accessoryPlace3"));
+		Assert.DoesNotContain("putNow (inactive)", Server.Shown(output, Row + "4", "putAccessory"));
 	}
 
 	[Fact]
@@ -119,11 +109,11 @@ public class ItemTests : IClassFixture<SharedServer>
 		const string dialog = "itemConfirmDialog(Clone)";
 		string output = server.Play(null, [.. List, "tap " + Row + "3", "wait 5", "show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog,
 			"tap " + Row + "3", "wait 5", "tap " + dialog + "/buttonYes", "wait 60", "show " + Row + "3", "tap accessoryListMain/buttonHome", "wait 60", "show homeMain/accessoryPlace1"]);
-		Assert.Contains("\"設置中のアクセサリにゃ\n回収するにゃ？\"", Shown(output, dialog));
+		Assert.Contains("\"設置中のアクセサリにゃ\n回収するにゃ？\"", Server.Shown(output, dialog));
 		Assert.Contains("! ArgumentException: no active object " + dialog, output);
 		Assert.Equal(1, output.Split("DBAccessor send : Accessory/pickAccessory").Length - 1);
-		Assert.Contains("putNow (inactive)", Shown(output, Row + "3"));
-		Assert.Equal("accessoryPlace1", Shown(output, "homeMain/accessoryPlace1"));
+		Assert.Contains("putNow (inactive)", Server.Shown(output, Row + "3"));
+		Assert.Equal("accessoryPlace1", Server.Shown(output, "homeMain/accessoryPlace1"));
 	}
 
 	[Fact]
@@ -136,7 +126,7 @@ public class ItemTests : IClassFixture<SharedServer>
 		string output = server.Play(data, [.. Home, "tap cat(Clone)/picParent", "wait 5", "show " + dialog, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5",
 			"show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog, "tap cat(Clone)/picParent", "wait 5", "tap " + dialog + "/buttonYes", "wait 60", "scene"]);
 		Assert.Equal(2, output.Split("no active object " + dialog + "\n").Length - 1);
-		string shown = Shown(output, dialog, "buttonDress");
+		string shown = Server.Shown(output, dialog, "buttonDress");
 		Assert.Contains("dressNameLabel \"ゆかた\"", shown);
 		Assert.Contains("catNameLabel \"ミケ\"", shown);
 		Assert.Contains("scene dressUp", output);

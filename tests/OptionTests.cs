@@ -3,12 +3,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-public class OptionTests
+public class OptionTests : IClassFixture<SharedServer>
 {
-	static string Play(params string[] commands)
-	{
-		using (Server server = new Server()) return server.Play(null, new[] { "wait 60", "tap titleMain/buttonStart" }.Concat(commands).ToArray());
-	}
+	readonly Server server;
+	public OptionTests(SharedServer shared) { server = shared.Server; }
+
+	string Play(params string[] commands) { return server.Play(null, ["wait 60", "tap titleMain/buttonStart", .. commands]); }
 
 	// The BGM player's clip and volume printed by each "show BGMPlayer", in order.
 	static (string clip, float volume)[] Bgm(string output)

@@ -76,6 +76,16 @@ public sealed class Server : IDisposable
 		}
 	}
 
+	// The tree that `show PATH` printed (the first such show after `from`).
+	public static string Shown(string output, string path, string from = "")
+	{
+		int i = output.IndexOf("> show " + path + "\n", output.IndexOf(from, StringComparison.Ordinal), StringComparison.Ordinal);
+		Xunit.Assert.True(i >= 0, "no show " + path + " in:\n" + output);
+		i = output.IndexOf('\n', i) + 1;
+		int end = output.IndexOf("\n> ", i, StringComparison.Ordinal);
+		return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
+	}
+
 	// A new data folder, its PlayerPrefs set beforehand (ints and strings), as a device that has played before.
 	public static string DataDir(params (string key, object value)[] prefs)
 	{

@@ -20,9 +20,9 @@ public class ShopTests : IClassFixture<SharedServer>
 	public void ExchangeLowersTheShownBalance()
 	{
 		string output = server.Play(null, [.. Exchange, "show shopMain", "tap " + Rows + "#0", "wait 30", "show shopMain/bellLabel"]);
-		Assert.Contains("bellLabel \"1200\"", ItemTests.Shown(output, "shopMain"));
+		Assert.Contains("bellLabel \"1200\"", Server.Shown(output, "shopMain"));
 		Assert.Contains("DBAccessor send : Shop/ExchangeItem", output);
-		Assert.Contains("bellLabel \"1100\"", ItemTests.Shown(output, "shopMain/bellLabel"));
+		Assert.Contains("bellLabel \"1100\"", Server.Shown(output, "shopMain/bellLabel"));
 	}
 
 	// The unpaid store cancels: the cancel dialog, and the payload is gone at the server (deleting it again is refused).
@@ -30,7 +30,7 @@ public class ShopTests : IClassFixture<SharedServer>
 	public async Task PurchaseCancelledDeletesThePayload()
 	{
 		string output = server.Play(null, Buy);
-		Assert.Contains("message \"キャンセルしたにゃ！\"", ItemTests.Shown(output, "dialogPopup(Clone)"));
+		Assert.Contains("message \"キャンセルしたにゃ！\"", Server.Shown(output, "dialogPopup(Clone)"));
 		Assert.DoesNotContain("BuyItemForAndroid", output);
 		string payload = Regex.Match(output, @"\[billing\] purchase shop_item_1 payload (\w+) -> cancelled").Groups[1].Value;
 		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
@@ -60,7 +60,7 @@ public class ShopTests : IClassFixture<SharedServer>
 		Assert.Contains("-> paid", output);
 		Assert.Contains("DBAccessor send : Shop/BuyItemForAndroid", output);
 		Assert.Contains("[billing] consume shop_item_1\n", output);
-		Assert.Contains("goldBellLabel \"22\"", ItemTests.Shown(output, "shopMain"));
+		Assert.Contains("goldBellLabel \"22\"", Server.Shown(output, "shopMain"));
 		Assert.DoesNotContain("キャンセル", output);
 	}
 
@@ -68,7 +68,7 @@ public class ShopTests : IClassFixture<SharedServer>
 	public void TabsFilterTheRowsByItemType()
 	{
 		string output = server.Play(null, [.. Exchange, "show " + Rows, "tap shopUISwitcher/itemWindow/tab2", "wait 10", "show " + Rows]);
-		string first = ItemTests.Shown(output, Rows), second = ItemTests.Shown(output, Rows, "tab2");
+		string first = Server.Shown(output, Rows), second = Server.Shown(output, Rows, "tab2");
 		Assert.Contains("nameLabel \"猫缶\"", first);
 		Assert.DoesNotContain("ShopScrollAccessory", first);
 		Assert.Contains("nameLabel \"まくら\"", second);

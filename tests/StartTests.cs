@@ -1,23 +1,23 @@
 using System.IO;
 using Xunit;
 
-public class StartTests
+public class StartTests : IClassFixture<SharedServer>
 {
+	readonly Server server;
+	public StartTests(SharedServer shared) { server = shared.Server; }
+
 	[Fact]
 	public void FirstStartReachesTheTitleAndRegisters()
 	{
-		using (Server server = new Server())
-		{
-			string data = Directory.CreateTempSubdirectory().FullName;
-			string first = server.Play(data, "wait 60", "scene", "prefs");
-			Assert.Contains("DBAccessor send : Index/regist", first);
-			Assert.Contains("scene title", first);
-			Assert.Contains("\"guid\":", first);
+		string data = Directory.CreateTempSubdirectory().FullName;
+		string first = server.Play(data, "wait 60", "scene", "prefs");
+		Assert.Contains("DBAccessor send : Index/regist", first);
+		Assert.Contains("scene title", first);
+		Assert.Contains("\"guid\":", first);
 
-			string second = server.Play(data, "wait 60", "prefs");
-			Assert.DoesNotContain("Index/regist", second);
-			Assert.Contains(first.Substring(first.IndexOf("\"guid\":"), 42), second);
-		}
+		string second = server.Play(data, "wait 60", "prefs");
+		Assert.DoesNotContain("Index/regist", second);
+		Assert.Contains(first.Substring(first.IndexOf("\"guid\":"), 42), second);
 	}
 
 	[Fact]
@@ -34,12 +34,9 @@ public class StartTests
 	[Fact]
 	public void TwoSceneChangesInARowBothComplete()
 	{
-		using (Server server = new Server())
-		{
-			string output = server.Play(null, "wait 60", "tap titleMain/buttonStart", "wait 120", "scene", "tap homeUI/ButtonAlbum", "wait 120", "scene", "show load");
-			Assert.Contains("scene home", output);
-			Assert.Contains("scene album", output);
-			Assert.Contains("nowLoading (inactive)", output.Substring(output.LastIndexOf("> show load")));
-		}
+		string output = server.Play(null, [.. Server.ToHome, "scene", "tap homeUI/ButtonAlbum", "wait 120", "scene", "show load"]);
+		Assert.Contains("scene home", output);
+		Assert.Contains("scene album", output);
+		Assert.Contains("nowLoading (inactive)", output.Substring(output.LastIndexOf("> show load")));
 	}
 }
