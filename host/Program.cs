@@ -51,6 +51,7 @@ public static class Program
 			case "type": Type(Find(w[1]), w.Length > 2 ? w[2] : ""); break;
 			case "wait": EngineHost.Frames(int.Parse(w[1])); break;
 			case "send": Find(w[1]).SendMessage(w[2]); EngineHost.Frame(); break;
+			case "pause": Away(double.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "show": Show(Find(w[1]).transform, ""); break;
 			case "scene": Console.WriteLine("scene " + Application.loadedLevelName); break;
 			case "prefs": Console.WriteLine(File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json"))); break;
@@ -92,6 +93,15 @@ public static class Program
 		EngineHost.PointerUp();
 		EngineHost.Frame();
 		EngineHost.Frames(2);
+	}
+
+	// The player leaves the game for some seconds of real time, then comes back.
+	static void Away(double seconds)
+	{
+		EngineHost.Pause(true);
+		System.Threading.Thread.Sleep(TimeSpan.FromSeconds(seconds));
+		EngineHost.Pause(false);
+		EngineHost.Frame();
 	}
 
 	// Types into an input field, or sets a slider (0..1) and ends its drag.

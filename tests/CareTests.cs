@@ -94,4 +94,17 @@ public class CareTests : IClassFixture<SharedServer>
 		Assert.Matches(@"\[fellopush\] schedule \d+ at .*: なでポイントが回復したにゃ！", output);
 		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[2]);
 	}
+
+	[Fact]
+	public void TimeAwayIsCreditedOnResume()
+	{
+		// the next point is 15 s away at home; 11 s later the player leaves for 5 s
+		using (Server soon = new Server(edit: data => data["template"]["UserData"]["np_left_time"] = 285))
+		{
+			string output = soon.Play(null, [.. Server.ToHome, "wait 660", "show nadePoint(Clone)/timeLabel", "pause 5", "show nadePoint(Clone)"]);
+			string[] shown = Steps(output, "show");
+			Assert.Matches("timeLabel \"あと0:0\\d\"", shown[0]);
+			Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[1]);
+		}
+	}
 }
