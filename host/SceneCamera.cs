@@ -191,7 +191,8 @@ static partial class Scenes
 		birth.catPrefab = CamLive2DCatPrefab();
 	}
 
-	// The Live2D cat: "Live2DModel" (SimpleModel) with its seven touch colliders per size under hit_1..hit_3.
+	// The Live2D cat (the birth scene's and the dress-up scene's): "Live2DModel" (SimpleModel) with its seven touch
+	// colliders per size under hit_1..hit_3, each part at a place of its own on the model.
 	static GameObject CamLive2DCatPrefab()
 	{
 		GameObject cat = EngineHost.Prefab("live2DCat");
@@ -203,7 +204,15 @@ static partial class Scenes
 			hit.SetActive(false);
 			lists[size - 1] = new Collider[7];
 			string[] parts = { "head", "face", "neck", "breast", "ear1", "ear2", "tail" };
-			for (int i = 0; i < 7; i++) lists[size - 1][i] = Child(hit, parts[i]).AddComponent<BoxCollider>();
+			float[] x = { 0f, 0f, 0f, 0f, -0.5f, 0.5f, 0.8f }, y = { 0.8f, 0.4f, 0f, -0.4f, 1.2f, 1.2f, -0.8f };
+			for (int i = 0; i < 7; i++)
+			{
+				GameObject part = Child(hit, parts[i]);
+				part.transform.localPosition = new Vector3(x[i], y[i], 0f);
+				BoxCollider box = part.AddComponent<BoxCollider>();
+				box.size = new Vector3(0.3f, 0.3f, 1f);
+				lists[size - 1][i] = box;
+			}
 		}
 		model.colliderList1 = lists[0];
 		model.colliderList2 = lists[1];

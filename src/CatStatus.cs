@@ -25,4 +25,25 @@ public class CatStatus
 		this.pos = new Vector3(posX, posY);
 		this.isLeft = isLeft != 0;
 	}
+
+	/// <summary>
+	/// 家猫のデータ(Home/init の UserHouseCatData の1匹)から
+	/// </summary>
+	public static CatStatus houseCat(DBResult data)
+	{
+		return new CatStatus(
+			data.getValue<int>("cat_id"),
+			data.getValue<int>("cat_chara_id"),
+			data.getValue<int>("user_cat_id"),
+			data.getValue<string>("cat_name"),
+			data.getValue<int>("place_id"),
+			data.getValue<int>("accessory_id"),
+			data.getValue<int>("anime_type"),
+			data.getValue<float>("pos_x"),
+			data.getValue<float>("pos_y"),
+			data.getValue<int>("is_left"),
+			data.getValue<int>("dress_id"),
+			data.getValue<int>("TexNum"),
+			data.getValue<int>("SizeType"));
+	}
 }

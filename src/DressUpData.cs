@@ -1,5 +1,7 @@
+using System.Collections;
+
 /// <summary>
-/// きせかえ。着せる猫とコーディネートを持ってきせかえ画面へ移る
+/// きせかえ。猫にコーディネートを着せて、その猫とコーディネートを持ってきせかえ画面へ移る
 /// </summary>
 public class DressUpData : LoadDataBase<DressUpData>
 {
@@ -12,6 +14,13 @@ public class DressUpData : LoadDataBase<DressUpData>
 		this.dressId = dressId;
 
 		NowLoading.setVisible(true);
-		SceneBase.moveScene("dressUp");
+		Hashtable option = new Hashtable() {
+			{ "uniqueID", SceneBase.UUID },
+			{ "catID", catId },
+			{ "dressID", dressId }
+		};
+		SceneBase.dbAccessor.loadStart("init", "DressUp", option, (DBResult res) => {
+			SceneBase.moveScene("dressUp");
+		}, true);
 	}
 }

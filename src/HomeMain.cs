@@ -66,20 +66,7 @@ public class HomeMain : SceneBase
 		foreach (object cat in homeData.houseCatData)
 		{
 			DBResult data = new DBResult((IDictionary<string, object>)cat);
-			CatStatus sts = new CatStatus(
-				data.getValue<int>("cat_id"),
-				data.getValue<int>("cat_chara_id"),
-				data.getValue<int>("user_cat_id"),
-				data.getValue<string>("cat_name"),
-				data.getValue<int>("place_id"),
-				data.getValue<int>("accessory_id"),
-				data.getValue<int>("anime_type"),
-				data.getValue<float>("pos_x"),
-				data.getValue<float>("pos_y"),
-				data.getValue<int>("is_left"),
-				data.getValue<int>("dress_id"),
-				data.getValue<int>("TexNum"),
-				data.getValue<int>("SizeType"));
+			CatStatus sts = CatStatus.houseCat(data);
 			GameObject catObject = CatHome.Instantiate(catPrefab, sts);
 
 			if (presentDress)

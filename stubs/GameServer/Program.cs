@@ -118,6 +118,7 @@ class GameServer
 			{ "Gift/receiveGift", ReceiveGift },
 			{ "Gift/receiveManyGifts", ReceiveManyGifts },
 			{ "CameraLot/sendUserCatName", SendUserCatName },
+			{ "DressUp/init", DressUpInit },
 		};
 	}
 
@@ -289,7 +290,7 @@ class GameServer
 			["user_cat_id"] = I(c["user_cat_id"]), ["cat_id"] = I(c["cat_id"]), ["cat_chara_id"] = I(m["cat_chara_id"]),
 			["cat_name"] = (string)c["cat_name"], ["place_id"] = I(c["place_id"]), ["accessory_id"] = I(c["accessory_id"]),
 			["anime_type"] = I(c["anime_type"]), ["pos_x"] = Clone(p["pos_x"]), ["pos_y"] = Clone(p["pos_y"]), ["is_left"] = I(p["is_left"]),
-			["dress_id"] = I(m["dress_id"]), ["TexNum"] = I(m["TexNum"]), ["SizeType"] = I(m["SizeType"]),
+			["dress_id"] = I(c["dress_id"] ?? m["dress_id"]), ["TexNum"] = I(m["TexNum"]), ["SizeType"] = I(m["SizeType"]),
 			["cat_rarity"] = I(m["cat_rarity"]), ["cat_color"] = I(m["cat_color"]), ["love_lv"] = I(c["love_lv"]),
 		};
 	}
@@ -738,5 +739,18 @@ class GameServer
 		if (ok)
 			cat["cat_name"] = name;
 		return new JsonObject { ["success"] = ok };
+	}
+
+	// ---- DressUp ----
+
+	/// <summary>Puts an owned dress on the house cat of this master id; it wears it from then on.</summary>
+	JsonNode DressUpInit(JsonObject u, Form f)
+	{
+		int catId = f.Int("catID"), dressId = f.Int("dressID");
+		var cat = Need(HouseCats(u).FirstOrDefault(c => I(c["cat_id"]) == catId), "no house cat " + catId);
+		if (!A(u, "dresses_owned").Any(n => I(n) == dressId))
+			throw new ApiError(400, "dress not owned " + dressId);
+		cat["dress_id"] = dressId;
+		return new JsonObject();
 	}
 }
