@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using Xunit;
 
-// Food, accessories and dresses (issue 11): the accessory list, put food, refill a bowl, place and pick up an accessory, give a dress.
+// Food, accessories and dresses (issues 11, 20): the accessory list, put food, refill a bowl, place and pick up an accessory, give a dress and stroke the dressed cat.
 public class ItemTests : IClassFixture<SharedServer>
 {
 	// A default server shared by a test class (xunit wants a fixture with one public constructor, which Server has not).
@@ -116,19 +120,58 @@ public class ItemTests : IClassFixture<SharedServer>
 		Assert.Equal("accessoryPlace1", Server.Shown(output, "homeMain/accessoryPlace1"));
 	}
 
+	// A player whose tutorial has come as far as the dress-up step: cats answer from there on.
+	static string DressStepData()
+	{
+		string[] steps = Enum.GetNames(typeof(TutorialState)).TakeWhile(s => s != "MENU_TO_DRESSUP").ToArray();
+		return Server.DataDir(steps.Select(s => ("tutorial_" + s, (object)1)).ToArray());
+	}
+
 	[Fact]
 	public void GiveADressAsksForTheCatAndYesOpensTheDressUp()
 	{
-		// a player whose tutorial has come as far as the dress-up step: cats answer from there on
-		string[] steps = Enum.GetNames(typeof(TutorialState)).TakeWhile(s => s != "MENU_TO_DRESSUP").ToArray();
-		string data = Server.DataDir(steps.Select(s => ("tutorial_" + s, (object)1)).ToArray());
 		const string dialog = "confirmPresentDressDialog(Clone)";
-		string output = server.Play(data, [.. Home, "tap cat(Clone)/picParent", "wait 5", "show " + dialog, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5",
-			"show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog, "tap cat(Clone)/picParent", "wait 5", "tap " + dialog + "/buttonYes", "wait 60", "scene"]);
+		string output = server.Play(DressStepData(), [.. Home, "tap cat(Clone)/picParent", "wait 5", "show " + dialog, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5",
+			"show " + dialog, "tap " + dialog + "/buttonNo", "wait 5", "show " + dialog, "tap cat(Clone)/picParent", "wait 5", "tap " + dialog + "/buttonYes", "wait 120", "scene"]);
 		Assert.Equal(2, output.Split("no active object " + dialog + "\n").Length - 1);
 		string shown = Server.Shown(output, dialog, "buttonDress");
 		Assert.Contains("dressNameLabel \"ゆかた\"", shown);
 		Assert.Contains("catNameLabel \"ミケ\"", shown);
+		Assert.Equal(1, output.Split("DBAccessor send : DressUp/init").Length - 1);
 		Assert.Contains("scene dressUp", output);
+		Assert.Contains("RegisterNoCache:live2d_001_001/model", output);
+	}
+
+	[Fact]
+	public async Task TheDressedCatIsStrokedToALevelUpAndKeepsTheDress()
+	{
+		// two house cats, the first one stroke short of love level 2; two dresses, the first offered being 2
+		using (Server own = new Server(edit: d => {
+			d["template"]["cats"][0]["love_exp"] = 25;
+			d["template"]["cats"][2]["place_id"] = 0;
+			d["template"]["dresses_owned"] = new JsonArray(2, 1);
+		}))
+		{
+			const string part = "live2DCat(Clone)/Live2DModel/hit_2/";
+			string data = DressStepData();
+			string output = own.Play(data, [.. Home, "tap homeMenu(Clone)/buttonDress", "wait 60", "tap cat(Clone)/picParent", "wait 5", "tap confirmPresentDressDialog(Clone)/buttonYes", "wait 120",
+				"swipe " + part + "face 90", "show loveStatus(Clone)", "show Panel", "show voiceReleaseEffect(Clone)", "tap " + part + "head", "show Panel", "tap dressUpMain/buttonHome", "wait 60", "scene"]);
+			Assert.Contains("RegisterNoCache:live2d_001_002/model", output);
+			Assert.Equal(1, output.Split("DBAccessor send : Home/superNadenade").Length - 1);
+			Assert.Contains("[sound] play 06_cat_grow", output);
+			Assert.Contains("lvLabel \"2\"", Server.Shown(output, "loveStatus(Clone)"));
+			string panel = Server.Shown(output, "Panel");
+			Assert.Contains("Label \"なつき+10\"", panel);
+			Assert.Contains("label \"だめ\"", panel);
+			Assert.Contains("voiceReleaseEffect(Clone)", Server.Shown(output, "voiceReleaseEffect(Clone)"));
+			Assert.Contains("label \"もっとなでてにゃ\"", Server.Shown(output, "Panel", "> tap " + part + "head"));
+			Assert.Contains("scene home", output);
+
+			// the next launch's home data: the dress stays on that cat, the other keeps its own
+			string id = (string)JsonNode.Parse(File.ReadAllText(Path.Combine(data, "prefs.json")))["guid"];
+			HttpResponseMessage home = await new HttpClient().PostAsync(own.Url + "/Home/init", new FormUrlEncodedContent(new Dictionary<string, string> { ["uniqueID"] = id }));
+			JsonArray cats = JsonNode.Parse(await home.Content.ReadAsStringAsync())["result"]["UserHouseCatData"].AsArray();
+			Assert.Equal(new[] { 2, 0 }, cats.Select(c => (int)c["dress_id"]));
+		}
 	}
 }
