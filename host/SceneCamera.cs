@@ -45,6 +45,8 @@ static partial class Scenes
 		result.closeConfirm = close.gameObject;
 		OnClick(Button<SimpleButton>(result.gameObject, "buttonList"), main.toGachaList);
 		OnClick(Button<SimpleButton>(result.gameObject, "buttonRetake"), main.toSceneTakePhoto);
+		Button<SavePhotoButton>(result.gameObject, "savePhotoButton").main = main;
+		main.dialogPrefab = DialogPrefab();
 		result.stars = Add<Stars>(result.gameObject, "stars");
 		result.stars.grid = result.stars.gameObject.AddComponent<UIGrid>();
 		result.stars.stars = new System.Collections.Generic.List<GameObject>();

@@ -35,10 +35,12 @@ public class CameraTests : IClassFixture<SharedServer>
 		return file;
 	}
 
-	static string PlayWith(Server server, bool red, params string[] commands)
+	static string PlayWith(Server server, bool red, params string[] commands) { return PlayWith(server, red, null, commands); }
+
+	static string PlayWith(Server server, bool red, string dataDir, string[] commands)
 	{
 		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", Picture(red));
-		try { return server.Play(null, commands); }
+		try { return server.Play(dataDir, commands); }
 		finally { System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", null); }
 	}
 
@@ -87,6 +89,23 @@ public class CameraTests : IClassFixture<SharedServer>
 		Assert.Contains("DBAccessor send : Index/validate", output);
 		Assert.Contains("message \"なまえが長すぎるにゃ！\\n10文字までにゃ\"", Server.Shown(output, "liliyaAnnounceDialog(Clone)"));
 		Assert.DoesNotContain("sendUserCatName", output);
+	}
+
+	// The result's save button puts each photo into the album (the first is shared in its colours); a full album refuses and nothing is written.
+	[Fact]
+	public void SavedPhotosReachTheAlbumUntilItIsFull()
+	{
+		string[] save = [.. Shot, "tap sceneResult/savePhotoButton", "wait 10", "show dialogPopup(Clone)", "prefs"];
+		string dir = Server.DataDir();
+		Assert.Contains("message \"アルバムに保存したにゃ！\"", PlayWith(server, true, dir, save));
+		PlayWith(server, false, dir, save);
+		string album = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonAlbum", "wait 60", "show albumCounts(Clone)", "tap albumScrollList(Clone)/scrollView/grid#0", "wait 30", "tap albumPopupMenu(Clone)/window/buttonShare", "wait 5"]);
+		Assert.Contains("countLabel \"002/100\"", album);
+		StbImageSharp.ImageResult shared = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(Regex.Match(album, @"\[share\] .* image=(.+\.png)").Groups[1].Value), StbImageSharp.ColorComponents.RedGreenBlue);
+		Assert.Equal(new[] { "200,30,30", "240,240,240" }, shared.Data.Chunk(3).Select(c => string.Join(",", c)).Distinct().Order());
+		string full = PlayWith(server, false, Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100)))), save);
+		Assert.Contains("message \"アルバムがいっぱいで\n保存できないにゃ！\"", full);
+		Assert.Single(Regex.Matches(full.Substring(full.LastIndexOf("> prefs")), "TEST_SHOOT_DATA"));
 	}
 
 	// With as many house cats as places, the result offers the house-cat settings instead.
