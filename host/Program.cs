@@ -119,12 +119,14 @@ public static class Program
 		EngineHost.Frame();
 	}
 
-	// Prints the tree under an object: active flags, label texts, sprite names, hidden widgets, slider values and audio.
+	// Prints the tree under an object: active flags, label texts, input values, sprite names, hidden widgets, slider values and audio.
 	static void Show(Transform t, string indent)
 	{
 		StringBuilder sb = new StringBuilder(indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)"));
 		UILabel label = t.GetComponent<UILabel>();
 		if (label != null) sb.Append(" \"" + label.text + "\"");
+		UIInput input = t.GetComponent<UIInput>();
+		if (input != null) sb.Append(" \"" + input.value + "\"");
 		UI2DSprite sprite2d = t.GetComponent<UI2DSprite>();
 		if (sprite2d != null && sprite2d.sprite2D != null) SpriteName(sb, sprite2d.sprite2D);
 		AudioSource audio = t.GetComponent<AudioSource>();

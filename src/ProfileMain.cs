@@ -1,7 +1,8 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// プロフィール(名前・誕生日)の編集画面。決定で完了を知らせ、呼び出し元がプレイヤーのステータスに書き込む
+/// プロフィール(名前・誕生日)の編集画面。決定でサーバーへ送り、更新できたら完了を知らせ、呼び出し元がプレイヤーのステータスに書き込む
 /// </summary>
 public class ProfileMain : MonoBehaviour
 {
@@ -35,14 +36,27 @@ public class ProfileMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 決定ボタン
+	/// 決定ボタン。名前と誕生日をサーバーへ送り、失敗したらエラーを出して画面はそのまま
 	/// </summary>
 	public void Decide()
 	{
-		if (OnCompleteUpdateProfile != null)
+		Hashtable post = new Hashtable()
 		{
-			OnCompleteUpdateProfile();
-		}
+			{"uniqueID", SceneBase.UUID},
+			{"player_name", nameInput.value},
+			{"birthday", birthdayInput.value}
+		};
+		SceneBase.dbAccessor.loadStart("updateProfile", "Index", post, (DBResult res) => {
+			if (res.getValue<int>("result_code", 0) != 200)
+			{
+				SceneBase.dbAccessor.GetComponent<SceneBase>().displayPopup("プロフィールの更新にしっぱいしたにゃ！", "エラー", null, null, DialogPopup.Type.OK);
+				return;
+			}
+			if (OnCompleteUpdateProfile != null)
+			{
+				OnCompleteUpdateProfile();
+			}
+		}, true, false);
 	}
 
 	/// <summary>

@@ -80,4 +80,23 @@ public class HomeTests : IClassFixture<SharedServer>
 		Assert.Contains("canNum \"2\"", output);
 		Assert.DoesNotContain("[error]", output);
 	}
+
+	// The profile edit is sent to the server: the last one shows after a relaunch; a refused one shows the error, keeps the window and the old values.
+	[Fact]
+	public void ProfileEditIsKeptByTheServer()
+	{
+		string[] open = [.. Server.ToHome, "tap homeUI/ButtonProfile", "wait 5"];
+		string[] edit = ["type profile(Clone)/nameInput みけ", "type profile(Clone)/birthdayInput 2001/02/03", "tap profile(Clone)/buttonDecide", "wait 30"];
+		string dir = Server.DataDir();
+		server.Play(dir, [.. open, .. edit, "tap homeUI/ButtonProfile", "wait 5", "type profile(Clone)/nameInput たま", "type profile(Clone)/birthdayInput 1999/12/31", "tap profile(Clone)/buttonDecide", "wait 30"]);
+		Assert.Contains("nameInput \"たま\"\n  birthdayInput \"1999/12/31\"", server.Play(dir, [.. open, "show profile(Clone)"]));
+		using (Server failing = new Server(fail: "Index/updateProfile"))
+		{
+			dir = Server.DataDir();
+			string output = failing.Play(dir, [.. open, .. edit, "show dialogPopup(Clone)/message", "show profile(Clone)"]);
+			Assert.Contains("message \"プロフィールの更新にしっぱいしたにゃ！\"", output);
+			Assert.Contains("nameInput \"みけ\"", Server.Shown(output, "profile(Clone)"));
+			Assert.Contains("nameInput \"ゲスト\"\n  birthdayInput \"2000/01/01\"", failing.Play(dir, [.. open, "show profile(Clone)"]));
+		}
+	}
 }

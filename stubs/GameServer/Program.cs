@@ -93,6 +93,7 @@ class GameServer
 		handlers = new Dictionary<string, Func<JsonObject, Form, JsonNode>>(StringComparer.OrdinalIgnoreCase) {
 			{ "Index/regist", Regist },
 			{ "Index/validate", (u, f) => Validate(f.Str("name")) },
+			{ "Index/updateProfile", UpdateProfile },
 			{ "Shop/getPayloadID", GetPayloadID },
 			{ "Shop/deletePayloadID", DeletePayloadID },
 			{ "Shop/getSceneStartData", (u, f) => new JsonObject { ["UserData"] = UserDataOut(u), ["UserItem"] = ItemsOut(u), ["DataShop"] = Clone(master["shop"]) } },
@@ -391,6 +392,14 @@ class GameServer
 			: name.Length > I(rule["max_length"]) ? "なまえが長すぎるにゃ！\\n" + I(rule["max_length"]) + "文字までにゃ"
 			: rule["ng_words"].AsArray().Any(w => name.Contains((string)w)) ? "つかえないことばが\\nはいってるにゃ！" : "";
 		return new JsonObject { ["success"] = detail == "", ["detail"] = detail };
+	}
+
+	/// <summary>The profile window's name and birthday, kept in the user's data (Home/init returns them).</summary>
+	JsonNode UpdateProfile(JsonObject u, Form f)
+	{
+		u["UserData"]["player_name"] = f.Str("player_name");
+		u["UserData"]["birthday"] = f.Str("birthday");
+		return new JsonObject();
 	}
 
 	// ---- Shop ----
