@@ -59,6 +59,8 @@ public class ButtonUseCan : ButtonBase
 		DBResult resultValue = res.getNestResult("result").getNestResult("healStatus");
 		int addValue = resultValue.getValue<int>("cat_hp", 0);
 		int canNum = resultValue.getValue<int>("can_num", 0);
+		LoadDataBase<UserData>.Instance.status.nadePoint = resultValue.getValue<int>("nade_point", 0);
+		LoadDataBase<UserData>.Instance.status.npLeftTime = resultValue.getValue<int>("np_left_time", 0);
 
 		//	SE.
 		UtilSound.playVolumeSE(SEConst.SE_HEAL);

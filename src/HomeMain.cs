@@ -44,7 +44,6 @@ public class HomeMain : SceneBase
 
 		Instantiate(homeMenuPrefab);
 		nadePoint = (Instantiate(nadePointPrefab) as GameObject).GetComponent<NadePoint>();
-		setCanNum(LoadDataBase<UserData>.Instance.status.can);
 
 		// まだ見ていないキャンペーン情報があれば表示
 		if (homeData.infoNoDataList.Any(i => i.id == 2 && i.no > PlayerPrefs.GetInt("info_id_" + i.id, 0)))
@@ -139,12 +138,19 @@ public class HomeMain : SceneBase
 	}
 
 	/// <summary>
+	/// 猫缶の数(補充・おくりもの・広告のごほうびで変わる)を表示
+	/// </summary>
+	protected void Update()
+	{
+		canNumLabel.text = LoadDataBase<UserData>.Instance.status.can.ToString();
+	}
+
+	/// <summary>
 	/// 猫缶の数を更新
 	/// </summary>
 	public void setCanNum(int canNum)
 	{
 		LoadDataBase<UserData>.Instance.status.can = canNum;
-		canNumLabel.text = canNum.ToString();
 	}
 
 	/// <summary>

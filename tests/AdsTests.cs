@@ -30,7 +30,7 @@ public class AdsTests
 		{
 			string dir = Server.DataDir();
 			string run = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
-				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI"]);
+				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI", "show homeMain/canNum"]);
 			Assert.Contains("猫缶が貰えるにゃ！", run);
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
@@ -38,6 +38,7 @@ public class AdsTests
 			Assert.Contains("  liliyaRight\n", run.Replace("\r", ""));
 			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
+			Assert.Contains("canNum \"3\"", run);
 
 			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "show homeMain/canNum"]);
 			Assert.Contains("ads. receive max.", next);

@@ -58,14 +58,21 @@ public class CareTests : IClassFixture<SharedServer>
 	[Fact]
 	public void CansHealFromTheCatAndTheNadePoints()
 	{
+		// a can on the cat fills the hearts (2 of 3), so the refill button then offers nothing
 		string output = server.Play(null, [.. Server.ToHome, "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 5",
-			"show loveUpLabel(Clone)", "show homeMain/canNum", "tap nadePoint(Clone)/buttonHeal", "show itemConfirmDialog(Clone)/count",
-			"tap itemConfirmDialog(Clone)/buttonYes", "show nadePoint(Clone)"]);
+			"show loveUpLabel(Clone)", "show homeMain/canNum", "show nadePoint(Clone)", "tap nadePoint(Clone)/buttonHeal", "show itemConfirmDialog(Clone)"]);
 		Assert.Contains("ミケを回復するにゃ？", output);
-		Assert.Equal(2, Count(output, "DBAccessor send : Home/canHeal"));
+		Assert.Equal(1, Count(output, "DBAccessor send : Home/canHeal"));
 		Assert.Contains("Label \"なつき+10\"", output);
 		Assert.Contains("canNum \"1\"", output);
-		Assert.Contains("count \"× 1\"", output);
+		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", output);
+		Assert.Contains("no active object itemConfirmDialog(Clone)", output);
+
+		// the refill button spends a can on the hearts; the home shows the cans left at once
+		output = server.Play(null, [.. Server.ToHome, "tap nadePoint(Clone)/buttonHeal", "show itemConfirmDialog(Clone)/count", "tap itemConfirmDialog(Clone)/buttonYes", "wait 5",
+			"show homeMain/canNum", "show nadePoint(Clone)"]);
+		Assert.Contains("count \"× 2\"", output);
+		Assert.Contains("canNum \"1\"", output);
 		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", output);
 
 		using (Server none = new Server(edit: data => data["template"]["UserData"]["can"] = 0))
@@ -79,18 +86,21 @@ public class CareTests : IClassFixture<SharedServer>
 		}
 	}
 
+	// The "あと m:ss" that a show printed, in seconds.
+	static int Left(string shown) { Match m = Regex.Match(shown, "あと(\\d):(\\d\\d)\""); return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value); }
+
 	[Fact]
 	public void NadePointsCountDownRecoverAndScheduleTheNotification()
 	{
 		// the template user has 2 points and np_left_time 120: the next point in 180 s
 		string output = server.Play(null, [.. Server.ToHome, "show nadePoint(Clone)/timeLabel", "wait 600", "show nadePoint(Clone)/timeLabel", "wait 6600",
-			"tap cat(Clone)/ButtonUseCan", "tap dialogPopup(Clone)/buttonYes", "wait 10900", "show nadePoint(Clone)"]);
+			"pause 1", "wait 3600", "show nadePoint(Clone)"]);
 		string[] shown = Steps(output, "show");
-		int[] left = shown.Take(2).Select(s => Regex.Match(s, "あと(\\d):(\\d\\d)\"")).Select(m => int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value)).ToArray();
+		int[] left = shown.Take(2).Select(Left).ToArray();
 		Assert.InRange(left[0], 170, 179);
 		Assert.Equal(10, left[0] - left[1]);
-		// scheduled once the np_left_time has passed (here on the can use, through HomeMain.updateNadePoint)
-		Assert.DoesNotContain("[fellopush] schedule", output.Substring(0, output.IndexOf("> tap cat")));
+		// scheduled once the np_left_time has passed since the start (here on the return after 120 s)
+		Assert.DoesNotContain("[fellopush] schedule", output.Substring(0, output.IndexOf("> pause")));
 		Assert.Matches(@"\[fellopush\] schedule \d+ at .*: なでポイントが回復したにゃ！", output);
 		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[2]);
 	}
@@ -98,13 +108,16 @@ public class CareTests : IClassFixture<SharedServer>
 	[Fact]
 	public void TimeAwayIsCreditedOnResume()
 	{
-		// the next point is 15 s away at home; 11 s later the player leaves for 5 s
-		using (Server soon = new Server(edit: data => data["template"]["UserData"]["np_left_time"] = 285))
+		// no points, the first 5 s away at home: the player leaves for 6 s, then launches again
+		using (Server soon = new Server(edit: data => { data["template"]["UserData"]["nade_point"] = 0; data["template"]["UserData"]["np_left_time"] = 295; }))
 		{
-			string output = soon.Play(null, [.. Server.ToHome, "wait 660", "show nadePoint(Clone)/timeLabel", "pause 5", "show nadePoint(Clone)"]);
-			string[] shown = Steps(output, "show");
-			Assert.Matches("timeLabel \"あと0:0\\d\"", shown[0]);
-			Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[1]);
+			string dir = Server.DataDir();
+			string[] shown = Steps(soon.Play(dir, [.. Server.ToHome, "show nadePoint(Clone)", "pause 6", "show nadePoint(Clone)"]), "show");
+			string relaunch = soon.Play(dir, [.. Server.ToHome, "show nadePoint(Clone)"]);
+			Assert.Matches("heart1 \\(inactive\\)[\\s\\S]*timeLabel \"あと0:0\\d\"", shown[0]);
+			Assert.Matches("heart1\\s+heart2 \\(inactive\\)", shown[1]);
+			Assert.Matches("heart1\\s+heart2 \\(inactive\\)", relaunch);
+			Assert.InRange(Left(shown[1]) - Left(relaunch), 0, 15);
 		}
 	}
 }

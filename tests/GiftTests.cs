@@ -8,7 +8,7 @@ public class GiftTests
 	const string Grid = Panel + "/giftList/scrollView/grid";
 	static readonly string[] OpenBox = [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 10"];
 
-	// The template user's gifts kept by index (0 and 1: 100 and 50 bells, 2: 5 gold bells, 5: a cat); catMax > 0 limits the cat box.
+	// The template user's gifts kept by index (0 and 1: 100 and 50 bells, 2: 5 gold bells, 3: 2 cans, 5: a cat); catMax > 0 limits the cat box.
 	static Server Gifts(int catMax, params int[] keep)
 	{
 		return new Server(edit: data => {
@@ -47,16 +47,18 @@ public class GiftTests
 	[Fact]
 	public void ReceiveAllSumsTheBellsAndLeavesAnEmptyBox()
 	{
-		using (Server server = Gifts(0, 0, 1, 2, 5))
+		using (Server server = Gifts(0, 0, 1, 2, 3, 5))
 		{
 			string output = Play(server, "tap " + Panel + "/buttonReceiveAll", "wait 5", "show receiveGiftDialog(Clone)",
-				"tap receiveGiftDialog(Clone)/buttonYes", "wait 10", "tap homeUI/ButtonPresent", "wait 10", "show liliyaAnnounceDialog(Clone)", "show " + Panel);
+				"tap receiveGiftDialog(Clone)/buttonYes", "wait 10", "show homeMain/canNum", "tap homeUI/ButtonPresent", "wait 10", "show liliyaAnnounceDialog(Clone)", "show " + Panel);
 			Assert.Contains("DBAccessor send : Gift/receiveManyGifts", output);
 			string dialog = After(output, "show receiveGiftDialog(Clone)");
 			Assert.Single(dialog.Split('\n'), line => line.Contains("sprite=bell"));
 			Assert.Contains("sprite=bell\n          countLabel \"150\"", dialog.Replace("\r", ""));
 			Assert.Contains("countLabel \"5\"", dialog);
 			Assert.Contains("sprite=reward_09_007_s", dialog);
+			// the 2 cans show on the home as soon as the emptied box closes
+			Assert.Contains("canNum \"4\"", output);
 			Assert.Contains("message \"おくりものはないにゃ！\"", output);
 			Assert.Contains("no active object " + Panel, After(output, "show " + Panel));
 		}

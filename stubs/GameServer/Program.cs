@@ -211,7 +211,8 @@ class GameServer
 
 	// ---- user data ----
 
-	/// <summary>Nade points come back one per np_recover_seconds; np_due is the time of the next one (0 when full).</summary>
+	/// <summary>Nade points come back one per np_recover_seconds; np_due is the time of the next one (0 when full),
+	/// np_left_time the seconds already passed toward it, as NadePoint reads it.</summary>
 	void Regen(JsonObject u)
 	{
 		var d = u["UserData"];
@@ -227,7 +228,7 @@ class GameServer
 			due = 0;
 		d["nade_point"] = np;
 		u["np_due"] = due;
-		d["np_left_time"] = due == 0 ? 0 : (int)(due - now);
+		d["np_left_time"] = due == 0 ? 0 : I(master["np_recover_seconds"]) - (int)(due - now);
 	}
 
 	JsonObject UserDataOut(JsonObject u)
@@ -378,7 +379,7 @@ class GameServer
 			u = template.DeepClone().AsObject();
 			u["UserData"]["user_id"] = nextUserId++;
 			int left = I(u["UserData"]["np_left_time"]);
-			u["np_due"] = I(u["UserData"]["nade_point"]) < I(master["nade_point_max"]) ? Now() + left : 0L;
+			u["np_due"] = I(u["UserData"]["nade_point"]) < I(master["nade_point_max"]) ? Now() + I(master["np_recover_seconds"]) - left : 0L;
 			users[id] = u;
 		}
 		return new JsonObject { ["user_id"] = I(u["UserData"]["user_id"]) };
