@@ -334,6 +334,8 @@ public abstract class SceneBase : MonoBehaviour
 			}
 			else
 			{
+				DialogPopup.popup(confirmPopupPrefab, "決済を始められなかったにゃ！", null, null, null, DialogPopup.Type.OK);
+
 				// コールバックを実行するタイミングは関連処理終了後で全体にエラーメッセージを伝える処理の後にする
 				if (_cancelFunc != null)
 				{

@@ -58,10 +58,18 @@ public class ShopMain : SceneBase
 					PurchaseRecovery.Clear();
 					done();
 				});
-			}));
+			}, () => NowLoading.setVisible(false)));
 		}
 		else
 		{
+			// 値段ににゃんベル（金のにゃんベルの行ならおさかな）が足りなければ送らずに知らせる
+			PlayerStatus status = LoadDataBase<UserData>.Instance.status;
+			bool fish = data.price_type == (int)GiftData.GiftType.BELL_GOLD;
+			if ((fish ? status.goldBell : status.bell) < data.item_price)
+			{
+				scene.displayPopup((fish ? "おさかな" : "にゃんベル") + "が足りないにゃ！", null, null, null, DialogPopup.Type.OK);
+				return;
+			}
 			LoadDataBase<ShopData>.Instance.ExchangeItem(data, done);
 		}
 	}

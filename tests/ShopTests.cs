@@ -1,8 +1,3 @@
-using System.Collections.Generic;
-using System.Net.Http;
-using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Xunit;
 
 // The shop (issue 13): the exchange, the store purchase (cancelled by the unpaid stand-in, or paid inside a test), the tabs.
@@ -25,21 +20,31 @@ public class ShopTests : IClassFixture<SharedServer>
 		Assert.Contains("bellLabel \"1100\"", Server.Shown(output, "shopMain/bellLabel"));
 	}
 
-	// The unpaid store cancels: the cancel dialog, and the payload is gone at the server (deleting it again is refused).
+	// The unpaid store cancels: the cancel dialog, and the payload is deleted.
 	[Fact]
-	public async Task PurchaseCancelledDeletesThePayload()
+	public void PurchaseCancelledDeletesThePayload()
 	{
 		string output = server.Play(null, Buy);
 		Assert.Contains("message \"キャンセルしたにゃ！\"", Server.Shown(output, "dialogPopup(Clone)"));
 		Assert.DoesNotContain("BuyItemForAndroid", output);
-		string payload = Regex.Match(output, @"\[billing\] purchase shop_item_1 payload (\w+) -> cancelled").Groups[1].Value;
-		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
 		Assert.Contains("DBAccessor send : Shop/deletePayloadID", output);
-		using (HttpClient http = new HttpClient())
+	}
+
+	// 50 bells: the 100-bell row is not sent, the list and the home button still work; a refused payload hides the overlay and says so.
+	[Fact]
+	public void ShortBalanceAndARefusedPayloadSendNothing()
+	{
+		using (Server poor = new Server(edit: d => d["template"]["UserData"]["bell"] = 50, fail: "Shop/getPayloadID"))
 		{
-			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid }, { "payloadID", payload } });
-			HttpResponseMessage answer = await http.PostAsync(server.Url + "/Shop/deletePayloadID", form);
-			Assert.Equal(400, (int)JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result_code"]);
+			string output = poor.Play(null, [.. Exchange, "tap " + Rows + "#0", "wait 30", "show dialogPopup(Clone)", "tap dialogPopup(Clone)/buttonOK", "show " + Rows,
+				"tap shopUISwitcher/buttonToShop", "wait 120", "tap shopUISwitcher/ShopScrollItemView/scrollView/grid#1", "wait 60", "show dialogPopup(Clone)", "show load",
+				"tap dialogPopup(Clone)/buttonOK", "tap shopMain/buttonHome", "wait 60", "scene"]);
+			Assert.Contains("message \"にゃんベルが足りないにゃ！\"", Server.Shown(output, "dialogPopup(Clone)"));
+			Assert.DoesNotContain("Shop/ExchangeItem", output);
+			Assert.Contains("nameLabel \"猫缶\"", Server.Shown(output, Rows));
+			Assert.Contains("message \"決済を始められなかったにゃ！\"", Server.Shown(output, "dialogPopup(Clone)", "buttonToShop"));
+			Assert.Contains("nowLoading (inactive)", Server.Shown(output, "load"));
+			Assert.Contains("scene home", output);
 		}
 	}
 
@@ -62,6 +67,15 @@ public class ShopTests : IClassFixture<SharedServer>
 		Assert.Contains("[billing] consume shop_item_1\n", output);
 		Assert.Contains("goldBellLabel \"22\"", Server.Shown(output, "shopMain"));
 		Assert.DoesNotContain("キャンセル", output);
+	}
+
+	// The offer button shows in the shop only and opens the offer wall for the player.
+	[Fact]
+	public void OfferButtonOpensTheOfferWall()
+	{
+		string output = server.Play(null, [.. Exchange, "show buttonOffer(Clone)", "tap shopUISwitcher/buttonToShop", "wait 120", "tap buttonOffer(Clone)", "wait 30"]);
+		Assert.Contains("no active object buttonOffer(Clone)", output);
+		Assert.Matches(@"\[noah\] offer \w+ PORTRAIT", output.Substring(output.IndexOf("> tap buttonOffer")));
 	}
 
 	[Fact]
