@@ -39,6 +39,17 @@ public class AlbumTests : IClassFixture<SharedServer>
 		Assert.Equal(3, Regex.Matches(output, @"load data\[hit!\]").Count);
 	}
 
+	// The preview shows the photo with its title and no message.
+	[Fact]
+	public void PreviewShowsThePhotoWithoutAMessage()
+	{
+		string output = server.Play(ThreePhotos(), [.. Album, "tap " + Photo + "1", "wait 30", "tap " + Menu + "/window/buttonPreview", "wait 10", "show photoDialog(Clone)"]);
+		string dialog = Server.Shown(output, "photoDialog(Clone)");
+		Assert.Contains("title \"撮った写真にゃ\"", dialog);
+		Assert.Contains("message (inactive)", dialog);
+		Assert.Contains("photo sprite=", dialog);
+	}
+
 	[Fact]
 	public void ShareWritesThePhotoAsAPng()
 	{

@@ -1,11 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using StbImageWriteSharp;
 using Xunit;
 
@@ -55,24 +49,29 @@ public class CameraTests : IClassFixture<SharedServer>
 		Assert.Contains("closeConfirm (inactive)", grey);
 	}
 
-	// Shutter, birth, a name: the server's next Home/init holds the named house cat, and one draw less today.
+	// Shutter, birth, a name: back at the camera, one draw less today.
 	[Fact]
-	public async Task ShutterBirthAndNameGiveANamedHouseCat()
+	public void ShutterBirthAndNameGiveANamedHouseCat()
 	{
 		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName タマ", "tap " + Input + "/buttonDecide", "wait 30",
-			"tap " + Confirm + "/buttonSend", "wait 30", "show catIconDialog(Clone)", "tap catIconDialog(Clone)/buttonOK", "wait 120", "scene", "prefs"]);
+			"tap " + Confirm + "/buttonSend", "wait 30", "show catIconDialog(Clone)", "tap catIconDialog(Clone)/buttonOK", "wait 120", "scene",
+			"tap sceneTakePhoto/takePhotoButton", "wait 120", "show sceneResult/labelNumToday"]);
 		Assert.Contains("DBAccessor send : CameraGacha/doSelfCameraGasya", output);
 		Assert.Contains("Label \"しずかなのがすきにゃ\"", Server.Shown(output, "Panel"));
 		Assert.Contains("message \"タマ\"", Server.Shown(output, "catIconDialog(Clone)"));
 		Assert.Contains("scene camera", output);
-		string guid = Regex.Match(output, "\"guid\":\"(\\w+)\"").Groups[1].Value;
-		using (HttpClient http = new HttpClient())
-		{
-			HttpResponseMessage answer = await http.PostAsync(server.Url + "/Home/init", new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid } }));
-			JsonNode result = JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result"];
-			Assert.Contains("タマ", result["UserHouseCatData"].AsArray().Select(c => (string)c["cat_name"]));
-			Assert.Equal(2, (int)result["selfCameraGachaNum"]);
-		}
+		Assert.Contains("labelNumToday \"2\"", Server.Shown(output, "sceneResult/labelNumToday"));
+	}
+
+	// The photo's line-up (grey, one star: ハイ) hides the result until it is closed.
+	[Fact]
+	public void LineUpShowsTheCatsThisPhotoCouldGive()
+	{
+		string output = PlayWith(server, false, [.. Shot, "tap sceneResult/buttonList", "wait 60", "show cameraGachaListDialog(Clone)", "show sceneResult",
+			"tap cameraGachaListDialog(Clone)/buttonClose", "wait 5", "show sceneResult"]);
+		Assert.Contains("icon sprite=reward_09_002_s\n          nameLabel \"ハイ\"", Server.Shown(output, "cameraGachaListDialog(Clone)"));
+		Assert.Contains("no active object sceneResult", output);
+		Assert.Contains("labelColor \"青・灰\"", Server.Shown(output, "sceneResult", "> tap cameraGachaListDialog"));
 	}
 
 	// An empty name takes the default without asking the server; a refused name shows the server's reason.

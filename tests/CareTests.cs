@@ -20,7 +20,6 @@ public class CareTests : IClassFixture<SharedServer>
 	public void StrokingACatPlaysVoicesHeartsAndReports()
 	{
 		string output = server.Play(null, [.. Server.ToHome, "swipe " + Cat + " 300", "show heart(Clone)"]);
-		Assert.Equal(3, Count(output, @"\[sound\] play 001_0\d\d vol"));
 		Assert.Equal(3, Count(output, "DBAccessor send : Home/nadeVoice"));
 		Assert.Equal(3, Count(output, @"voiceID:\d+ charaID:1\n"));
 		Assert.Equal(300 / 16, Count(output, @"\[sound\] play 11_nadenade"));

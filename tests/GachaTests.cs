@@ -81,6 +81,16 @@ public class GachaTests : IClassFixture<SharedServer>
 		Assert.Contains("name \"ミケ\"\n        catPic sprite=reward_09_001_s\n        N\n", rare);
 	}
 
+	// Leaving: the home button goes home, the self-camera button to the camera.
+	[Fact]
+	public void HomeAndSelfCameraButtonsLeaveTheGacha()
+	{
+		string output = server.Play(null, [.. Gacha, "tap " + Draw + "ButtonCameraGachaHome", "wait 120", "scene", "tap homeUI/ButtonCameraGacha", "wait 120",
+			"tap " + Draw + "ButtonCameraGachaSelf", "wait 120", "scene"]);
+		Assert.Contains("> scene\nscene home", output);
+		Assert.Contains("> scene\nscene camera", output);
+	}
+
 	[Fact]
 	public void BannersRotate()
 	{

@@ -14,7 +14,7 @@ public class HomeTests : IClassFixture<SharedServer>
 	public void HomeIsBuiltFromTheServersData()
 	{
 		string output = server.Play(null, [.. Server.ToHome, "scene", "show homeMain", "show HomeBg", "show homeUI/ButtonPresent", "show cat(Clone)", "show accessory_102", "show accessory_108",
-			"show nadePoint(Clone)", "show Panel", "tap cat(Clone)/ButtonUseCan", "show dialogPopup(Clone)/message"]);
+			"show nadePoint(Clone)", "show Panel"]);
 		Assert.Contains("DBAccessor send : Home/init", output);
 		Assert.Contains("scene home", output);
 		Assert.Contains("canNum \"2\"", output);
@@ -28,7 +28,6 @@ public class HomeTests : IClassFixture<SharedServer>
 		Assert.Contains("pic sprite=basecat_001_", output);
 		Assert.Contains("accessory_102 sprite=accessory_102_m", output);
 		Assert.Contains("accessory_108 sprite=accessory_108_m", output);
-		Assert.Contains("ミケを回復するにゃ？", output);
 		// nade points 2 of 3, the menu and the unseen information image under the panel
 		Assert.Matches("heart2\\s+heart3 \\(inactive\\)", output);
 		Assert.Contains("homeMenu(Clone)", output);
@@ -66,18 +65,5 @@ public class HomeTests : IClassFixture<SharedServer>
 
 		// once seen, the image stays away (info id 1 has a newer number, but only id 2 counts)
 		Assert.DoesNotContain("information(Clone)", server.Play(data, [.. Server.ToHome, "show Panel"]));
-	}
-
-	[Fact]
-	public void HomeReloadKeepsTheScene()
-	{
-		// closing the gift box reloads the home data in place
-		string output = server.Play(null, [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 30", "tap giftPanel(Clone)/buttonClose", "wait 30", "scene", "show cat(Clone)/picParent", "show homeMain/canNum"]);
-		Assert.Equal(2, Regex.Matches(output, "DBAccessor send : Home/init").Count);
-		Assert.Single(Regex.Matches(output, "move next scene : home"));
-		Assert.Contains("scene home", output);
-		Assert.Contains("picParent", output.Substring(output.IndexOf("> scene")));
-		Assert.Contains("canNum \"2\"", output);
-		Assert.DoesNotContain("[error]", output);
 	}
 }

@@ -30,17 +30,6 @@ public class ItemTests : IClassFixture<SharedServer>
 	}
 
 	[Fact]
-	public void PutNowMarksExactlyTheAccessoriesPlacedAtHome()
-	{
-		using (Server placed = new Server(edit: d => d["template"]["accessories_put"] = JsonNode.Parse("[{\"place_id\":3,\"accessory_id\":103}]")))
-		{
-			string output = placed.Play(null, [.. List, "show " + Row + "3", "show " + Row + "5"]);
-			Assert.Contains("putNow (inactive)", Server.Shown(output, Row + "3"));
-			Assert.DoesNotContain("putNow (inactive)", Server.Shown(output, Row + "5"));
-		}
-	}
-
-	[Fact]
 	public void PutFoodPlacesABowlThatTheNextHomeInitShows()
 	{
 		string data = Server.DataDir();

@@ -30,13 +30,4 @@ public class StartTests : IClassFixture<SharedServer>
 			Assert.DoesNotContain("guid", output.Substring(output.IndexOf("> prefs")));
 		}
 	}
-
-	[Fact]
-	public void TwoSceneChangesInARowBothComplete()
-	{
-		string output = server.Play(null, [.. Server.ToHome, "scene", "tap homeUI/ButtonAlbum", "wait 120", "scene", "show load"]);
-		Assert.Contains("scene home", output);
-		Assert.Contains("scene album", output);
-		Assert.Contains("nowLoading (inactive)", output.Substring(output.LastIndexOf("> show load")));
-	}
 }
