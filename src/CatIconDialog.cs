@@ -10,25 +10,13 @@ public class CatIconDialog : MonoBehaviour
 
 	public static CatIconDialog Popup(GameObject prefab, int catId, string title, string message, DialogPopup.Type type)
 	{
-		GameObject obj = Instantiate(prefab) as GameObject;
-		CatIconDialog dialog = obj.GetComponent<CatIconDialog>();
+		CatIconDialog dialog = DialogPopup.open<CatIconDialog>(prefab, title, message, type, (d) => { if (d.OnAgreeEvent != null) d.OnAgreeEvent(); });
 
 		UI2DSprite icon = dialog.transform.FindDeepChild("icon").GetComponent<UI2DSprite>();
 		icon.sprite2D = null;
 		Util.getRewardSprite((loadSprite) => {
 			icon.nextSprite = loadSprite;
 		}, (int)GiftData.GiftType.CAT, catId, "m");
-
-		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
-		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
-
-		DialogPopup.setButtons(obj, type, () =>
-		{
-			if (dialog.OnAgreeEvent != null)
-			{
-				dialog.OnAgreeEvent();
-			}
-		}, null);
 
 		return dialog;
 	}

@@ -28,15 +28,30 @@ public class DialogPopup : MonoBehaviour
 	{
 		isClose = false;
 
+		DialogPopup dialog = open<DialogPopup>(prefab, title, message, type, (d) => close(yesCallback), (d) => close(noCallback));
+		dialog.transform.FindDeepChild("title").gameObject.SetActive(title != null);
+	}
+
+	/// <summary>
+	/// プレハブからT付きのダイアログを作ってタイトルとメッセージを入れ、ボタンを並べる
+	/// はい（OK）/いいえ が押されたら作ったダイアログを渡して agree / degree（nullなら何もしない）を呼ぶ
+	/// </summary>
+	public static T open<T>(GameObject prefab, string title, string message, Type type, System.Action<T> agree, System.Action<T> degree = null) where T : Component
+	{
 		GameObject obj = Instantiate(prefab) as GameObject;
-		DialogPopup dialog = obj.GetComponent<DialogPopup>();
+		T dialog = obj.GetComponent<T>();
 
+		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
 		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
-		Transform titleObject = dialog.transform.FindDeepChild("title");
-		titleObject.gameObject.SetActive(title != null);
-		titleObject.GetComponent<UILabel>().text = title;
 
-		setButtons(obj, type, () => close(yesCallback), () => close(noCallback));
+		setButtons(obj, type, () => agree(dialog), () =>
+		{
+			if (degree != null)
+			{
+				degree(dialog);
+			}
+		});
+		return dialog;
 	}
 
 	/// <summary>

@@ -14,31 +14,14 @@ public class ItemConfirmDialog : MonoBehaviour
 
 	public static ItemConfirmDialog Popup(GameObject prefab, int rewardType, int itemId, string title, string message, string countText = "")
 	{
-		GameObject obj = Instantiate(prefab) as GameObject;
-		ItemConfirmDialog dialog = obj.GetComponent<ItemConfirmDialog>();
-
-		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
-		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
+		ItemConfirmDialog dialog = DialogPopup.open<ItemConfirmDialog>(prefab, title, message, DialogPopup.Type.IIE_HAI, (d) => { if (d.OnYesClickEvent != null) d.OnYesClickEvent(); });
 
 		// 個数は指定がある時だけ表示
 		Transform count = dialog.transform.FindDeepChild("count");
 		count.gameObject.SetActive(!string.IsNullOrEmpty(countText));
 		count.GetComponent<UILabel>().text = countText;
 
-		UI2DSprite itemIcon = dialog.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>();
-		Util.getRewardSprite((loadSprite) =>
-		{
-			itemIcon.nextSprite = loadSprite;
-			itemIcon.MakePixelPerfect();
-		}, rewardType, itemId, "s");
-
-		DialogPopup.setButtons(obj, DialogPopup.Type.IIE_HAI, () =>
-		{
-			if (dialog.OnYesClickEvent != null)
-			{
-				dialog.OnYesClickEvent();
-			}
-		}, null);
+		Util.setRewardSprite(dialog.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>(), rewardType, itemId, "s");
 
 		return dialog;
 	}

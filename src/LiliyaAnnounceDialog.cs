@@ -30,31 +30,14 @@ public class LiliyaAnnounceDialog : MonoBehaviour
 
 	public static LiliyaAnnounceDialog Popup(GameObject prefab, string title, string message, DialogPopup.Type type, LiliyaPose pose)
 	{
-		GameObject obj = Instantiate(prefab) as GameObject;
-		LiliyaAnnounceDialog dialog = obj.GetComponent<LiliyaAnnounceDialog>();
-
-		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
-		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
+		LiliyaAnnounceDialog dialog = DialogPopup.open<LiliyaAnnounceDialog>(prefab, title, message, type,
+			(d) => { if (d.OnAgreeEvent != null) d.OnAgreeEvent(); }, (d) => { if (d.OnDegreeEvent != null) d.OnDegreeEvent(); });
 
 		// 指定されたポーズのリーリヤだけ表示する
 		foreach (LiliyaPose i in Enum.GetValues(typeof(LiliyaPose)))
 		{
 			dialog.transform.FindDeepChild("liliya" + i).gameObject.SetActive(i == pose);
 		}
-
-		DialogPopup.setButtons(obj, type, () =>
-		{
-			if (dialog.OnAgreeEvent != null)
-			{
-				dialog.OnAgreeEvent();
-			}
-		}, () =>
-		{
-			if (dialog.OnDegreeEvent != null)
-			{
-				dialog.OnDegreeEvent();
-			}
-		});
 
 		return dialog;
 	}

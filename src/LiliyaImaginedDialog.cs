@@ -15,27 +15,10 @@ public class LiliyaImaginedDialog : MonoBehaviour
 
 	public static LiliyaImaginedDialog Popup(GameObject prefab, int rewardType, int itemId, string title, string message, DialogPopup.Type type)
 	{
-		GameObject obj = Instantiate(prefab) as GameObject;
-		LiliyaImaginedDialog dialog = obj.GetComponent<LiliyaImaginedDialog>();
-
-		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
-		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
+		LiliyaImaginedDialog dialog = DialogPopup.open<LiliyaImaginedDialog>(prefab, title, message, type, (d) => { if (d.OnAgreeEvent != null) d.OnAgreeEvent(); });
 
 		// 思い浮かべているアイテム
-		UI2DSprite itemIcon = dialog.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>();
-		Util.getRewardSprite((loadSprite) =>
-		{
-			itemIcon.nextSprite = loadSprite;
-			itemIcon.MakePixelPerfect();
-		}, rewardType, itemId, "m");
-
-		DialogPopup.setButtons(obj, type, () =>
-		{
-			if (dialog.OnAgreeEvent != null)
-			{
-				dialog.OnAgreeEvent();
-			}
-		}, null);
+		Util.setRewardSprite(dialog.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>(), rewardType, itemId, "m");
 
 		return dialog;
 	}

@@ -18,23 +18,12 @@ public class PhotoDialog : MonoBehaviour
 
 	public static PhotoDialog Popup(GameObject prefab, Sprite photo, string title, string message, PhotoDialog.Type type)
 	{
-		GameObject obj = Instantiate(prefab) as GameObject;
-		PhotoDialog dialog = obj.GetComponent<PhotoDialog>();
+		PhotoDialog dialog = DialogPopup.open<PhotoDialog>(prefab, title, message, type == Type.IIE_HAI ? DialogPopup.Type.IIE_HAI : DialogPopup.Type.OK,
+			(d) => { if (d.OnAgreeEvent != null) d.OnAgreeEvent(); });
 
 		dialog.transform.FindDeepChild("photo").GetComponent<UI2DSprite>().sprite2D = photo;
-		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
-		Transform messageObject = dialog.transform.FindDeepChild("message");
-		messageObject.GetComponent<UILabel>().text = message;
 		// プレビューは写真だけを見せる
-		messageObject.gameObject.SetActive(type != Type.PREVIEW);
-
-		DialogPopup.setButtons(obj, type == Type.IIE_HAI ? DialogPopup.Type.IIE_HAI : DialogPopup.Type.OK, () =>
-		{
-			if (dialog.OnAgreeEvent != null)
-			{
-				dialog.OnAgreeEvent();
-			}
-		}, null);
+		dialog.transform.FindDeepChild("message").gameObject.SetActive(type != Type.PREVIEW);
 
 		return dialog;
 	}

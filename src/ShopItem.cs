@@ -16,7 +16,7 @@ public class ShopItem : SimpleButton
 		setItem(item, data);
 
 		item.transform.FindDeepChild("priceLabel").GetComponent<UILabel>().text = data.item_price.ToString();
-		setSprite(item.transform.FindDeepChild("priceIcon").GetComponent<UI2DSprite>(), data.price_type, 0);
+		Util.setRewardSprite(item.transform.FindDeepChild("priceIcon").GetComponent<UI2DSprite>(), data.price_type, 0, "s");
 
 		return item;
 	}
@@ -28,15 +28,6 @@ public class ShopItem : SimpleButton
 	{
 		item.transform.FindDeepChild("nameLabel").GetComponent<UILabel>().text = data.item_name;
 		item.transform.FindDeepChild("numLabel").GetComponent<UILabel>().text = "× " + data.item_num;
-		setSprite(item.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>(), data.item_type, data.item_id);
-	}
-
-	private static void setSprite(UI2DSprite sprite, int rewardType, int id)
-	{
-		Util.getRewardSprite((loadSprite) =>
-		{
-			sprite.nextSprite = loadSprite;
-			sprite.MakePixelPerfect();
-		}, rewardType, id, "s");
+		Util.setRewardSprite(item.transform.FindDeepChild("itemIcon").GetComponent<UI2DSprite>(), data.item_type, data.item_id, "s");
 	}
 }

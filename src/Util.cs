@@ -218,6 +218,18 @@ public class Util
 	}
 
 	/// <summary>
+	/// 報酬のアイコンを読み込んでspriteに出す（画像の大きさに合わせる）
+	/// </summary>
+	public static void setRewardSprite(UI2DSprite sprite, int rewardType, int id, string size)
+	{
+		getRewardSprite((loadSprite) =>
+		{
+			sprite.nextSprite = loadSprite;
+			sprite.MakePixelPerfect();
+		}, rewardType, id, size);
+	}
+
+	/// <summary>
 	/// 猫の報酬アイコンのテクスチャ名(reward_09_<猫ID>_<size>)から猫IDを取り出す
 	/// </summary>
 	public static int getIdFromResultCatSprite(Texture2D texture)
