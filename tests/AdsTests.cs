@@ -26,23 +26,23 @@ public class AdsTests
 	[Fact]
 	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum()
 	{
-		using (Server server = new Server(edit: data => data["template"]["ads"][0]["max_count"] = 1))
+		using (Server server = new Server(edit: data => { data["template"]["ads"][0]["max_count"] = 1; data["template"]["ads"][0]["reward_type"] = 2; }))
 		{
 			string dir = Server.DataDir();
 			string run = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
 				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI"]);
-			Assert.Contains("猫缶が貰えるにゃ！", run);
+			Assert.Contains("おさかなが貰えるにゃ！", run);
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
-			Assert.Contains("title \"猫缶プレゼントにゃ\"", run);
+			Assert.Contains("title \"おさかなプレゼントにゃ\"", run);
 			Assert.Contains("  liliyaRight\n", run.Replace("\r", ""));
-			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
+			Assert.Contains("message \"おさかなを1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
 
-			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "show homeMain/canNum"]);
+			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "tap homeUI/ButtonMenuExchange", "wait 60", "show shopMain/goldBellLabel"]);
 			Assert.Contains("ads. receive max.", next);
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", next);
-			Assert.Contains("canNum \"3\"", next);
+			Assert.Contains("goldBellLabel \"13\"", next);
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 // The camera gacha (issue 15): the fish draw, the fish and SR checks, the instant shop, the line-up, the banners.
@@ -50,6 +51,23 @@ public class GachaTests : IClassFixture<SharedServer>
 			Assert.Contains("urlBannerManager(Clone)\n", panel);
 			Assert.Contains("にゃんこがいっぱいにゃ！", Server.Shown(output, "dialogPopup(Clone)", "ButtonCameraGachaSR"));
 			Assert.DoesNotContain("doSRTicketGasya", output);
+		}
+	}
+
+	// With the cat box full, the fish draw (here always cat 8) still ends in a birth and the cat waits in the gift box.
+	[Fact]
+	public void FishDrawWithAFullBoxSendsTheCatToTheGiftBox()
+	{
+		using (Server full = new Server(edit: data => { data["template"]["cat_box_num_max"] = 5; data["template"]["gifts"] = new JsonArray();
+			data["master"]["gacha"]["rare_table"] = JsonNode.Parse("[{\"cat_id\":8,\"weight\":1}]"); }))
+		{
+			string dir = Server.DataDir();
+			string output = full.Play(dir, [.. Gacha, "tap " + Draw + "ButtonCameraGachaOne", "wait 30", "tap dialogPopup(Clone)/buttonYes", "wait 30", "scene", .. Name(""), "scene"]);
+			Assert.Contains("scene birth", output);
+			Assert.Contains("scene cameraGacha", output.Substring(output.IndexOf("catIconDialog(Clone)/buttonOK")));
+			Assert.DoesNotContain("[error]", output);
+			string box = full.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 10", "show giftPanel(Clone)/giftList/scrollView/grid"]);
+			Assert.Contains("コーギー", box);
 		}
 	}
 

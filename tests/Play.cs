@@ -23,10 +23,11 @@ public sealed class Server : IDisposable
 
 	static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 	static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
-	readonly Process process;
+	readonly ProcessStartInfo info;
+	Process process;
 	public readonly string Url;
 
-	// edit changes a copy of the server's data file; fail names actions that answer an error.
+	// Each server has a copy of the data file (so a state file of its own): edit changes it; fail names actions that answer an error.
 	public Server(Action<JsonNode> edit = null, string fail = null)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -34,16 +35,25 @@ public sealed class Server : IDisposable
 		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		string dll = Built("stubs/GameServer", "GameServer");
-		ProcessStartInfo info = Start(dll, "--urls " + Url);
-		if (edit != null)
-		{
-			JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dll), "data.json")));
-			edit(data);
-			string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data.json");
-			File.WriteAllText(file, data.ToJsonString());
-			info.Environment["GAME_SERVER_DATA"] = file;
-		}
+		info = Start(dll, "--urls " + Url);
+		JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dll), "data.json")));
+		edit?.Invoke(data);
+		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data.json");
+		File.WriteAllText(file, data.ToJsonString());
+		info.Environment["GAME_SERVER_DATA"] = file;
 		if (fail != null) info.Environment["GAME_SERVER_FAIL"] = fail;
+		Launch();
+	}
+
+	// Stops the server and starts it again on the same data file.
+	public void Restart()
+	{
+		Dispose();
+		Launch();
+	}
+
+	void Launch()
+	{
 		process = Process.Start(info);
 		for (int i = 0; i < 100 && !process.StandardOutput.ReadLine().Contains("listening"); i++) { }
 		new Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();

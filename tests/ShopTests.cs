@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -26,6 +28,7 @@ public class ShopTests : IClassFixture<SharedServer>
 	}
 
 	// The unpaid store cancels: the cancel dialog, and the payload is gone at the server (deleting it again is refused).
+	// A receipt made by hand for a pending payload is refused: the shipped data holds no store key.
 	[Fact]
 	public async Task PurchaseCancelledDeletesThePayload()
 	{
@@ -40,22 +43,32 @@ public class ShopTests : IClassFixture<SharedServer>
 			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid }, { "payloadID", payload } });
 			HttpResponseMessage answer = await http.PostAsync(server.Url + "/Shop/deletePayloadID", form);
 			Assert.Equal(400, (int)JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result_code"]);
+			answer = await http.PostAsync(server.Url + "/Shop/getPayloadID", form);
+			string pending = (string)JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result"]["payload_id"];
+			form = new FormUrlEncodedContent(new Dictionary<string, string> { { "uniqueID", guid }, { "paymentID", "1" },
+				{ "jsonData", "{\"developerPayload\":\"" + pending + "\"}" }, { "signature", "c2lnbmVk" } });
+			answer = await http.PostAsync(server.Url + "/Shop/BuyItemForAndroid", form);
+			Assert.Equal(400, (int)JsonNode.Parse(await answer.Content.ReadAsStringAsync())["result_code"]);
 		}
 	}
 
-	// Only here is the store stand-in set paid; the game runs in this process for it.
+	// Only here is the store stand-in set paid, signing with a key whose public half is in its server's data; the game runs in this process for it.
 	[Fact]
 	public void PurchasePaidBuysTheItemAndConsumesIt()
 	{
+		using RSA key = RSA.Create(2048);
+		using Server signed = new Server(edit: data => data["master"]["store_public_key"] = Convert.ToBase64String(key.ExportSubjectPublicKeyInfo()));
 		GoogleIAB.testPaid = true;
+		GoogleIAB.testKey = key;
 		string output;
 		try
 		{
-			output = server.PlayHere(null, Buy);
+			output = signed.PlayHere(null, Buy);
 		}
 		finally
 		{
 			GoogleIAB.testPaid = false;
+			GoogleIAB.testKey = null;
 		}
 		Assert.Contains("-> paid", output);
 		Assert.Contains("DBAccessor send : Shop/BuyItemForAndroid", output);

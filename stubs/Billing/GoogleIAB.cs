@@ -1,4 +1,4 @@
-// Stand-in for a Google Play in-app billing plug-in: reports each call; a purchase always ends cancelled (unpaid) unless a test has set GoogleIAB.testPaid, then it succeeds with a purchase JSON and signature.
+// Stand-in for a Google Play in-app billing plug-in: reports each call; a purchase always ends cancelled (unpaid) unless a test has set GoogleIAB.testPaid, then it succeeds with a purchase JSON signed (SHA1withRSA, as Google Play) with the test's GoogleIAB.testKey.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -18,6 +18,8 @@ public static class GoogleIAB {
 
 	// Only tests set this: then purchases are paid. The game never sets it.
 	public static bool testPaid = false;
+	// The store's private key that a paying test hands in; the server checks the signature with its public key.
+	public static RSA testKey;
 
 	// Events are raised inside the call that causes them (before it returns).
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
@@ -45,7 +47,7 @@ public static class GoogleIAB {
 		p.originalJson = JsonSerializer.Serialize(new Dictionary<string, object> {
 			{ "orderId", orderId }, { "productId", sku }, { "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
 			{ "purchaseState", 0 }, { "developerPayload", developerPayload }, { "purchaseToken", "token." + orderId } });
-		p.signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(p.originalJson)));
+		p.signature = Convert.ToBase64String(testKey.SignData(Encoding.UTF8.GetBytes(p.originalJson), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
 		owned[sku] = p;
 		if (purchaseSucceededEvent != null) purchaseSucceededEvent(p);
 	}

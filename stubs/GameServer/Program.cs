@@ -1,9 +1,11 @@
-// Stand-in for the game server: answers POST /<controller>/<action> from data.json kept in memory, and GET /resource/* with a blank PNG.
+// Stand-in for the game server: answers POST /<controller>/<action> from data.json, its users kept in a state file beside it, and GET /resource/* with a blank PNG.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -14,7 +16,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 
 // Settings: --urls (or ASPNETCORE_URLS), else GAME_SERVER_URL, else http://127.0.0.1:5080;
-// GAME_SERVER_DATA (data file, default data.json beside the program); GAME_SERVER_FAIL (controller/action[,...] answering 503).
+// GAME_SERVER_DATA (data file, default data.json beside the program; users are kept in <data>.state.json beside it); GAME_SERVER_FAIL (controller/action[,...] answering 503).
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 if (string.IsNullOrEmpty(builder.Configuration["urls"]))
@@ -82,13 +84,17 @@ class GameServer
 	readonly Dictionary<string, Func<JsonObject, Form, JsonNode>> handlers;
 	readonly string[] fail;
 	readonly object gate = new object();
-	int nextUserId = 1001;
+	readonly string statePath;
 
 	public GameServer(string dataPath, string failSetting)
 	{
 		var data = JsonNode.Parse(File.ReadAllText(dataPath)).AsObject();
 		master = data["master"].AsObject();
 		template = data["template"].AsObject();
+		statePath = Path.ChangeExtension(dataPath, ".state.json");
+		if (File.Exists(statePath))
+			foreach (var p in JsonSerializer.Deserialize<Dictionary<string, JsonObject>>(File.ReadAllText(statePath)))
+				users[p.Key] = p.Value;
 		fail = (failSetting ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 		handlers = new Dictionary<string, Func<JsonObject, Form, JsonNode>>(StringComparer.OrdinalIgnoreCase) {
 			{ "Index/regist", Regist },
@@ -152,6 +158,7 @@ class GameServer
 				error = e.Message;
 				result = new JsonObject();
 			}
+			File.WriteAllText(statePath, JsonSerializer.Serialize(users, JsonOut));
 		}
 		Console.WriteLine("[GameServer] " + name + " " + (f.Str("uniqueID") ?? "-") + " -> " + code + (error != null ? " " + error : ""));
 		return (handler == null ? 404 : 200, Envelope(code, result, error));
@@ -290,7 +297,6 @@ class GameServer
 			["cat_name"] = (string)c["cat_name"], ["place_id"] = I(c["place_id"]), ["accessory_id"] = I(c["accessory_id"]),
 			["anime_type"] = I(c["anime_type"]), ["pos_x"] = Clone(p["pos_x"]), ["pos_y"] = Clone(p["pos_y"]), ["is_left"] = I(p["is_left"]),
 			["dress_id"] = I(m["dress_id"]), ["TexNum"] = I(m["TexNum"]), ["SizeType"] = I(m["SizeType"]),
-			["cat_rarity"] = I(m["cat_rarity"]), ["cat_color"] = I(m["cat_color"]), ["love_lv"] = I(c["love_lv"]),
 		};
 	}
 
@@ -367,6 +373,19 @@ class GameServer
 			A(u, list).Add(id);
 	}
 
+	/// <summary>A reward's name by type code (GiftType): its master row's name, else the data file's reward_names.</summary>
+	string RewardName(int type, int id)
+	{
+		switch (type) {
+			case 4: return (string)MasterRow("foods", "item_id", id)["item_name"];
+			case 6: return (string)MasterRow("accessories", "acc_id", id)["name"];
+			case 7: return (string)MasterRow("dresses", "dress_id", id)["name"];
+			case 9: return (string)MasterRow("cats", "cat_id", id)["cat_name"];
+			case 10: return (string)MasterRow("bg_parts", "bg_id", id)["bg_name"];
+			default: return (string)master["reward_names"][type.ToString()] ?? throw new ApiError(400, "unknown reward type " + type);
+		}
+	}
+
 	// ---- Index ----
 
 	JsonNode Regist(JsonObject none, Form f)
@@ -376,7 +395,7 @@ class GameServer
 			throw new ApiError(400, "uniqueID missing");
 		if (!users.TryGetValue(id, out var u)) {
 			u = template.DeepClone().AsObject();
-			u["UserData"]["user_id"] = nextUserId++;
+			u["UserData"]["user_id"] = 1001 + users.Count;
 			int left = I(u["UserData"]["np_left_time"]);
 			u["np_due"] = I(u["UserData"]["nade_point"]) < I(master["nade_point_max"]) ? Now() + left : 0L;
 			users[id] = u;
@@ -388,8 +407,8 @@ class GameServer
 	{
 		var rule = master["name_rule"];
 		string detail = string.IsNullOrEmpty(name) ? "なまえをいれてにゃ！"
-			: name.Length > I(rule["max_length"]) ? "なまえが長すぎるにゃ！\\n" + I(rule["max_length"]) + "文字までにゃ"
-			: rule["ng_words"].AsArray().Any(w => name.Contains((string)w)) ? "つかえないことばが\\nはいってるにゃ！" : "";
+			: name.Length > I(rule["max_length"]) ? "なまえが長すぎるにゃ！\n" + I(rule["max_length"]) + "文字までにゃ"
+			: rule["ng_words"].AsArray().Any(w => name.Contains((string)w)) ? "つかえないことばが\nはいってるにゃ！" : "";
 		return new JsonObject { ["success"] = detail == "", ["detail"] = detail };
 	}
 
@@ -419,18 +438,32 @@ class GameServer
 		return new JsonObject { ["UserData"] = UserDataOut(u), ["DataShop"] = Clone(master["shop"]) };
 	}
 
-	/// <summary>A store purchase: the receipt must carry a payload this user was given and not yet used.</summary>
+	/// <summary>A store purchase: the receipt must carry the store's signature and a payload this user was given and not yet used.</summary>
 	JsonNode BuyItemForAndroid(JsonObject u, Form f)
 	{
 		var row = ShopRow(f);
 		if (I(row["payment_type"]) != 1)
 			throw new ApiError(400, "not a store item");
 		string receipt = f.Str("jsonData") ?? "";
+		if (!StoreSigned(receipt, f.Str("signature")))
+			throw new ApiError(400, "receipt without the store's signature");
 		var p = A(u, "payloads").FirstOrDefault(n => receipt.Contains((string)n)) ?? throw new ApiError(400, "receipt without a pending payload");
 		if (!Grant(u, I(row["item_type"]), I(row["item_id"]), I(row["item_num"])))
 			throw new ApiError(400, "does not fit");
 		A(u, "payloads").Remove(p);
 		return ShopAnswer(u);
+	}
+
+	/// <summary>The store signs a receipt with SHA1withRSA; its public key (base64 X.509, as the client's billing key) is the data file's store_public_key. Without one nothing is signed.</summary>
+	bool StoreSigned(string receipt, string signature)
+	{
+		var key = (string)master["store_public_key"];
+		var sig = new byte[1024];
+		if (key == null || !Convert.TryFromBase64String(signature ?? "", sig, out int n))
+			return false;
+		using var rsa = RSA.Create();
+		rsa.ImportSubjectPublicKeyInfo(Convert.FromBase64String(key), out _);
+		return rsa.VerifyData(Encoding.UTF8.GetBytes(receipt), sig.AsSpan(0, n), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1);
 	}
 
 	/// <summary>An exchange: price_type is the reward type paid, 1 bells or 2 gold bells (fish).</summary>
@@ -509,7 +542,7 @@ class GameServer
 			["UserPutFoodData"] = Arr(Rows(u, "food_put").Select(b => {
 				int max = I(MasterRow("foods", "item_id", I(b["item_id"]))["food_max_amount"]);
 				return (JsonNode)new JsonObject { ["place_id"] = I(b["place_id"]), ["item_id"] = I(b["item_id"]), ["food_amount"] = I(b["food_amount"]),
-					["food_max_amount"] = max, ["food_rate"] = max == 0 ? 0.0 : (double)I(b["food_amount"]) / max };
+					["food_max_amount"] = max };
 			})),
 			["UserPutAccessoryData"] = Clone(u["accessories_put"]),
 			["UserBackGroundData"] = LayoutOut(u),
@@ -633,34 +666,27 @@ class GameServer
 		return new JsonObject { ["catData"] = new JsonArray(CatDataOut(m)), ["voiceData"] = new JsonObject { ["serif"] = (string)m["cat_comment"] } };
 	}
 
-	JsonNode Draw(JsonObject u, string table, int count)
+	/// <summary>Draws one cat into the cat box; with the box full it waits in the gift box (received once there is room).</summary>
+	JsonNode Draw(JsonObject u, string table)
 	{
-		var drawn = new JsonArray();
-		for (int i = 0; i < count; i++) {
-			var m = MasterRow("cats", "cat_id", I(PickWeighted(Rows(master["gacha"], table))["cat_id"]));
+		var m = MasterRow("cats", "cat_id", I(PickWeighted(Rows(master["gacha"], table))["cat_id"]));
+		var gifts = A(u, "gifts");
+		if (A(u, "cats").Count < I(u["cat_box_num_max"]))
 			AddCat(u, m, false);
-			drawn.Add(CatDataOut(m));
-		}
-		return new JsonObject { ["catData"] = drawn };
-	}
-
-	void CheckBox(JsonObject u, int count)
-	{
-		if (A(u, "cats").Count + count > I(u["cat_box_num_max"]))
-			throw new ApiError(400, "cat box full");
+		else
+			gifts.Add(new JsonObject {
+				["user_gift_id"] = gifts.Count == 0 ? 1 : gifts.Max(g => I(g["user_gift_id"])) + 1, ["gift_type"] = 9, ["gift_id"] = I(m["cat_id"]),
+				["gift_name"] = (string)m["cat_name"], ["gift_num"] = 1, ["gift_text"] = "にゃんこカメラからきたにゃ", ["cat_id"] = I(m["cat_id"]), ["accessory_id"] = 0 });
+		return new JsonObject { ["catData"] = new JsonArray(CatDataOut(m)) };
 	}
 
 	JsonNode DoRareGasya(JsonObject u, Form f)
 	{
-		var g = master["gacha"];
-		bool multi = f.Int("cameraMultiMode") != 0;
-		int count = multi ? I(g["rare_gacha_multi_count"]) : 1;
-		int cost = I(g[multi ? "rare_gacha_multi_need_fish" : "rare_gacha_one_need_fish"]);
+		int cost = I(master["gacha"]["rare_gacha_one_need_fish"]);
 		if (I(u["UserData"]["bell_gold"]) < cost)
 			throw new ApiError(400, "not enough fish");
-		CheckBox(u, count);
 		Add(u["UserData"], "bell_gold", -cost);
-		return Draw(u, "rare_table", count);
+		return Draw(u, "rare_table");
 	}
 
 	JsonNode DoSRTicketGasya(JsonObject u, Form f)
@@ -668,9 +694,8 @@ class GameServer
 		int cost = I(master["gacha"]["sr_gacha_one_need_ticket"]);
 		if (I(u["sr_ticket_num"]) < cost)
 			throw new ApiError(400, "not enough SR tickets");
-		CheckBox(u, 1);
 		Add(u, "sr_ticket_num", -cost);
-		return Draw(u, "sr_table", 1);
+		return Draw(u, "sr_table");
 	}
 
 	/// <summary>The line-up: freeTime = what a self-camera draw of this colour and rank can give; else the SR or the fish table.</summary>
@@ -719,10 +744,14 @@ class GameServer
 	{
 		int adsId = f.Int("ads_id");
 		var ads = Need(Rows(u, "ads").FirstOrDefault(a => I(a["ads_id"]) == adsId), "no ads " + adsId);
-		bool ok = I(ads["reward_count"]) < I(ads["max_count"]) && Grant(u, I(ads["reward_type"]), I(ads["reward_id"]), Math.Max(1, I(ads["reward_num"])));
+		int type = I(ads["reward_type"]), id = I(ads["reward_id"]), num = Math.Max(1, I(ads["reward_num"]));
+		bool left = I(ads["reward_count"]) < I(ads["max_count"]);
+		bool ok = left && Grant(u, type, id, num);
 		if (ok)
 			Add(ads, "reward_count", 1);
-		return new JsonObject { ["success"] = ok ? 1 : 0, ["message"] = (string)master["ads_messages"][ok ? "success" : "limit"],
+		string message = ok ? RewardName(type, id) + "を" + num + "個もらったにゃ！\nたいせつにつかってにゃ"
+			: left ? "所持数がいっぱいで、" + RewardName(type, id) + "が受け取れなかったにゃ！" : "きょうはもう\nうけとれないにゃ！";
+		return new JsonObject { ["success"] = ok ? 1 : 0, ["message"] = message,
 			["UserAdvertisementData"] = Clone(u["ads"]), ["UserData"] = UserDataOut(u) };
 	}
 
