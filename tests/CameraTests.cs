@@ -85,7 +85,7 @@ public class CameraTests : IClassFixture<SharedServer>
 		Assert.Contains("userCatName \"ハイ\"", Server.Shown(output, Confirm));
 		Assert.DoesNotContain("Index/validate", output.Substring(0, output.IndexOf("> show " + Confirm)));
 		Assert.Contains("DBAccessor send : Index/validate", output);
-		Assert.Contains("message \"なまえが長すぎるにゃ！\\n10文字までにゃ\"", Server.Shown(output, "liliyaAnnounceDialog(Clone)"));
+		Assert.Contains("message \"なまえが長すぎるにゃ！\n10文字までにゃ\"", Server.Shown(output, "liliyaAnnounceDialog(Clone)"));
 		Assert.DoesNotContain("sendUserCatName", output);
 	}
 
