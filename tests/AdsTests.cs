@@ -23,27 +23,30 @@ public class AdsTests
 		Assert.False(Ads(2, 5, 10000, 0).Lot());
 	}
 
-	[Fact]
-	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum()
+	// A reward of fish (type 2) or of cans (type 3): the message names it, and the can count shows at once.
+	[Theory]
+	[InlineData(2, "おさかな", "2", "13")]
+	[InlineData(3, "猫缶", "3", "12")]
+	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum(int rewardType, string name, string cans, string fish)
 	{
-		using (Server server = new Server(edit: data => data["template"]["ads"][0]["max_count"] = 1))
+		using (Server server = new Server(edit: data => { data["template"]["ads"][0]["max_count"] = 1; data["template"]["ads"][0]["reward_type"] = rewardType; }))
 		{
 			string dir = Server.DataDir();
 			string run = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
 				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI", "show homeMain/canNum"]);
-			Assert.Contains("猫缶が貰えるにゃ！", run);
+			Assert.Contains(name + "が貰えるにゃ！", run);
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
-			Assert.Contains("title \"猫缶プレゼントにゃ\"", run);
+			Assert.Contains("title \"" + name + "プレゼントにゃ\"", run);
 			Assert.Contains("  liliyaRight\n", run.Replace("\r", ""));
-			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
+			Assert.Contains("message \"" + name + "を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
-			Assert.Contains("canNum \"3\"", run);
+			Assert.Contains("canNum \"" + cans + "\"", run);
 
-			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "show homeMain/canNum"]);
+			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "tap homeUI/ButtonMenuExchange", "wait 60", "show shopMain/goldBellLabel"]);
 			Assert.Contains("ads. receive max.", next);
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", next);
-			Assert.Contains("canNum \"3\"", next);
+			Assert.Contains("goldBellLabel \"" + fish + "\"", next);
 		}
 	}
 

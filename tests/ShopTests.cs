@@ -1,3 +1,5 @@
+using System;
+using System.Security.Cryptography;
 using Xunit;
 
 // The shop (issue 13): the exchange, the store purchase (cancelled by the unpaid stand-in, or paid inside a test), the tabs.
@@ -48,19 +50,23 @@ public class ShopTests : IClassFixture<SharedServer>
 		}
 	}
 
-	// Only here is the store stand-in set paid; the game runs in this process for it.
+	// Only here is the store stand-in set paid, signing with a key whose public half is in its server's data; the game runs in this process for it.
 	[Fact]
 	public void PurchasePaidBuysTheItemAndConsumesIt()
 	{
+		using RSA key = RSA.Create(2048);
+		using Server signed = new Server(edit: data => data["master"]["store_public_key"] = Convert.ToBase64String(key.ExportSubjectPublicKeyInfo()));
 		GoogleIAB.testPaid = true;
+		GoogleIAB.testKey = key;
 		string output;
 		try
 		{
-			output = server.PlayHere(null, Buy);
+			output = signed.PlayHere(null, Buy);
 		}
 		finally
 		{
 			GoogleIAB.testPaid = false;
+			GoogleIAB.testKey = null;
 		}
 		Assert.Contains("-> paid", output);
 		Assert.Contains("DBAccessor send : Shop/BuyItemForAndroid", output);
