@@ -54,11 +54,18 @@ public static class Program
 			case "pause": Away(double.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "show": Show(Find(w[1]).transform, ""); break;
 			case "scene": Console.WriteLine("scene " + Application.loadedLevelName); break;
-			case "prefs": Console.WriteLine(File.ReadAllText(Path.Combine(Application.persistentDataPath, "prefs.json"))); break;
+			case "prefs": Prefs(); break;
 			case "quit": return false;
 			default: Console.WriteLine("! unknown command " + w[0]); break;
 		}
 		return true;
+	}
+
+	// The PlayerPrefs file as saved; none yet is no prefs.
+	static void Prefs()
+	{
+		string file = Path.Combine(Application.persistentDataPath, "prefs.json");
+		Console.WriteLine(File.Exists(file) ? File.ReadAllText(file) : "{}");
 	}
 
 	// A path, or PARENT#N for the parent's N-th child (copies of one prefab share a name).
@@ -79,15 +86,17 @@ public static class Program
 		return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : Vector2.zero;
 	}
 
-	// Presses the pointer on the object for some frames (moving it a little each frame for a swipe), then releases it.
+	// Presses the pointer on the object for some frames, then releases it. A swipe moves it each frame: up the screen
+	// on a list row (UIDragScrollView), so the list scrolls on; elsewhere a little back and forth (a stroke).
 	static void Press(GameObject go, int frames, bool move)
 	{
 		Vector2 at = ScreenPoint(go);
+		bool drag = go.GetComponent<UIDragScrollView>() != null;
 		EngineHost.PointerDown(at);
 		EngineHost.Frame();
 		for (int i = 1; i < frames; i++)
 		{
-			if (move) EngineHost.PointerMove(new Vector2(at.x + (i % 8 < 4 ? 2f : -2f), at.y));
+			if (move) EngineHost.PointerMove(drag ? new Vector2(at.x, at.y + 20f * i) : new Vector2(at.x + (i % 8 < 4 ? 2f : -2f), at.y));
 			EngineHost.Frame();
 		}
 		EngineHost.PointerUp();

@@ -32,6 +32,7 @@ static partial class Scenes
 		shutter.main = main;
 		shutter.maskSprite = Sprite(main.sceneTakePhoto, "maskSprite").gameObject;
 		shutter.maskSprite.SetActive(false);
+		OnClick(Button<SimpleButton>(main.sceneTakePhoto, "buttonHome"), main.toHome);
 
 		SceneDetectResult result = main.sceneResult = new GameObject("sceneResult").AddComponent<SceneDetectResult>();
 		result.labelColor = Label(result.gameObject, "labelColor");
@@ -115,8 +116,10 @@ static partial class Scenes
 		shop.AddComponent<InstantShop>();
 		shop.AddComponent<CameraGachaOpenShop>().itemShopWindowPrefab = CamShopWindowPrefab();
 
-		UrlBanner banner = Tappable<UrlBanner>("urlBanner");
-		banner.gameObject.AddComponent<UI2DSprite>();
+		// The banner's collider covers its sprite, as NGUI sizes a widget's collider.
+		UrlBanner banner = EngineHost.Prefab("urlBanner").AddComponent<UrlBanner>();
+		UI2DSprite bannerSprite = banner.gameObject.AddComponent<UI2DSprite>();
+		banner.gameObject.AddComponent<BoxCollider>().size = new Vector3(bannerSprite.width, bannerSprite.height, 1f);
 		NoticeMain notice = EngineHost.Prefab("notice").AddComponent<NoticeMain>();
 		notice.uniWebViewerWindowPrefab = WebViewerWindowPrefab();
 		banner.noticePrefab = notice.gameObject;
@@ -153,6 +156,7 @@ static partial class Scenes
 		list.m_TitleObj = Label(list.gameObject, "title").gameObject;
 		OnClick(Button<SimpleButton>(list.gameObject, "buttonClose"), list.closeList);
 		cameraGachaListItem item = Tappable<cameraGachaListItem>("cameraGachaListItem");
+		item.gameObject.AddComponent<UIDragScrollView>();
 		Label(item.gameObject, "name");
 		Sprite(item.gameObject, "catPic");
 		item.m_rarityObj_N = Sprite(item.gameObject, "N").gameObject;

@@ -177,6 +177,7 @@ static partial class Scenes
 		OnClick(Button<SimpleButton>(profile.gameObject, "buttonDecide"), profile.Decide);
 		ButtonCat buttonCat = Button<ButtonCat>(ui, "ButtonCat");
 		buttonCat.catSelectPrefab = EngineHost.Prefab("catSelect");
+		CloseButton(buttonCat.catSelectPrefab, "buttonClose");
 		buttonCat.tutorialPrefab = tutorial;
 		Button<ButtonCamera>(ui, "ButtonCamera");
 		Button<ButtonAlbum>(ui, "ButtonAlbum");

@@ -117,7 +117,7 @@ static partial class Scenes
 		AlbumScrollItem item = Tappable<AlbumScrollItem>("albumScrollItem");
 		item.gameObject.AddComponent<LongPressButton>();
 		Child(item.gameObject, "cursor");
-		Child(item.gameObject, "favorite");
+		Child(item.gameObject, "favorite").SetActive(false);
 		Sprite(item.gameObject, "photo");
 		list.scrollItemPrefab = item.gameObject;
 		main.albumScrollListViewPrefab = listPrefab;

@@ -20,39 +20,45 @@ public class CameraTests : IClassFixture<SharedServer>
 	const string Input = "userCatNameInputWindow(Clone)";
 	const string Confirm = "userCatNameInputConfirmWindow(Clone)";
 
-	// A 64x64 picture: red and white checks, or plain grey.
-	static string Picture(bool red)
+	// A 64x64 picture: red and white checks, faint grey checks, or (flat) plain grey.
+	static string Picture(bool red, bool flat = false)
 	{
 		byte[] rgb = new byte[64 * 64 * 3];
 		for (int i = 0; i < 64 * 64; i++)
 		{
 			bool dark = (i % 64 / 8 + i / 64 / 8) % 2 == 1;
-			rgb[i * 3] = (byte)(red ? (dark ? 200 : 240) : 128);
-			rgb[i * 3 + 1] = rgb[i * 3 + 2] = (byte)(red ? (dark ? 30 : 240) : 128);
+			byte grey = (byte)(flat ? 128 : dark ? 116 : 140);
+			rgb[i * 3] = (byte)(red ? (dark ? 200 : 240) : grey);
+			rgb[i * 3 + 1] = rgb[i * 3 + 2] = (byte)(red ? (dark ? 30 : 240) : grey);
 		}
 		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "frame.png");
 		using (FileStream stream = File.Create(file)) new ImageWriter().WritePng(rgb, 64, 64, ColorComponents.RedGreenBlue, stream);
 		return file;
 	}
 
-	static string PlayWith(Server server, bool red, params string[] commands)
+	static string PlayWith(Server server, bool red, params string[] commands) { return PlayWith(server, Picture(red), commands); }
+
+	static string PlayWith(Server server, string picture, params string[] commands)
 	{
-		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", Picture(red));
+		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", picture);
 		try { return server.Play(null, commands); }
 		finally { System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", null); }
 	}
 
+	// A flat picture shows no cat: the detector answers no colour and the game picks one of its four.
 	[Fact]
 	public void TwoPicturesGiveTwoColoursAndStarCounts()
 	{
 		string red = Server.Shown(PlayWith(server, true, [.. Shot, "show sceneResult"]), "sceneResult");
-		string grey = Server.Shown(PlayWith(server, false, [.. Shot, "show sceneResult"]), "sceneResult");
+		string output = PlayWith(server, Picture(false, flat: true), [.. Shot, "show sceneResult"]);
+		string flat = Server.Shown(output, "sceneResult");
 		Assert.Contains("labelColor \"茶\"", red);
 		Assert.DoesNotContain("(inactive)", red.Substring(red.IndexOf("stars")));
-		Assert.Contains("labelColor \"青・灰\"", grey);
-		Assert.Contains("star2 (inactive)", grey);
-		Assert.Contains("labelNumToday \"3\"", grey);
-		Assert.Contains("closeConfirm (inactive)", grey);
+		Assert.Contains("色コード:0", output);
+		Assert.Matches("labelColor \"(青・灰|黒|茶|白)\"", flat);
+		Assert.Contains("star2 (inactive)", flat);
+		Assert.Contains("labelNumToday \"3\"", flat);
+		Assert.Contains("closeConfirm (inactive)", flat);
 	}
 
 	// Shutter, birth, a name: the server's next Home/init holds the named house cat, and one draw less today.

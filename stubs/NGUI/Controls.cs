@@ -1,4 +1,4 @@
-// Stand-in for NGUI: button, input field, slider, scroll view, grid and centring; the host sets values and ends drags through value / OnPress.
+// Stand-in for NGUI: button, input field, slider, scroll view dragged by its rows, grid and centring; the host sets values and ends drags through value / OnPress.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -63,9 +63,32 @@ public class UIDragScrollView : MonoBehaviour
 	/// <summary>The scroll view that dragging this object scrolls; the nearest one above if not set.</summary>
 	public UIScrollView scrollView;
 
+	bool mPressed;
+	Vector3 mLastPos;
+
 	protected virtual void Start ()
 	{
 		if (scrollView == null) scrollView = GetComponentInParent<UIScrollView>();
+	}
+
+	/// <summary>
+	/// What NGUI's camera sends: a press on this object's collider (the nearest under the pointer) starts a drag,
+	/// and until the release the scroll view moves as far as the pointer does (NGUI units are screen pixels).
+	/// </summary>
+	void Update ()
+	{
+		if (Input.GetMouseButtonDown(0)) mPressed = UnderPointer();
+		else if (!Input.GetMouseButton(0)) mPressed = false;
+		else if (mPressed && scrollView != null) scrollView.MoveRelative(Input.mousePosition - mLastPos);
+		mLastPos = Input.mousePosition;
+	}
+
+	bool UnderPointer ()
+	{
+		Collider col = GetComponent<Collider>();
+		Camera cam = Camera.main;
+		RaycastHit hit;
+		return col != null && cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, float.MaxValue, -1) && hit.collider == col;
 	}
 }
 

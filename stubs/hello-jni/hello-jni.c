@@ -1,4 +1,4 @@
-// Stand-in for the native cat-face detector (JNI + OpenCV): no face model; "detected" and the df value come from the picture's luminance contrast, the colour type from its mean colour.
+// Stand-in for the native cat-face detector (JNI + OpenCV): no face model; "detected" and the df value come from the picture's luminance contrast, the colour type from its mean colour (none when nothing is detected).
 #include <math.h>
 #include <time.h>
 
@@ -37,6 +37,6 @@ void cppDetectCatFace(const unsigned char *colors, int width, int height, double
 	*out_detected = deviation >= MIN_DEVIATION;
 	/* About 0..4: a flat picture scores low, a contrasty one high (the game ranks at 0.2, 1.5, 1.8, 2). */
 	*out_dfValue = deviation / 32.0;
-	*out_colorType = color;
+	*out_colorType = *out_detected ? color : COLOR_TYPE_NONE;
 	*out_timecost = (double)(clock() - start) / CLOCKS_PER_SEC;
 }
