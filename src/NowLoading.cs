@@ -35,7 +35,6 @@ public class NowLoading : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 
-		SceneBase.load = gameObject;
 		SceneBase.NGUICamera = nguiCamera;
 		SceneBase.NGUIPanel = nguiPanel;
 

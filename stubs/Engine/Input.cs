@@ -148,7 +148,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return (object)collider == null ? null : collider.transform; } }
 	}
 
 	// Hit tests use the collider's world box (no rotation); a plain Collider is a point at its transform.

@@ -1,7 +1,4 @@
-// Stand-in for the Live2D Cubism 2 SDK (namespace live2d): models load but keep no parameters and draw nothing; motions take their length from .mtn text and report when started.
-using System;
-using System.Globalization;
-using System.Text;
+// Stand-in for the Live2D Cubism 2 SDK (namespace live2d): models load but keep no parameters and draw nothing; motions last no time and report when started.
 using UnityEngine;
 
 namespace live2d
@@ -45,38 +42,15 @@ namespace live2d
 
 	public class AMotion {
 		protected bool loop;
-		protected int durationMSec;
 
 		public void setLoop(bool loop) { this.loop = loop; }
 		internal bool isLoop() { return loop; }
-		public int getDurationMSec() { return durationMSec; }
+		// Motions come from blank placeholders, so no curve is read: a motion lasts no time.
+		public int getDurationMSec() { return 0; }
 	}
 
 	public class Live2DMotion : AMotion {
-		// .mtn text: "$fps=30" and "PARAM_ID=v0,v1,..." lines, "#" comments; the longest curve sets the length.
-		public static Live2DMotion loadMotion(byte[] buf) {
-			Live2DMotion m = new Live2DMotion();
-			float fps = 30f;
-			int frames = 0;
-			string text = buf == null ? "" : Encoding.UTF8.GetString(buf);
-			foreach (string raw in text.Split('\n')) {
-				string line = raw.Trim();
-				int eq = line.IndexOf('=');
-				if (eq <= 0 || line.StartsWith("#")) continue;
-				string key = line.Substring(0, eq).Trim(), val = line.Substring(eq + 1);
-				if (key == "$fps") { float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out fps); continue; }
-				if (key.StartsWith("$")) continue;
-				int values = 0;
-				foreach (string s in val.Split(',')) {
-					float f;
-					if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) values++;
-				}
-				frames = Math.Max(frames, values);
-			}
-			if (fps <= 0) fps = 30f;
-			m.durationMSec = (int)(frames * 1000 / fps);
-			return m;
-		}
+		public static Live2DMotion loadMotion(byte[] buf) { return new Live2DMotion(); }
 	}
 
 	public class MotionQueueManager {

@@ -1,5 +1,4 @@
-// Stand-in for NGUI: EventDelegate (a callback, or a target's method called by name) and NGUITools.AdjustDepth.
-using System.Collections;
+// Stand-in for NGUI: EventDelegate (a callback) and NGUITools.AdjustDepth.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,20 +7,11 @@ public class EventDelegate
 {
 	public delegate void Callback ();
 
-	[SerializeField] MonoBehaviour mTarget;
-	[SerializeField] string mMethodName;
 	Callback mCachedCallback;
 
 	public EventDelegate () { }
 
 	public EventDelegate (Callback call) { mCachedCallback = call; }
-
-	/// <summary>What a scene wires in the inspector: a parameterless method of target, found by name.</summary>
-	public EventDelegate (MonoBehaviour target, string methodName)
-	{
-		mTarget = target;
-		mMethodName = methodName;
-	}
 
 	public bool Execute ()
 	{
@@ -30,12 +20,6 @@ public class EventDelegate
 			mCachedCallback();
 			return true;
 		}
-		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
-
-		// Found and called as the engine calls messages (an exception in it is logged).
-		IEnumerator ignored;
-		if (EngineHost.Call(mTarget, mMethodName, new object[0], out ignored)) return true;
-		Debug.LogError("EventDelegate: " + mTarget.GetType().Name + "." + mMethodName + "() not found");
 		return false;
 	}
 

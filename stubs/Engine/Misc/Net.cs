@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW makes real HTTP requests (HttpClient), WWWForm builds their form posts.
+// Stand-in for the Unity engine: WWW makes real HTTP requests (HttpClient), WWWForm builds their url-encoded form posts.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	// The request starts in the constructor; isDone and every answer member wait (up to 30 s) for it,
 	// so a coroutine that yields a WWW resumes on the next frame with the answer and runs repeat.
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient() { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -110,35 +110,21 @@ namespace UnityEngine
 				return _assetBundle;
 			}
 		}
-
-		public void Dispose() { }
 	}
 
-	// Sent url-encoded, or as multipart/form-data once binary data is added (as Unity does).
+	// Sent url-encoded.
 	public sealed class WWWForm
 	{
 		readonly List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>();
-		readonly List<Tuple<string, byte[], string, string>> _files = new List<Tuple<string, byte[], string, string>>();
 
 		public void AddField(string fieldName, string value) { _fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 
+		// Only an uncalled debug upload of the game adds files; this stand-in posts none.
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{
-			_files.Add(Tuple.Create(fieldName, contents, fileName, mimeType));
+			throw new NotSupportedException("WWWForm stand-in: binary form data is not posted");
 		}
 
-		internal HttpContent Content()
-		{
-			if (_files.Count == 0) return new FormUrlEncodedContent(_fields);
-			MultipartFormDataContent content = new MultipartFormDataContent();
-			foreach (KeyValuePair<string, string> f in _fields) content.Add(new StringContent(f.Value), f.Key);
-			foreach (Tuple<string, byte[], string, string> f in _files)
-			{
-				ByteArrayContent part = new ByteArrayContent(f.Item2);
-				part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(f.Item4);
-				content.Add(part, f.Item1, f.Item3);
-			}
-			return content;
-		}
+		internal HttpContent Content() { return new FormUrlEncodedContent(_fields); }
 	}
 }
