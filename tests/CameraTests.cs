@@ -14,41 +14,45 @@ public class CameraTests : IClassFixture<SharedServer>
 	const string Input = "userCatNameInputWindow(Clone)";
 	const string Confirm = "userCatNameInputConfirmWindow(Clone)";
 
-	// A 64x64 picture: red and white checks, or plain grey.
-	static string Picture(bool red)
+	// A 64x64 picture: red and white checks, faint grey checks, or (flat) plain grey.
+	static string Picture(bool red, bool flat = false)
 	{
 		byte[] rgb = new byte[64 * 64 * 3];
 		for (int i = 0; i < 64 * 64; i++)
 		{
 			bool dark = (i % 64 / 8 + i / 64 / 8) % 2 == 1;
-			rgb[i * 3] = (byte)(red ? (dark ? 200 : 240) : 128);
-			rgb[i * 3 + 1] = rgb[i * 3 + 2] = (byte)(red ? (dark ? 30 : 240) : 128);
+			byte grey = (byte)(flat ? 128 : dark ? 116 : 140);
+			rgb[i * 3] = (byte)(red ? (dark ? 200 : 240) : grey);
+			rgb[i * 3 + 1] = rgb[i * 3 + 2] = (byte)(red ? (dark ? 30 : 240) : grey);
 		}
 		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "frame.png");
 		using (FileStream stream = File.Create(file)) new ImageWriter().WritePng(rgb, 64, 64, ColorComponents.RedGreenBlue, stream);
 		return file;
 	}
 
-	static string PlayWith(Server server, bool red, params string[] commands) { return PlayWith(server, red, null, commands); }
+	static string PlayWith(Server server, bool red, params string[] commands) { return PlayWith(server, Picture(red), null, commands); }
 
-	static string PlayWith(Server server, bool red, string dataDir, string[] commands)
+	static string PlayWith(Server server, string picture, string dataDir, string[] commands)
 	{
-		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", Picture(red));
+		System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", picture);
 		try { return server.Play(dataDir, commands); }
 		finally { System.Environment.SetEnvironmentVariable("GAME_WEBCAM_PNG", null); }
 	}
 
+	// A flat picture shows no cat: the detector answers no colour and the game picks one of its four.
 	[Fact]
 	public void TwoPicturesGiveTwoColoursAndStarCounts()
 	{
 		string red = Server.Shown(PlayWith(server, true, [.. Shot, "show sceneResult"]), "sceneResult");
-		string grey = Server.Shown(PlayWith(server, false, [.. Shot, "show sceneResult"]), "sceneResult");
+		string output = PlayWith(server, Picture(false, flat: true), null, [.. Shot, "show sceneResult"]);
+		string flat = Server.Shown(output, "sceneResult");
 		Assert.Contains("labelColor \"茶\"", red);
 		Assert.DoesNotContain("(inactive)", red.Substring(red.IndexOf("stars")));
-		Assert.Contains("labelColor \"青・灰\"", grey);
-		Assert.Contains("star2 (inactive)", grey);
-		Assert.Contains("labelNumToday \"3\"", grey);
-		Assert.Contains("closeConfirm (inactive)", grey);
+		Assert.Contains("色コード:0", output);
+		Assert.Matches("labelColor \"(青・灰|黒|茶|白)\"", flat);
+		Assert.Contains("star2 (inactive)", flat);
+		Assert.Contains("labelNumToday \"3\"", flat);
+		Assert.Contains("closeConfirm (inactive)", flat);
 	}
 
 	// Shutter, birth, a name: back at the camera, one draw less today.
@@ -96,13 +100,13 @@ public class CameraTests : IClassFixture<SharedServer>
 	{
 		string[] save = [.. Shot, "tap sceneResult/savePhotoButton", "wait 10", "show dialogPopup(Clone)", "prefs"];
 		string dir = Server.DataDir();
-		Assert.Contains("message \"アルバムに保存したにゃ！\"", PlayWith(server, true, dir, save));
-		PlayWith(server, false, dir, save);
+		Assert.Contains("message \"アルバムに保存したにゃ！\"", PlayWith(server, Picture(true), dir, save));
+		PlayWith(server, Picture(false), dir, save);
 		string album = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonAlbum", "wait 60", "show albumCounts(Clone)", "tap albumScrollList(Clone)/scrollView/grid#0", "wait 30", "tap albumPopupMenu(Clone)/window/buttonShare", "wait 5"]);
 		Assert.Contains("countLabel \"002/100\"", album);
 		StbImageSharp.ImageResult shared = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(Regex.Match(album, @"\[share\] .* image=(.+\.png)").Groups[1].Value), StbImageSharp.ColorComponents.RedGreenBlue);
 		Assert.Equal(new[] { "200,30,30", "240,240,240" }, shared.Data.Chunk(3).Select(c => string.Join(",", c)).Distinct().Order());
-		string full = PlayWith(server, false, Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100)))), save);
+		string full = PlayWith(server, Picture(false), Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100)))), save);
 		Assert.Contains("message \"アルバムがいっぱいで\n保存できないにゃ！\"", full);
 		Assert.Single(Regex.Matches(full.Substring(full.LastIndexOf("> prefs")), "TEST_SHOOT_DATA"));
 	}
