@@ -194,12 +194,12 @@ static partial class Scenes
 		drop.silverPrefab = EngineHost.Prefab("silver");
 		drop.goldPrefab = EngineHost.Prefab("gold");
 		birth.dropCatPrefab = drop.gameObject;
-		birth.catPrefab = CamLive2DCatPrefab();
+		birth.catPrefab = Live2DCatPrefab();
 	}
 
 	// The Live2D cat (the birth scene's and the dress-up scene's): "Live2DModel" (SimpleModel) with its seven touch
 	// colliders per size under hit_1..hit_3, each part at a place of its own on the model.
-	static GameObject CamLive2DCatPrefab()
+	static GameObject Live2DCatPrefab()
 	{
 		GameObject cat = EngineHost.Prefab("live2DCat");
 		SimpleModel model = Add<SimpleModel>(cat, "Live2DModel");

@@ -51,7 +51,7 @@ static partial class Scenes
 		EngineHost.RegisterScene("backGroundChange", BackGroundChangeScene);
 		EngineHost.RegisterScene("album", AlbumScene);
 		EngineHost.RegisterScene("houseCat", () => SceneMain<SceneBaseExtended>("houseCatMain"));
-		EngineHost.RegisterScene("dressUp", () => SceneMain<DressUpMain>("dressUpMain").catPrefab = CamLive2DCatPrefab());
+		EngineHost.RegisterScene("dressUp", () => SceneMain<DressUpMain>("dressUpMain").catPrefab = Live2DCatPrefab());
 	}
 
 	static void AccessoryListScene()
