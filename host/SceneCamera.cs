@@ -19,7 +19,8 @@ static partial class Scenes
 	static void CameraScene()
 	{
 		Camera("Main Camera");
-		new GameObject("sceneBase").AddComponent<SceneBaseExtended>().confirmPopupPrefab = DialogPrefab();
+		GameObject confirm = DialogPrefab();
+		new GameObject("sceneBase").AddComponent<SceneBaseExtended>().confirmPopupPrefab = confirm;
 		CameraMain main = new GameObject("cameraMain").AddComponent<CameraMain>();
 		GameObject cube = new GameObject("cameraTextureCube");
 		cube.AddComponent<Renderer>();
@@ -47,7 +48,7 @@ static partial class Scenes
 		OnClick(Button<SimpleButton>(result.gameObject, "buttonList"), main.toGachaList);
 		OnClick(Button<SimpleButton>(result.gameObject, "buttonRetake"), main.toSceneTakePhoto);
 		Button<SavePhotoButton>(result.gameObject, "savePhotoButton").main = main;
-		main.dialogPrefab = DialogPrefab();
+		main.dialogPrefab = confirm;
 		result.stars = Add<Stars>(result.gameObject, "stars");
 		result.stars.grid = result.stars.gameObject.AddComponent<UIGrid>();
 		result.stars.stars = new System.Collections.Generic.List<GameObject>();
@@ -211,14 +212,7 @@ static partial class Scenes
 			lists[size - 1] = new Collider[7];
 			string[] parts = { "head", "face", "neck", "breast", "ear1", "ear2", "tail" };
 			float[] x = { 0f, 0f, 0f, 0f, -0.5f, 0.5f, 0.8f }, y = { 0.8f, 0.4f, 0f, -0.4f, 1.2f, 1.2f, -0.8f };
-			for (int i = 0; i < 7; i++)
-			{
-				GameObject part = Child(hit, parts[i]);
-				part.transform.localPosition = new Vector3(x[i], y[i], 0f);
-				BoxCollider box = part.AddComponent<BoxCollider>();
-				box.size = new Vector3(0.3f, 0.3f, 1f);
-				lists[size - 1][i] = box;
-			}
+			for (int i = 0; i < 7; i++) lists[size - 1][i] = Hit<BoxCollider>(hit, parts[i], x[i], y[i], 0.3f);
 		}
 		model.colliderList1 = lists[0];
 		model.colliderList2 = lists[1];

@@ -40,8 +40,9 @@ static partial class Scenes
 	{
 		GameObject go = Child(parent, name);
 		go.transform.localPosition = new Vector3(x, y, 0f);
-		go.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
-		return go.AddComponent<T>();
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(size, size, 1f);
+		return box as T ?? go.AddComponent<T>();
 	}
 
 	// A ScrollListView with its UIScrollView (+UIPanel) and a UIGrid that stacks rows `step` apart downwards from (x, y).

@@ -44,13 +44,7 @@ public class DialogPopup : MonoBehaviour
 		dialog.transform.FindDeepChild("title").GetComponent<UILabel>().text = title;
 		dialog.transform.FindDeepChild("message").GetComponent<UILabel>().text = message;
 
-		setButtons(obj, type, () => agree(dialog), () =>
-		{
-			if (degree != null)
-			{
-				degree(dialog);
-			}
-		});
+		setButtons(obj, type, () => agree(dialog), degree == null ? null : () => degree(dialog));
 		return dialog;
 	}
 
@@ -58,7 +52,7 @@ public class DialogPopup : MonoBehaviour
 	/// ダイアログのボタンを種類に合わせて並べ、押されたらダイアログを閉じてyes/no(nullなら何もしない)を呼ぶ
 	/// OKのみの場合はOKボタンが「はい」になる
 	/// </summary>
-	public static void setButtons(GameObject dialog, Type type, System.Action yes, System.Action no)
+	private static void setButtons(GameObject dialog, Type type, System.Action yes, System.Action no)
 	{
 		SimpleButton yesButton = dialog.transform.FindDeepChild("buttonYes").GetComponent<SimpleButton>();
 		SimpleButton noButton = dialog.transform.FindDeepChild("buttonNo").GetComponent<SimpleButton>();

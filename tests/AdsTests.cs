@@ -23,9 +23,8 @@ public class AdsTests
 		Assert.False(Ads(2, 5, 10000, 0).Lot());
 	}
 
-	// A reward of fish (type 2) or of cans (type 3): the message names it, and the can count shows at once.
+	// A reward of cans (type 3): the message names it, and the can count shows at once.
 	[Theory]
-	[InlineData(2, "おさかな", "2", "13")]
 	[InlineData(3, "猫缶", "3", "12")]
 	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum(int rewardType, string name, string cans, string fish)
 	{

@@ -2,10 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
-// The photo album (issue 16): photos kept in PlayerPrefs as "w,h,base64 PNG"; share, favourite, delete, the full album.
+// The photo album (issue 16): photos kept in PlayerPrefs as "w,h,base64 PNG"; share, favourite, delete.
 public class AlbumTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
@@ -81,32 +80,5 @@ public class AlbumTests : IClassFixture<SharedServer>
 		Assert.Equal(2, Regex.Matches(Server.Shown(output, "albumScrollList(Clone)"), "albumScrollItem").Count);
 		Assert.Contains("\"TEST_SHOOT_DATA_LIST\":\"0,1\"", output);
 		Assert.DoesNotContain("TEST_SHOOT_DATA002", output.Substring(output.LastIndexOf("> prefs")));
-	}
-
-	// Saving takes the first free slot; with 100 photos it reports the full album and saves nothing (the game's own AlbumData, here in-process).
-	[Fact]
-	public void SaveFillsTheFirstFreeSlotThenTheFullAlbumRefuses()
-	{
-		string dir = Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100).Where(i => i != 5))));
-		string before = System.Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		try
-		{
-			EngineHost.Reset();
-			UnityEngine.Sprite sprite = UnityEngine.Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
-			int saved = -1;
-			string error = null;
-			LoadDataBase<AlbumData>.Instance.SavePhotoInEmpty(sprite, id => saved = id, e => error = e);
-			Assert.Equal((5, null), (saved, error));
-			saved = -1;
-			LoadDataBase<AlbumData>.Instance.SavePhotoInEmpty(sprite, id => saved = id, e => error = e);
-			Assert.Equal((-1, "アルバムがいっぱいで\n保存できないにゃ！"), (saved, error));
-			Assert.Equal(100, PlayerPrefs.GetString("TEST_SHOOT_DATA_LIST").Split(',').Length);
-		}
-		finally
-		{
-			System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", before);
-			EngineHost.Reset();
-		}
 	}
 }

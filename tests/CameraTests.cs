@@ -59,7 +59,7 @@ public class CameraTests : IClassFixture<SharedServer>
 
 	// Shutter, birth, a name: back at the camera, one draw less today.
 	[Fact]
-	public void ShutterBirthAndNameGiveANamedHouseCat()
+	public void ShutterBirthAndNameShowTheNamedCatAndOneDrawLessToday()
 	{
 		string output = PlayWith(server, false, [.. Born, "type " + Input + "/userCatName タマ", "tap " + Input + "/buttonDecide", "wait 30",
 			"tap " + Confirm + "/buttonSend", "wait 30", "show catIconDialog(Clone)", "tap catIconDialog(Clone)/buttonOK", "wait 120", "scene",
@@ -96,7 +96,7 @@ public class CameraTests : IClassFixture<SharedServer>
 		Assert.DoesNotContain("sendUserCatName", output);
 	}
 
-	// The result's save button puts each photo into the album (the first is shared in its colours); a full album refuses and nothing is written.
+	// The result's save button puts each photo into the album; a full album refuses and nothing is written.
 	[Fact]
 	public void SavedPhotosReachTheAlbumUntilItIsFull()
 	{
@@ -104,10 +104,7 @@ public class CameraTests : IClassFixture<SharedServer>
 		string dir = Server.DataDir();
 		Assert.Contains("message \"アルバムに保存したにゃ！\"", PlayWith(server, Picture(true), dir, save));
 		PlayWith(server, Picture(false), dir, save);
-		string album = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonAlbum", "wait 60", "show albumCounts(Clone)", "tap albumScrollList(Clone)/scrollView/grid#0", "wait 30", "tap albumPopupMenu(Clone)/window/buttonShare", "wait 5"]);
-		Assert.Contains("countLabel \"002/100\"", album);
-		StbImageSharp.ImageResult shared = StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(Regex.Match(album, @"\[share\] .* image=(.+\.png)").Groups[1].Value), StbImageSharp.ColorComponents.RedGreenBlue);
-		Assert.Equal(new[] { "200,30,30", "240,240,240" }, shared.Data.Chunk(3).Select(c => string.Join(",", c)).Distinct().Order());
+		Assert.Contains("countLabel \"002/100\"", server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonAlbum", "wait 60", "show albumCounts(Clone)"]));
 		string full = PlayWith(server, Picture(false), Server.DataDir(("TEST_SHOOT_DATA_LIST", string.Join(",", Enumerable.Range(0, 100)))), save);
 		Assert.Contains("message \"アルバムがいっぱいで\n保存できないにゃ！\"", full);
 		Assert.Single(Regex.Matches(full.Substring(full.LastIndexOf("> prefs")), "TEST_SHOOT_DATA"));

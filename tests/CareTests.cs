@@ -79,7 +79,7 @@ public class CareTests : IClassFixture<SharedServer>
 			output = none.Play(null, [.. Server.ToHome, "tap nadePoint(Clone)/buttonHeal", "show canShortageDialog(Clone)", "tap cat(Clone)/ButtonUseCan",
 				"show dialogPopup(Clone)/message", "tap dialogPopup(Clone)/buttonYes", "wait 60", "scene"]);
 			Assert.DoesNotContain("Home/canHeal", output);
-			Assert.Contains("canShortageDialog(Clone)\n", output);
+			Assert.StartsWith("canShortageDialog(Clone)\n", Server.Shown(output, "canShortageDialog(Clone)"));
 			Assert.Contains("猫缶がないのにゃあ", output);
 			Assert.Contains("scene shop", output);
 		}

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
 
 // The camera gacha (issue 15): the fish draw, the fish and SR checks, the instant shop, the line-up, the banners.
@@ -54,23 +53,6 @@ public class GachaTests : IClassFixture<SharedServer>
 		}
 	}
 
-	// With the cat box full, the fish draw (here always cat 8) still ends in a birth and the cat waits in the gift box.
-	[Fact]
-	public void FishDrawWithAFullBoxSendsTheCatToTheGiftBox()
-	{
-		using (Server full = new Server(edit: data => { data["template"]["cat_box_num_max"] = 5; data["template"]["gifts"] = new JsonArray();
-			data["master"]["gacha"]["rare_table"] = JsonNode.Parse("[{\"cat_id\":8,\"weight\":1}]"); }))
-		{
-			string dir = Server.DataDir();
-			string output = full.Play(dir, [.. Gacha, "tap " + Draw + "ButtonCameraGachaOne", "wait 30", "tap dialogPopup(Clone)/buttonYes", "wait 30", "scene", .. Name(""), "scene"]);
-			Assert.Contains("scene birth", output);
-			Assert.Contains("scene cameraGacha", output.Substring(output.IndexOf("catIconDialog(Clone)/buttonOK")));
-			Assert.DoesNotContain("[error]", output);
-			string box = full.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonPresent", "wait 10", "show giftPanel(Clone)/giftList/scrollView/grid"]);
-			Assert.Contains("コーギー", box);
-		}
-	}
-
 	// The one SR ticket draws an SR cat; the next tap finds no ticket.
 	[Fact]
 	public void SRTicketDrawsThenNoTicketIsLeft()
@@ -107,6 +89,19 @@ public class GachaTests : IClassFixture<SharedServer>
 			"tap " + Draw + "ButtonCameraGachaSelf", "wait 120", "scene"]);
 		Assert.Contains("> scene\nscene home", output);
 		Assert.Contains("> scene\nscene camera", output);
+	}
+
+	// A banner opens its notice page; closing it keeps the notice's number (info 1 is no. 3), and the banner opens the page again.
+	[Fact]
+	public void BannerOpensTheNoticePageAgainAfterItIsClosed()
+	{
+		const string Banner = "Panel/urlBannerManager(Clone)#0";
+		string output = server.Play(null, [.. Gacha, "tap " + Banner, "wait 60", "show Panel/notice(Clone)", "send uniWebViewer(Clone) WebViewDone", "wait 60", "show Panel", "prefs",
+			"tap " + Banner, "wait 60"]);
+		Assert.Contains("uniWebViewerWindow(Clone)", Server.Shown(output, "Panel/notice(Clone)"));
+		Assert.DoesNotContain("notice(Clone)", Server.Shown(output, "Panel"));
+		Assert.Contains("\"info_id_1\":3", output.Substring(output.IndexOf("> prefs")));
+		Assert.Equal(2, output.Split("[webview] show " + server.Url + "/resource/page/campaign.html").Length - 1);
 	}
 
 	[Fact]

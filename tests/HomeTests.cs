@@ -2,7 +2,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-// The home screen (issue 7): built from Home/init, the information image, homeReload.
+// The home screen (issue 7): built from Home/init, the information image, the profile, the cat list.
 public class HomeTests : IClassFixture<SharedServer>
 {
 	readonly Server server;
@@ -64,6 +64,16 @@ public class HomeTests : IClassFixture<SharedServer>
 
 		// once seen, the image stays away (info id 1 has a newer number, but only id 2 counts)
 		Assert.DoesNotContain("information(Clone)", server.Play(data, [.. Server.ToHome, "show Panel"]));
+	}
+
+	// The cat button opens the cat list; its close button removes it.
+	[Fact]
+	public void CatButtonOpensTheCatListAndItsCloseRemovesIt()
+	{
+		string output = server.Play(null, [.. Server.ToHome, "tap homeUI/ButtonCat", "wait 5", "show catSelect(Clone)", "tap catSelect(Clone)/buttonClose", "wait 5", "show catSelect(Clone)"]);
+		Assert.Contains("[sound] play 03_window", output);
+		Assert.StartsWith("catSelect(Clone)\n", Server.Shown(output, "catSelect(Clone)"));
+		Assert.Contains("no active object catSelect(Clone)", output.Substring(output.IndexOf("> tap catSelect")));
 	}
 
 	// The profile edit is sent to the server: the last one shows after a relaunch; a refused one shows the error, keeps the window and the old values.

@@ -148,7 +148,7 @@ public class ItemTests : IClassFixture<SharedServer>
 			string panel = Server.Shown(output, "Panel");
 			Assert.Contains("Label \"なつき+10\"", panel);
 			Assert.Contains("label \"だめ\"", panel);
-			Assert.Contains("voiceReleaseEffect(Clone)", Server.Shown(output, "voiceReleaseEffect(Clone)"));
+			Assert.Equal("voiceReleaseEffect(Clone)", Server.Shown(output, "voiceReleaseEffect(Clone)"));
 			Assert.Contains("label \"もっとなでてにゃ\"", Server.Shown(output, "Panel", "> tap " + part + "head"));
 			Assert.Contains("scene home", output);
 		}

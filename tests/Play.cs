@@ -45,13 +45,6 @@ public sealed class Server : IDisposable
 		Launch();
 	}
 
-	// Stops the server and starts it again on the same data file.
-	public void Restart()
-	{
-		Dispose();
-		Launch();
-	}
-
 	void Launch()
 	{
 		process = Process.Start(info);

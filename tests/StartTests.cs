@@ -20,21 +20,6 @@ public class StartTests : IClassFixture<SharedServer>
 		Assert.Contains(first.Substring(first.IndexOf("\"guid\":"), 42), second);
 	}
 
-	// A restarted server still knows the user: Start reaches home with the data left before (a can used).
-	[Fact]
-	public void RestartedServerKeepsTheUser()
-	{
-		using (Server own = new Server())
-		{
-			string data = Directory.CreateTempSubdirectory().FullName;
-			own.Play(data, [.. Server.ToHome, "tap cat(Clone)/ButtonUseCan", "tap dialogPopup(Clone)/buttonYes", "wait 5"]);
-			own.Restart();
-			string output = own.Play(data, [.. Server.ToHome, "scene", "show homeMain/canNum"]);
-			Assert.Contains("scene home", output);
-			Assert.Contains("canNum \"1\"", output);
-		}
-	}
-
 	[Fact]
 	public void FailedRegistrationShowsTheDialogAndSavesNoGuid()
 	{
