@@ -94,6 +94,7 @@ public class HomeData : LoadDataBase<HomeData>
 		DBResult result = res.getNestResult("result");
 
 		LoadDataBase<UserData>.Instance.userData = result.getNestResult("UserData");
+		SceneBase.userID = result.getNestResult("UserData").getValue<int>("user_id");
 		houseCatData = (List<object>)result["UserHouseCatData"];
 		SelfCameraGachaNum = result.getValue<int>("selfCameraGachaNum", 0);
 		SelfCameraGachaMax = result.getValue<int>("selfCameraGachaMax", 0);

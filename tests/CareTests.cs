@@ -111,12 +111,17 @@ public class CareTests : IClassFixture<SharedServer>
 		using (Server soon = new Server(edit: data => { data["template"]["UserData"]["nade_point"] = 0; data["template"]["UserData"]["np_left_time"] = 295; }))
 		{
 			string dir = Server.DataDir();
-			string[] shown = Steps(soon.Play(dir, [.. Server.ToHome, "show nadePoint(Clone)", "pause 6", "show nadePoint(Clone)"]), "show");
+			string first = soon.Play(dir, [.. Server.ToHome, "show nadePoint(Clone)", "pause 6", "show nadePoint(Clone)"]);
+			string[] shown = Steps(first, "show");
 			string relaunch = soon.Play(dir, [.. Server.ToHome, "show nadePoint(Clone)"]);
 			Assert.Matches("heart1 \\(inactive\\)[\\s\\S]*timeLabel \"あと0:0\\d\"", shown[0]);
 			Assert.Matches("heart1\\s+heart2 \\(inactive\\)", shown[1]);
 			Assert.Matches("heart1\\s+heart2 \\(inactive\\)", relaunch);
 			Assert.InRange(Left(shown[1]) - Left(relaunch), 0, 15);
+			// the notice is scheduled and cancelled under the registered id, after a relaunch too
+			string id = Regex.Match(first, "\\[fellopush\\] \\w+ (\\d+)").Groups[1].Value;
+			Assert.NotEqual("0", id);
+			Assert.Contains("[fellopush] cancel " + id, relaunch);
 		}
 	}
 }

@@ -13,13 +13,15 @@ public class ShopTests : IClassFixture<SharedServer>
 		"show dialogPopup(Clone)", "show shopMain", "prefs"];
 	const string Rows = "shopUISwitcher/ExchangeScrollItemView/scrollView/grid";
 
+	// The accessory ぼうし for 500 bells: the balance drops and its row leaves the list.
 	[Fact]
-	public void ExchangeLowersTheShownBalance()
+	public void ExchangeLowersTheShownBalanceAndTheOwnedRowLeaves()
 	{
-		string output = server.Play(null, [.. Exchange, "show shopMain", "tap " + Rows + "#0", "wait 30", "show shopMain/bellLabel"]);
+		string output = server.Play(null, [.. Exchange, "show shopMain", "tap shopUISwitcher/itemWindow/tab2", "wait 10", "tap " + Rows + "#0", "wait 30", "show shopMain/bellLabel", "show " + Rows]);
 		Assert.Contains("bellLabel \"1200\"", Server.Shown(output, "shopMain"));
 		Assert.Contains("DBAccessor send : Shop/ExchangeItem", output);
-		Assert.Contains("bellLabel \"1100\"", Server.Shown(output, "shopMain/bellLabel"));
+		Assert.Contains("bellLabel \"700\"", Server.Shown(output, "shopMain/bellLabel"));
+		Assert.DoesNotContain("ぼうし", Server.Shown(output, Rows));
 	}
 
 	// The unpaid store cancels: the cancel dialog, and the payload is deleted.
@@ -91,7 +93,7 @@ public class ShopTests : IClassFixture<SharedServer>
 		string first = Server.Shown(output, Rows), second = Server.Shown(output, Rows, "tab2");
 		Assert.Contains("nameLabel \"猫缶\"", first);
 		Assert.DoesNotContain("ShopScrollAccessory", first);
-		Assert.Contains("nameLabel \"まくら\"", second);
+		Assert.Contains("nameLabel \"ぼうし\"", second);
 		Assert.Contains("nameLabel \"メイドふく\"", second);
 		Assert.DoesNotContain("猫缶", second);
 	}

@@ -76,6 +76,8 @@ class ApiError : Exception
 class GameServer
 {
 	public static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAEklEQVR42mNgGAWjYBSMAggAAAQQAAGvRYgsAAAAAElFTkSuQmCC");
+	// Rooms unlock one step at a time up to the third (BG slots 1..3).
+	const int RoomStepMax = 3;
 	public static readonly JsonSerializerOptions JsonOut = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 	readonly JsonObject master;
@@ -102,7 +104,7 @@ class GameServer
 			{ "Index/updateProfile", UpdateProfile },
 			{ "Shop/getPayloadID", GetPayloadID },
 			{ "Shop/deletePayloadID", DeletePayloadID },
-			{ "Shop/getSceneStartData", (u, f) => new JsonObject { ["UserData"] = UserDataOut(u), ["UserItem"] = ItemsOut(u), ["DataShop"] = Clone(master["shop"]) } },
+			{ "Shop/getSceneStartData", (u, f) => new JsonObject { ["UserData"] = UserDataOut(u), ["UserItem"] = ItemsOut(u), ["DataShop"] = ShopOut(u) } },
 			{ "Shop/BuyItemForAndroid", BuyItemForAndroid },
 			{ "Shop/ExchangeItem", ExchangeItem },
 			{ "Accessory/init", (u, f) => AccessoryInit(u) },
@@ -303,8 +305,8 @@ class GameServer
 		};
 	}
 
-	/// <summary>Adds a cat to the user: to a free home place when asked and one is free, else to the cat box.</summary>
-	void AddCat(JsonObject u, JsonObject m, bool toHouse)
+	/// <summary>Adds a cat to the user: to a free home place when asked and one is free, else to the cat box. Returns its record.</summary>
+	JsonObject AddCat(JsonObject u, JsonObject m, bool toHouse)
 	{
 		var cats = A(u, "cats");
 		int placeId = 0, anime = 1;
@@ -315,10 +317,20 @@ class GameServer
 				anime = I(free["anime_type"]);
 			}
 		}
-		cats.Add(new JsonObject {
+		var cat = new JsonObject {
 			["user_cat_id"] = cats.Count == 0 ? 1 : cats.Max(c => I(c["user_cat_id"])) + 1, ["cat_id"] = I(m["cat_id"]),
 			["cat_name"] = (string)m["cat_name"], ["place_id"] = placeId, ["accessory_id"] = 0, ["anime_type"] = anime,
-			["love_lv"] = 1, ["love_exp"] = 0 });
+			["love_lv"] = 1, ["love_exp"] = 0 };
+		cats.Add(cat);
+		return cat;
+	}
+
+	/// <summary>Marks the cat record (or the gift it waits in) that the last draw gave: the one that sendUserCatName names.</summary>
+	static void MarkDrawn(JsonObject u, JsonObject row)
+	{
+		foreach (var r in Rows(u, "cats").Concat(Rows(u, "gifts")))
+			r.Remove("drawn");
+		row["drawn"] = true;
 	}
 
 	static JsonObject PickWeighted(IEnumerable<JsonObject> table)
@@ -352,7 +364,7 @@ class GameServer
 			case 2: Add(d, "bell_gold", num); break;
 			case 3: Add(d, "can", num); break;
 			case 4: Add(Item(u, id), "item_num", num); break;
-			case 5: d["room_step"] = Math.Min(3, I(d["room_step"]) + num); break;
+			case 5: d["room_step"] = Math.Min(RoomStepMax, I(d["room_step"]) + num); break;
 			case 6: AddOwned(u, "accessories_owned", MasterRow("accessories", "acc_id", id), "acc_id"); break;
 			case 7: AddOwned(u, "dresses_owned", MasterRow("dresses", "dress_id", id), "dress_id"); break;
 			case 8: Add(d, "house_cat_max", num); break;
@@ -446,7 +458,19 @@ class GameServer
 
 	JsonObject ShopAnswer(JsonObject u)
 	{
-		return new JsonObject { ["UserData"] = UserDataOut(u), ["DataShop"] = Clone(master["shop"]) };
+		return new JsonObject { ["UserData"] = UserDataOut(u), ["DataShop"] = ShopOut(u) };
+	}
+
+	/// <summary>The shop rows whose reward can still add something: no owned accessory, dress or background part, no room step past the last.</summary>
+	JsonArray ShopOut(JsonObject u)
+	{
+		return Arr(Rows(master, "shop").Where(r => !AddsNothing(u, I(r["item_type"]), I(r["item_id"]))).Select(Clone));
+	}
+
+	static bool AddsNothing(JsonObject u, int type, int id)
+	{
+		string owned = type == 6 ? "accessories_owned" : type == 7 ? "dresses_owned" : type == 10 ? "bg_owned" : null;
+		return type == 5 ? I(u["UserData"]["room_step"]) >= RoomStepMax : owned != null && A(u, owned).Any(n => I(n) == id);
 	}
 
 	/// <summary>A store purchase: the receipt must carry the store's signature and a payload this user was given and not yet used.</summary>
@@ -673,7 +697,7 @@ class GameServer
 		var candidates = SelfCameraCandidates(f.Int("cameraColor"), f.Int("rank"));
 		var m = candidates[Random.Shared.Next(candidates.Count)];
 		Add(u, "selfCameraGachaNum", -1);
-		AddCat(u, m, true);
+		MarkDrawn(u, AddCat(u, m, true));
 		return new JsonObject { ["catData"] = new JsonArray(CatDataOut(m)), ["voiceData"] = new JsonObject { ["serif"] = (string)m["cat_comment"] } };
 	}
 
@@ -682,12 +706,14 @@ class GameServer
 	{
 		var m = MasterRow("cats", "cat_id", I(PickWeighted(Rows(master["gacha"], table))["cat_id"]));
 		var gifts = A(u, "gifts");
+		JsonObject drawn;
 		if (A(u, "cats").Count < I(u["cat_box_num_max"]))
-			AddCat(u, m, false);
+			drawn = AddCat(u, m, false);
 		else
-			gifts.Add(new JsonObject {
+			gifts.Add(drawn = new JsonObject {
 				["user_gift_id"] = gifts.Count == 0 ? 1 : gifts.Max(g => I(g["user_gift_id"])) + 1, ["gift_type"] = 9, ["gift_id"] = I(m["cat_id"]),
 				["gift_name"] = (string)m["cat_name"], ["gift_num"] = 1, ["gift_text"] = "にゃんこカメラからきたにゃ", ["cat_id"] = I(m["cat_id"]), ["accessory_id"] = 0 });
+		MarkDrawn(u, drawn);
 		return new JsonObject { ["catData"] = new JsonArray(CatDataOut(m)) };
 	}
 
@@ -725,6 +751,8 @@ class GameServer
 	{
 		if (!Grant(u, I(gift["gift_type"]), I(gift["gift_id"]), I(gift["gift_num"])))
 			return false;
+		if (gift["cat_name"] != null)
+			A(u, "cats").Last()["cat_name"] = (string)gift["cat_name"];
 		A(u, "gifts").Remove(gift);
 		return true;
 	}
@@ -768,12 +796,13 @@ class GameServer
 
 	// ---- CameraLot ----
 
-	/// <summary>Renames the user's newest cat of this master id, if the name passes the rules.</summary>
+	/// <summary>Names the cat of this master id that the last draw gave, if the name passes the rules; a cat waiting in the gift box
+	/// takes the name when it is received.</summary>
 	JsonNode SendUserCatName(JsonObject u, Form f)
 	{
 		int catId = f.Int("catId");
 		string name = f.Str("userCatName");
-		var cat = Rows(u, "cats").Where(c => I(c["cat_id"]) == catId).OrderBy(c => I(c["user_cat_id"])).LastOrDefault();
+		var cat = Rows(u, "cats").Concat(Rows(u, "gifts")).FirstOrDefault(r => r["drawn"] != null && I(r["cat_id"]) == catId);
 		bool ok = cat != null && (bool)Validate(name)["success"];
 		if (ok)
 			cat["cat_name"] = name;
