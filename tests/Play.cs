@@ -23,8 +23,7 @@ public sealed class Server : IDisposable
 
 	static readonly string Root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 	static readonly string Config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
-	readonly ProcessStartInfo info;
-	Process process;
+	readonly Process process;
 	public readonly string Url;
 
 	// Each server has a copy of the data file (so a state file of its own): edit changes it; fail names actions that answer an error.
@@ -35,18 +34,13 @@ public sealed class Server : IDisposable
 		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		string dll = Built("stubs/GameServer", "GameServer");
-		info = Start(dll, "--urls " + Url);
+		ProcessStartInfo info = Start(dll, "--urls " + Url);
 		JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dll), "data.json")));
 		edit?.Invoke(data);
 		string file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data.json");
 		File.WriteAllText(file, data.ToJsonString());
 		info.Environment["GAME_SERVER_DATA"] = file;
 		if (fail != null) info.Environment["GAME_SERVER_FAIL"] = fail;
-		Launch();
-	}
-
-	void Launch()
-	{
 		process = Process.Start(info);
 		for (int i = 0; i < 100 && !process.StandardOutput.ReadLine().Contains("listening"); i++) { }
 		new Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
