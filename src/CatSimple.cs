@@ -88,7 +88,7 @@ public class CatSimple : MonoBehaviour
             accObj.transform.localScale = new Vector3(_settingScale, _settingScale);
             accObj.gameObject.layer = _settingTransPicture.gameObject.layer;
             accObj.transform.renderer.sortingLayerName = _settingTransPicture.transform.renderer.sortingLayerName;
-            accObj.transform.renderer.sortingOrder = _settingTransPicture.transform.renderer.sortingOrder + _settingOffsetOrder;
+            accObj.transform.renderer.sortingOrder = _settingTransPicture.transform.renderer.sortingOrder + _settingOffsetOrder + orderOffset;
             accObj.SetActive(true);
             
             //アクセサリデータ保存

@@ -10,7 +10,7 @@ public class NadePoint : MonoBehaviour {
     public GameObject itemDialogPrefab;
     public GameObject canShortageDialogPrefab;
     public const float HP_INTERVAL = 60 * 5f;
-    private DateTime lastTime;
+    private DateTime lastTime = DateTime.UtcNow;
     private float startTime;
     public float timer = HP_INTERVAL;    //次のなでポイント獲得までのカウント
 
@@ -102,9 +102,7 @@ public class NadePoint : MonoBehaviour {
         float leftTime = LoadDataBase<UserData>.Instance.status.npLeftTime - (Time.time - startTime);
 
         if (secTime > 0 && leftTime <= 0) {
-            if (secTime == HP_INTERVAL) {
-                secTime = 0;
-            }
+            secTime -= (int)HP_INTERVAL;
 
             hpHealPushNotification(SceneBase.userID, (int)(secTime + timer));
         } else {

@@ -103,7 +103,7 @@ public class RequestQueue  {
 	 * エラー時のリクエストを掴み直す
 	 */
 	public void setRequestError(Hashtable request) {
-		errorRequest.Insert (1, request);
+		errorRequest.Add (request);
 	}
 
 	/**
@@ -113,6 +113,7 @@ public class RequestQueue  {
 		if (errorRequest.Count > 0) {
 			Hashtable target = errorRequest[0];
 			push(target);
+			errorRequest.RemoveAt(0);
 		}
 	}
 

@@ -543,6 +543,7 @@ public class SimpleModel : MonoBehaviour {
 			nadeInitCnt++;
 			if(nadeInitCnt > NADE_INIT_CNT){
 				nadeInitCnt = 0;
+				nadeCnt = 0;
 			}
 		}
 		return false;

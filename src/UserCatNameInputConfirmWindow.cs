@@ -1,8 +1,8 @@
 /*
  * Final confirm step for naming a cat. It sends the chosen name with catId to the server and, once
- * the request returns, shows the cat icon result dialog, whose agree button runs OnYes. Exit
- * instead runs OnNo, which the input window uses to show itself again, and then destroys this
- * window.
+ * the server has saved it, shows the cat icon result dialog, whose agree button runs OnYes. Exit
+ * (also taken when the server does not save the name) instead runs OnNo, which the input window
+ * uses to show itself again, and then destroys this window.
  */
 using UnityEngine;
 using System.Collections;
@@ -29,6 +29,10 @@ public class UserCatNameInputConfirmWindow : MonoBehaviour {
 		// isDialog becomes true once the result dialog is up, so further taps send nothing.
 		if( !isDialog ){
 			SendInputUserCatName( userCatName.text , (bool success)=>{
+				if( !success ){
+					Exit();
+					return;
+				}
 				// 結果表示(CatIconDialog)
 				CatIconDialog catIconDialog =  CatIconDialog.Popup(resultWindowPrefab, catId, "名前をつけたにゃ", userCatName.text, DialogPopup.Type.OK );
 				catIconDialog.OnAgreeEvent += OnYes;

@@ -69,6 +69,16 @@ public class CameraTests : IClassFixture<SharedServer>
 		Assert.Contains("message \"タマ\"", Server.Shown(output, "catIconDialog(Clone)"));
 		Assert.Contains("scene camera", output);
 		Assert.Contains("labelNumToday \"2\"", Server.Shown(output, "sceneResult/labelNumToday"));
+
+		// a name the server does not save leads back to the input, not to the named cat
+		using (Server refusing = new Server(fail: "CameraLot/sendUserCatName"))
+		{
+			output = PlayWith(refusing, false, [.. Born, "type " + Input + "/userCatName タマ", "tap " + Input + "/buttonDecide", "wait 30",
+				"tap " + Confirm + "/buttonSend", "wait 30", "show " + Input]);
+			Assert.Contains("DBAccessor send : CameraLot/sendUserCatName", output);
+			Assert.DoesNotContain("名前をつけたにゃ", output);
+			Assert.Contains("userCatName \"タマ\"", Server.Shown(output, Input));
+		}
 	}
 
 	// The photo's line-up (grey, one star: ハイ) hides the result until it is closed.

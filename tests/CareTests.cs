@@ -102,6 +102,15 @@ public class CareTests : IClassFixture<SharedServer>
 		Assert.DoesNotContain("[fellopush] schedule", output.Substring(0, output.IndexOf("> pause")));
 		Assert.Matches(@"\[fellopush\] schedule \d+ at .*: なでポイントが回復したにゃ！", output);
 		Assert.Matches("heart3\\s+timeLabel \"なでポイント\"", shown[2]);
+
+		// one point, the next due in 300 s: the notice (scheduled on the return) is for full hearts, 600 s after the start
+		using (Server one = new Server(edit: data => { data["template"]["UserData"]["nade_point"] = 1; data["template"]["UserData"]["np_left_time"] = 0; }))
+		{
+			System.DateTime before = System.DateTime.UtcNow;
+			output = one.Play(null, [.. Server.ToHome, "pause 1"]);
+			System.DateTime at = System.DateTime.Parse(Regex.Match(output, @"\[fellopush\] schedule \d+ at (.*):").Groups[1].Value);
+			Assert.InRange((at - before).TotalSeconds, 590, 600 + (System.DateTime.UtcNow - before).TotalSeconds);
+		}
 	}
 
 	[Fact]
