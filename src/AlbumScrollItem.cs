@@ -44,7 +44,7 @@ public class AlbumScrollItem : SimpleButton
 		photo.sprite2D = null;
 		
 		if (photoData.photo == null) {
-			photoData.loadFinishedCallback += () => {
+			photoData.loadFinishedCallback = () => {
 				scrollItem.SetupView(photoData);
 				scrollItem.EnableButton = true;
 			};

@@ -113,5 +113,9 @@ public class CameraBannerManager : MonoBehaviour
 		Destroy (cameraBannerList[cameraBannerIndex].gameObject);
 		cameraBannerList.RemoveAt (cameraBannerIndex);
 		NextPage ();
+		if (currentCameraBannerIndex >= cameraBannerList.Count)
+		{
+			currentCameraBannerIndex = 0;
+		}
 	}
 }

@@ -186,9 +186,9 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 
 		_itemImageList.Add( new CAMERA_GACHA_IMAGE_DATA( imageId, null, true ) );
 		Util.getRewardSprite(sp => {
-			// The loaded sprite is matched to its entry by the id Util derives from its texture.
+			// The loaded sprite goes to the entry of the id it was asked for, which waits as loading.
 			// If none matches, a new entry is added under the requested id.
-			int id = Util.getIdFromResultCatSprite(sp.texture);
+			int id = imageId;
 			bool fFind = false;
 			foreach (CAMERA_GACHA_IMAGE_DATA aboud in _itemImageList) {
 				if( aboud.cat_id == id ){

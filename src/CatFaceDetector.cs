@@ -18,11 +18,11 @@ public class CatFaceDetector : MonoBehaviour
 
 				AndroidJavaClass javaclass = new AndroidJavaClass ("org.opencv.android.OpenCVLoader");
 				
-				javaclass.CallStatic<bool> ("initDebug");
-				
-				print ("DEV:org.opencv.android.OpenCVLoader.initDebug() OK.");
+				if (javaclass.CallStatic<bool> ("initDebug")) {
+					print ("DEV:org.opencv.android.OpenCVLoader.initDebug() OK.");
 
-				inited = true;
+					inited = true;
+				}
 				
 			} catch (Exception e) {
 				throw e;
@@ -55,7 +55,10 @@ public class CatFaceDetector : MonoBehaviour
 			Debug.Log ("DEV: 猫顔検出Plugin実行失敗。");
 			throw e;
 		}
-		pinnedArray.Free ();
+		finally
+		{
+			pinnedArray.Free ();
+		}
 		
 		
 		PluginReturnValue returnValue = new PluginReturnValue (out_timecost, out_detected, out_dfValue, out_colorType);

@@ -230,14 +230,6 @@ public class Util
 	}
 
 	/// <summary>
-	/// 猫の報酬アイコンのテクスチャ名(reward_09_<猫ID>_<size>)から猫IDを取り出す
-	/// </summary>
-	public static int getIdFromResultCatSprite(Texture2D texture)
-	{
-		return int.Parse(texture.name.Split('_')[2]);
-	}
-
-	/// <summary>
 	/// アクセサリの画像。IDが0(アクセサリなし)なら読み込まない
 	/// </summary>
 	public static void getAccessorySprite(int accessoryId, Action<Sprite> callback, string size)
