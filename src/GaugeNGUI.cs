@@ -56,14 +56,14 @@ public class GaugeNGUI : MonoBehaviour
     /// <param name="visible">If set to <c>true</c> visible.</param>
     public virtual void setVisible(bool visible)
     {
-        // Only this object's renderer is checked. gauge and bg are used without a check, so each
-        // child needs a Renderer for this call to work.
+        // This object's renderer is switched if it has one; gauge and bg are switched through their
+        // UI2DSprite widgets, which have no Renderer.
         if (renderer)
         {
             renderer.enabled = visible;
         }
-        gauge.renderer.enabled = visible;
-        bg.renderer.enabled = visible;
+        gaugeRenderer.enabled = visible;
+        bgRenderer.enabled = visible;
     }
 
     /// <summary>

@@ -33,9 +33,9 @@ public class HpGauge : Gauge
     /// <param name="yFlg">If set to <c>true</c> yF lg.</param>
     public override void setValue(float value, bool yFlg = false)
     {
-        // yFlg is not passed on, so the bar always scales in width only. The fraction is
-        // recomputed without the cap, so exactly 0.3 is yellow and exactly 0.6 is green.
-        base.setValue(value);
+        // The fraction is recomputed without the cap, so exactly 0.3 is yellow and exactly 0.6
+        // is green.
+        base.setValue(value, yFlg);
 
         float scale = _value / _maxValue;
         if (scale < HP_COLOR_RED_VALUE)

@@ -95,7 +95,7 @@ public class Pager : MonoBehaviour
 	 */
 	public bool lastPage()
 	{
-		return getNowPage() == getNumPage() - 1;
+		return getNowPage() >= getNumPage() - 1;
 	}
 	
 	/**
@@ -132,7 +132,7 @@ public class Pager : MonoBehaviour
 	
 	private bool validNowPage(int now)
 	{
-		return now >= 0 && now < getNumPage();
+		return now >= 0 && (now < getNumPage() || now == 0);
 	}
 	
 	public static int calculateNumPage(int nTotal, int nPerPage)

@@ -20,6 +20,6 @@ public class PagerPoint : MonoBehaviour
 	public void setSelected(bool selected)
 	{
 		selectedSprite.enabled = selected;
-		notSelectedSprite.enabled = true;
+		notSelectedSprite.enabled = !selected;
 	}
 }

@@ -34,7 +34,7 @@ public class SwipeSlider : MonoBehaviour
     // Use this for initialization
     protected void Start()
     {
-        swipeCamera = swipeCamera ?? Camera.main;
+        swipeCamera = swipeCamera != null ? swipeCamera : Camera.main;
     }
 
     public Vector3 position
@@ -109,8 +109,9 @@ public class SwipeSlider : MonoBehaviour
 
                         if (_acceleration.sqrMagnitude < 0.0001)
                         {
+                            bool wasMoving = _acceleration.sqrMagnitude > 0;
                             _acceleration = Vector3.zero;
-                            if (OnScrollFinishedEvent != null)
+                            if (wasMoving && OnScrollFinishedEvent != null)
                             {
                                 OnScrollFinishedEvent();
                             }

@@ -69,6 +69,7 @@ public class UniWebViewer : UniWebViewerBase {
     }
 
     public override void Stop() {
+        if (uniWebView == null) return;
         uniWebView.Stop();
         uniWebView.Hide();
     }

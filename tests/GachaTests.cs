@@ -91,13 +91,15 @@ public class GachaTests : IClassFixture<SharedServer>
 		Assert.Contains("> scene\nscene camera", output);
 	}
 
-	// A banner opens its notice page; closing it keeps the notice's number (info 1 is no. 3), and the banner opens the page again.
+	// A banner opens its notice page; closing it (the page, then the window's button while it goes) keeps the notice's number (info 1 is no. 3),
+	// and the banner opens the page again.
 	[Fact]
 	public void BannerOpensTheNoticePageAgainAfterItIsClosed()
 	{
 		const string Banner = "Panel/urlBannerManager(Clone)#0";
-		string output = server.Play(null, [.. Gacha, "tap " + Banner, "wait 60", "show Panel/notice(Clone)", "send uniWebViewer(Clone) WebViewDone", "wait 60", "show Panel", "prefs",
-			"tap " + Banner, "wait 60"]);
+		string output = server.Play(null, [.. Gacha, "tap " + Banner, "wait 60", "show Panel/notice(Clone)", "send uniWebViewer(Clone) WebViewDone",
+			"tap Panel/notice(Clone)/uniWebViewerWindow(Clone)/buttonClose", "wait 60", "show Panel", "prefs", "tap " + Banner, "wait 60"]);
+		Assert.DoesNotContain("[error]", output);
 		Assert.Contains("uniWebViewerWindow(Clone)", Server.Shown(output, "Panel/notice(Clone)"));
 		Assert.DoesNotContain("notice(Clone)", Server.Shown(output, "Panel"));
 		Assert.Contains("\"info_id_1\":3", output.Substring(output.IndexOf("> prefs")));
