@@ -158,6 +158,7 @@ public class UtilSound
   // BGMの音量だけ更新（設定の変更を即時反映させる場合に利用）
   public static void updateVolumeBGM()
   {
+    if(bgmID == BGMConst.BGM_NONE) return;
     float vol = (float)(PlayerPrefs.GetInt("bgmVolume", 100) / 100f);
     SoundManager.GetInstance().SetVolumeBGM(BGMDataTable[bgmID].volume * vol);
   }

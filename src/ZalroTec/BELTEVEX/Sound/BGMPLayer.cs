@@ -183,6 +183,7 @@ namespace ZalroTec.BELTEVEX.Sound
 				{
 					_bgmPlayer.SetVolume(0.0f);
 					_bgmPlayer.GetAudioSource().Stop();
+					_bgmPlayer.SetVolume(_initVolume);
 					_bgmPlayer.ChangeState(new Wait(_bgmPlayer));
 				}
 			}

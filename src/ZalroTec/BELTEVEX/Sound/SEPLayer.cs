@@ -68,6 +68,15 @@ namespace ZalroTec.BELTEVEX.Sound
 				_sePlayer.GetAudioSource().Stop();
 				_sePlayer.ChangeState(new Wait(_sePlayer));
 			}
+
+			public override void Update(float dt)
+			{
+				// 鳴り終わったら再生待ちに戻る
+				if(!_sePlayer.IsPlaying())
+				{
+					_sePlayer.ChangeState(new Wait(_sePlayer));
+				}
+			}
 		}
 		
 		/// <summary>
