@@ -188,10 +188,9 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 		Util.getRewardSprite(sp => {
 			// The loaded sprite goes to the entry of the id it was asked for, which waits as loading.
 			// If none matches, a new entry is added under the requested id.
-			int id = imageId;
 			bool fFind = false;
 			foreach (CAMERA_GACHA_IMAGE_DATA aboud in _itemImageList) {
-				if( aboud.cat_id == id ){
+				if( aboud.cat_id == imageId ){
 					aboud.image = sp;
 					aboud.fLoad = false;
 					fFind = true;

@@ -24,28 +24,27 @@ public class AdsTests
 	}
 
 	// A reward of cans (type 3): the message names it, and the can count shows at once.
-	[Theory]
-	[InlineData(3, "猫缶", "3", "12")]
-	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum(int rewardType, string name, string cans, string fish)
+	[Fact]
+	public void OneRewardRunShowsTheServersMessageAndReachesTheMaximum()
 	{
-		using (Server server = new Server(edit: data => { data["template"]["ads"][0]["max_count"] = 1; data["template"]["ads"][0]["reward_type"] = rewardType; }))
+		using (Server server = new Server(edit: data => data["template"]["ads"][0]["max_count"] = 1))
 		{
 			string dir = Server.DataDir();
 			string run = server.Play(dir, [.. Server.ToHome, "tap homeUI/ButtonHomeAdvertisement", "wait 5", "show liliyaImaginedDialog(Clone)/message",
 				"tap liliyaImaginedDialog(Clone)/buttonYes", "wait 10", "show liliyaAnnounceDialog(Clone)", "show homeUI", "show homeMain/canNum"]);
-			Assert.Contains(name + "が貰えるにゃ！", run);
+			Assert.Contains("猫缶が貰えるにゃ！", run);
 			Assert.Contains("[ads] show rewardedVideo", run);
 			Assert.Contains("DBAccessor send : Advertisement/receiveReward", run);
-			Assert.Contains("title \"" + name + "プレゼントにゃ\"", run);
+			Assert.Contains("title \"猫缶プレゼントにゃ\"", run);
 			Assert.Contains("  liliyaRight\n", run.Replace("\r", ""));
-			Assert.Contains("message \"" + name + "を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
+			Assert.Contains("message \"猫缶を1個もらったにゃ！\nたいせつにつかってにゃ\"", run.Replace("\r", ""));
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", run);
-			Assert.Contains("canNum \"" + cans + "\"", run);
+			Assert.Contains("canNum \"3\"", run);
 
 			string next = server.Play(dir, [.. Server.ToHome, "show homeUI", "tap homeUI/ButtonMenuExchange", "wait 60", "show shopMain/goldBellLabel"]);
 			Assert.Contains("ads. receive max.", next);
 			Assert.Contains("ButtonHomeAdvertisement (inactive)", next);
-			Assert.Contains("goldBellLabel \"" + fish + "\"", next);
+			Assert.Contains("goldBellLabel \"12\"", next);
 		}
 	}
 
