@@ -46,7 +46,7 @@ public class AccessoryScrollItem : SimpleButton
         {
         var dialog = ItemConfirmDialog.Popup(
             scrollItem.confirmPopupDialog, 
-            6,
+            (int)GiftData.GiftType.ACCESSORY,
             accessoryData.accessory_id, 
             "アクセサリを置くにゃ", 
             "設置中のアクセサリにゃ" + "\n" +

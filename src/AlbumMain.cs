@@ -21,7 +21,7 @@ public class AlbumMain : SceneBase {
 
     var albumCountsLabel = Instantiate(albumCountsPrefab) as GameObject;
     albumCount = albumCountsLabel.transform.FindChild("countLabel").GetComponent<UILabel>();
-    albumCount.text = LoadDataBase<AlbumData>.Instance.photoList.Count.ToString("D3") + "/" + 100;
+    albumCount.text = LoadDataBase<AlbumData>.Instance.photoList.Count.ToString("D3") + "/" + AlbumData.SAVE_PHOTO_MAX;
 
     UtilSound.playVolumeBGM(BGM.BGMConst.BGM_STORY);
   }
@@ -55,7 +55,7 @@ public class AlbumMain : SceneBase {
           "写真を削除したにゃ！",
           PhotoDialog.Type.OK
           );
-        albumCount.text = LoadDataBase<AlbumData>.Instance.photoList.Count.ToString("D3") + "/" + 100;
+        albumCount.text = LoadDataBase<AlbumData>.Instance.photoList.Count.ToString("D3") + "/" + AlbumData.SAVE_PHOTO_MAX;
       };
 
       menu.OnDestroyEvent += delegate() {

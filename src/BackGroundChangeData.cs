@@ -67,7 +67,7 @@ public class BackGroundChangeData : LoadDataBase<BackGroundChangeData>
             task.add(() => {
                 Util.getRewardSprite((Sprite preloadSprite) => {
                     task.delete();
-                }, 10, data.bgId, "s");
+                }, (int)GiftData.GiftType.BG, data.bgId, "s");
             });
         }
 

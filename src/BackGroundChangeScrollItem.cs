@@ -29,7 +29,7 @@ public class BackGroundChangeScrollItem : SimpleButton
         {
             sprite.nextSprite = loadSprite;
             sprite.MakePixelPerfect();
-        }, 10, bgData.bgId, "s");
+        }, (int)GiftData.GiftType.BG, bgData.bgId, "s");
 
         //今つけてるやつプレートを制御
         instance.transform.FindChild("putNow").gameObject.SetActive(putNow);
@@ -43,7 +43,7 @@ public class BackGroundChangeScrollItem : SimpleButton
             scrollItem.onClickEvent.AddListener(() =>
             {
                 //縦長情報つかないと思うので縦は指定しない
-                ItemConfirmDialog dialog = ItemConfirmDialog.Popup(scrollItem.confirmPopupDialog, 10, bgData.bgId, "背景変更するにゃ", "この背景にするにゃ？");
+                ItemConfirmDialog dialog = ItemConfirmDialog.Popup(scrollItem.confirmPopupDialog, (int)GiftData.GiftType.BG, bgData.bgId, "背景変更するにゃ", "この背景にするにゃ？");
                 dialog.OnYesClickEvent += () =>
                 {
                     scrollItem.RequestUpdateLayout(bgData);

@@ -200,7 +200,7 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 			if( !fFind ){
 				_itemImageList.Add( new CAMERA_GACHA_IMAGE_DATA( imageId, sp, false ) );
 			}
-		}, 9, imageId, "s" );
+		}, (int)GiftData.GiftType.CAT, imageId, "s" );
 
 		return null;
 	}

@@ -31,7 +31,7 @@ public class CameraGachaListDialog : MonoBehaviour
 			iconSprite.sprite2D = null;
 			Util.getRewardSprite((loadSprite) =>{
 				iconSprite.nextSprite = loadSprite;
-			} , 9, d.cat_data.cat_id, "s");
+			} , (int)GiftData.GiftType.CAT, d.cat_data.cat_id, "s");
 
 			newScrollItem.transform.FindDeepChild("nameLabel").GetComponent<UILabel>().text = d.cat_data.name;
 

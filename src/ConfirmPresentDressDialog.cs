@@ -43,7 +43,7 @@ public class ConfirmPresentDressDialog : MonoBehaviour {
         Util.getRewardSprite((loadSprite) =>
         {
             catIcon.nextSprite = loadSprite;
-        }, 9, catID, "s");
+        }, (int)GiftData.GiftType.CAT, catID, "s");
 
         // Yes, No のコールバック
         GameObject btnYesObject = confirmPresentDressDialog.transform.FindChild("buttonYes").gameObject;

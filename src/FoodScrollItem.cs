@@ -23,7 +23,7 @@ public class FoodScrollItem : SimpleButton
     Util.getRewardSprite(loadSprite =>{
         sprite.nextSprite = loadSprite;
         sprite.MakePixelPerfect();
-        }, 4, userItemData.itemId, "s");
+        }, (int)GiftData.GiftType.ITEM, userItemData.itemId, "s");
 
     GameObject countLabel = item.transform.FindDeepChild("countLabel").gameObject;
     countLabel.SetActive(!userItemData.IsEternalUse);
@@ -41,7 +41,7 @@ public class FoodScrollItem : SimpleButton
         else
         {
           var dialog = LiliyaImaginedDialog.Popup(scrollItem.popUpDialog,
-              4,
+              (int)GiftData.GiftType.ITEM,
               userItemData.itemId,
               "ごはんがないにゃ",
               "おみせに買いに行くにゃ？",

@@ -14,7 +14,7 @@ public class LongPressButton : SimpleButton
     /// <summary>
     /// 経過した時間を記録しておく変数。
     /// </summary>
-    private float longPressDuration = 1.5f;
+    private float longPressDuration = LONG_PRESS_TIME;
 
     protected override void hitTest()
     {

@@ -17,7 +17,7 @@ public class MediaPlayerMain : MonoBehaviour {
 		AppPartyTrack.Start ();
 
 		// BGM（音量）の取得
-		this.bgmVolume = PlayerPrefs.GetInt("bgmVolume", 100);
+		this.bgmVolume = PlayerPrefs.GetInt("bgmVolume", OptionMain.DEFAULT_BGM_VOLUME);
 
 		if(opPlayFlg)
 		{

@@ -135,7 +135,7 @@ public class NadePoint : MonoBehaviour {
         if (LoadDataBase<UserData>.Instance.status.nadePoint < NADE_POINT_MAX) {
 
             if(LoadDataBase<UserData>.Instance.status.can > 0) {
-                ItemConfirmDialog dialog = ItemConfirmDialog.Popup(itemDialogPrefab, 3, 0, "なでポイントがないにゃ", "猫缶でなでポイントを回復するにゃ？", "× " + LoadDataBase<UserData>.Instance.status.can);
+                ItemConfirmDialog dialog = ItemConfirmDialog.Popup(itemDialogPrefab, (int)GiftData.GiftType.CAN, 0, "なでポイントがないにゃ", "猫缶でなでポイントを回復するにゃ？", "× " + LoadDataBase<UserData>.Instance.status.can);
                 dialog.OnYesClickEvent += () => {
                     dbFlg = true;
                     SceneBase.dbAccessor.loadStart("canHeal", "Home", new Hashtable() { { "uniqueID", SceneBase.UUID } }, canResult);

@@ -46,7 +46,7 @@ public class PhotoPrefsAccessor
 	public int findEmptyPhotoId()
 	{
 		int[] photoIds = getPhotoIds();
-		for(int i  = 0; i < 100; i++)
+		for(int i  = 0; i < AlbumData.SAVE_PHOTO_MAX; i++)
 		{
 			if(!photoIds.Any( id => i == id ))
 				return i;
@@ -114,7 +114,7 @@ public class PhotoPrefsAccessor
 	public bool Save(int photoId, Texture2D saveTexture)
 	{
 		int[] ids = getPhotoIds();
-		if (100 <= ids.Length) {
+		if (AlbumData.SAVE_PHOTO_MAX <= ids.Length) {
 			if (OnError != null) {
 				OnError("アルバムがいっぱいで\n保存できないにゃ！");
 			}

@@ -26,9 +26,9 @@ public class RefillFoodDialog : MonoBehaviour
     /// </summary>
     public void RequestRefill()
     {
-        int hasAmount = LoadDataBase<UserData>.Instance.status.GetHasCount(4, ViewItemId);
+        int hasAmount = LoadDataBase<UserData>.Instance.status.GetHasCount((int)GiftData.GiftType.ITEM, ViewItemId);
         if (ViewItemId != 1 && hasAmount <= 0) {
-            LiliyaImaginedDialog dialog = LiliyaImaginedDialog.Popup(popupDialog, 4, ViewItemId, "ごはんがないにゃ", "おみせに買いに行くにゃ？", DialogPopup.Type.IIE_HAI);
+            LiliyaImaginedDialog dialog = LiliyaImaginedDialog.Popup(popupDialog, (int)GiftData.GiftType.ITEM, ViewItemId, "ごはんがないにゃ", "おみせに買いに行くにゃ？", DialogPopup.Type.IIE_HAI);
             dialog.OnAgreeEvent += () => {
                 LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Exchange, null, "tab1");
             };
@@ -73,7 +73,7 @@ public class RefillFoodDialog : MonoBehaviour
     {
         ViewItemId = itemId;
 
-        string itemName = Util.getItemName(4, itemId) + "を補充するにゃ？";
+        string itemName = Util.getItemName((int)GiftData.GiftType.ITEM, itemId) + "を補充するにゃ？";
         transform.FindChild("messageLabel").GetComponent<UILabel>().text = itemName;
 
         bool isFirstSelectedItem = itemId == firstSelectItemId;
@@ -90,10 +90,10 @@ public class RefillFoodDialog : MonoBehaviour
         Util.getRewardSprite((loadSprite) =>
         {
             iconSprite.nextSprite = loadSprite;
-        }, 4, itemId, "s");
+        }, (int)GiftData.GiftType.ITEM, itemId, "s");
 
         // 食料のラベル
         transform.FindDeepChild("countBG").gameObject.SetActive(itemId != 1);
-        transform.FindDeepChild("countLabel").GetComponent<UILabel>().text = "×" + LoadDataBase<UserData>.Instance.status.GetHasCount(4, itemId);
+        transform.FindDeepChild("countLabel").GetComponent<UILabel>().text = "×" + LoadDataBase<UserData>.Instance.status.GetHasCount((int)GiftData.GiftType.ITEM, itemId);
     }
 }

@@ -92,12 +92,12 @@ public class ShopUISwitcher : MonoBehaviour
             else
             {
                 button = ShopItem.CreateShopScrollItem(scrollItemPrefab, shopData);
-                if (shopData.item_type == 6)
+                if (shopData.item_type == (int)GiftData.GiftType.ACCESSORY)
                 {
                     button.name = "ShopScrollAccessory" + Util.fillZero(nCatAccessoryIdOffset, 3);
                     nCatAccessoryIdOffset++;
                 }
-                else if (shopData.item_type == 7)
+                else if (shopData.item_type == (int)GiftData.GiftType.DRESS)
                 {
                     button.name = "ShopScrollDress" + Util.fillZero(nCatDressIdOffset, 3);
                     nCatDressIdOffset++;

@@ -26,7 +26,7 @@ public class UserCatNameInputResultWindow : MonoBehaviour {
 		transform.localScale = Vector3.one;
 		Util.getRewardSprite(sp => {
 			  catImage.sprite2D = sp;
-		}, 9, catId, "s");
+		}, (int)GiftData.GiftType.CAT, catId, "s");
 	}
 
 	public void Close(){
