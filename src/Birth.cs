@@ -144,11 +144,11 @@ public class Birth : MonoBehaviour
 	{
 		if(Util.shotTest() && ! skipFlg)
 		{
-			if(0.5f < animation["birth"].time && animation["birth"].time < ((float)SKIP_FRAME))
+			if(0.5f < animation["birth"].time && animation["birth"].time < SKIP_FRAME)
 			{
 				skipFlg = true;
 				animation.Play();
-				animation["birth"].time = ((float)SKIP_FRAME);
+				animation["birth"].time = SKIP_FRAME;
 			}
 		}
 	}

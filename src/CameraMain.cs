@@ -89,7 +89,7 @@ public class CameraMain : MonoBehaviour {
 			int x = iii % webcamTexture.width;
 			if(iii == 0) {
 			} else {
-				y = Mathf.FloorToInt(iii / webcamTexture.width);
+				y = iii / webcamTexture.width;
 			}
 			int index = (webcamTexture.height - 1) + (webcamTexture.height * x) - y;
 

@@ -74,8 +74,8 @@ public class CatSimple : MonoBehaviour
     //アクセサリオブジェクト作成
     private void makeAccessoryObject(int userAccessoryID, int accessoryID, int intPosX, int intPosY, int orderOffset = 0)
     {
-        float posX = (float) intPosX/100f;
-        float posY = (float) intPosY/100f;
+        float posX = intPosX/100f;
+        float posY = intPosY/100f;
 
         Util.getAccessorySprite(accessoryID, delegate(Sprite obj)
         {

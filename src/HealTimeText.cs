@@ -67,11 +67,10 @@ public class HealTimeText : MonoBehaviour
 	}
 	
 	public void setText(int time) {
-		// setText needs Start to have run, because scriptLabel is assigned there. time / 3600 is
-		// already integer division. For example, 3725 s gives hour 1, min 2, sec "05", shown as
-		// 1:02:05, while 125 s shows as 2:05.
-		int hour = Mathf.FloorToInt(time / 3600);
-		int min = Mathf.FloorToInt((time % 3600) / 60);
+		// setText needs Start to have run, because scriptLabel is assigned there. For example,
+		// 3725 s gives hour 1, min 2, sec "05", shown as 1:02:05, while 125 s shows as 2:05.
+		int hour = time / 3600;
+		int min = (time % 3600) / 60;
 		string sec = Util.fillZero(time % 60, 2);
 		if (hour > 0) {
 			scriptLabel.text = hour + ":" + Util.fillZero(min, 2) + ":" + sec;

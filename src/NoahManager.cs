@@ -142,7 +142,7 @@ public class NoahManager
             Noah.Instance.SetBannerEffect(Noah.BannerEffect.FADE);
             // The banner is placed at x 0 and y equal to screen height minus banner height. For
             // example, a 1920-pixel screen with a 100-high banner gives y 1820.
-            Noah.Instance.ShowBannerView(Noah.BannerSize.BANNER, 0, (float)(Screen.height - bannerSize.y));
+            Noah.Instance.ShowBannerView(Noah.BannerSize.BANNER, 0, Screen.height - bannerSize.y);
         }
     }
 

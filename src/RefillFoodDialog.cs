@@ -16,7 +16,7 @@ public class RefillFoodDialog : MonoBehaviour
         int _max = 3;
         int _min = 1;
         int offsetCount = (ViewItemId + (-_min) + _max + addVal) % _max;
-        int viewItemId = (int)(_min + offsetCount);
+        int viewItemId = _min + offsetCount;
 
         SwitchViewItem(viewItemId);
     }

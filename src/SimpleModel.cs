@@ -460,7 +460,7 @@ public class SimpleModel : MonoBehaviour {
 	private void startTextPaku(string serif){
 		//TEXT
 		if(serif != string.Empty){
-			GameObject gameObject = TextWindow.Instantiate(textWindow, Vector3.zero, serif, (float)motionTime);
+			GameObject gameObject = TextWindow.Instantiate(textWindow, Vector3.zero, serif, motionTime);
 		
 			//2重起動を抑制するため
 			if(textWindowScript != null){

@@ -25,7 +25,7 @@ public class UniWebViewer : UniWebViewerBase {
 
         if(uniWebView == null)
         {
-            uniWebView = (UniWebView)gameObject.AddComponent<UniWebView>();
+            uniWebView = gameObject.AddComponent<UniWebView>();
             uniWebView.OnLoadComplete += OnLoadComplete;
             uniWebView.OnReceivedMessage += OnReceivedMessage;
             uniWebView.OnWebViewShouldClose += OnWebViewShouldClose;
@@ -34,7 +34,7 @@ public class UniWebViewer : UniWebViewerBase {
         this.position = position;
         this.windowSize = windowSize;
 
-        Vector2 scale = new Vector2((float)Screen.width / TARGET_WIDTH, (float)Screen.height / TARGET_HEIGHT);
+        Vector2 scale = new Vector2(Screen.width / TARGET_WIDTH, Screen.height / TARGET_HEIGHT);
 
         // The margins center the scaled window, and position is added in raw screen pixels.
         // Example: a 960x1440 screen gives a scale of 2,2, so a 400x350 window becomes 800x700.

@@ -141,7 +141,7 @@ public class UtilSound
     if(bgmID != id)
     {
       bgmID = id;
-      float vol = (float)(PlayerPrefs.GetInt("bgmVolume", OptionMain.DEFAULT_BGM_VOLUME) / 100f);
+      float vol = PlayerPrefs.GetInt("bgmVolume", OptionMain.DEFAULT_BGM_VOLUME) / 100f;
 
       // 再生
       if(fade)
@@ -159,7 +159,7 @@ public class UtilSound
   public static void updateVolumeBGM()
   {
     if(bgmID == BGMConst.BGM_NONE) return;
-    float vol = (float)(PlayerPrefs.GetInt("bgmVolume", OptionMain.DEFAULT_BGM_VOLUME) / 100f);
+    float vol = PlayerPrefs.GetInt("bgmVolume", OptionMain.DEFAULT_BGM_VOLUME) / 100f;
     SoundManager.GetInstance().SetVolumeBGM(BGMDataTable[bgmID].volume * vol);
   }
 
@@ -180,7 +180,7 @@ public class UtilSound
   private const float FADE_TIME = 0.3f;
   public static void playVolumeSE(SEConst id)
   {
-    float vol = (float)(PlayerPrefs.GetInt("seVolume", OptionMain.DEFAULT_SE_VOLUME) / 100f);
+    float vol = PlayerPrefs.GetInt("seVolume", OptionMain.DEFAULT_SE_VOLUME) / 100f;
     SoundManager.GetInstance().PlaySE("sound/se/" + SEDataTable[id].fileName , SEDataTable[id].volume * vol);
   }
 
@@ -240,7 +240,7 @@ public class UtilSound
 
     string path = tempCatCharaID + "/" + tempCatCharaID + "_" + voiceIDText;
 
-    float vol = (float)(PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f);
+    float vol = PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f;
 
     playVoice(path, catCharaID, VoiceDataTable[id].volume * vol, duplicateFlg);
 
@@ -254,7 +254,7 @@ public class UtilSound
     string tempVoiceID = Util.fillZero(voiceID, VOICE_ID_ZERO_NUM);
     string path = tempCatCharaID + "/" + tempCatCharaID + "_" + tempVoiceID;
 
-    float vol = (float)(PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f);
+    float vol = PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f;
 
     playVoice(path, catCharaID, VOICE_DEFAULT_VOLUME * vol, duplicateFlg);
   }
@@ -263,7 +263,7 @@ public class UtilSound
   static void playVoice(string path, int catCharaID, float volume, bool duplicateFlg = false)
   {
     int ver = LoadAssetBundle.getVerByCharaID(catCharaID);
-    LoadAssetBundle.AssetBundleType type = (LoadAssetBundle.AssetBundleType)(LoadAssetBundle.AssetBundleType.SOUND_CAT_VOICE_SCRIPT + (ver - 1));
+    LoadAssetBundle.AssetBundleType type = LoadAssetBundle.AssetBundleType.SOUND_CAT_VOICE_SCRIPT + (ver - 1);
 
     SceneBase.loadAssetbundle.loadAsset(type , path, delegate (UnityEngine.Object obj) 
         {
@@ -280,11 +280,11 @@ public class UtilSound
   public static void setUtageVolume()
   {
     // SE
-    float seVol = (float)(PlayerPrefs.GetInt("seVolume", OptionMain.DEFAULT_SE_VOLUME) / 100f);
+    float seVol = PlayerPrefs.GetInt("seVolume", OptionMain.DEFAULT_SE_VOLUME) / 100f;
     float seUtageVol = SEDataTable[SEConst.SE_BUTTON_LONG].volume * seVol;
 
     // Voice
-    float voiceVol = (float)(PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f);
+    float voiceVol = PlayerPrefs.GetInt("voiceVolume", OptionMain.DEFAULT_VOICE_VOLUME) / 100f;
     float voiceUtageVol = VoiceDataTable[VoiceConst.VOICE_TITLE].volume * voiceVol;
   }
 
