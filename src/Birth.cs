@@ -116,7 +116,7 @@ public class Birth : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		panel = GameObject.Find("Panel").gameObject;
+		panel = GameObject.Find("Panel");
 		
 		nameLabel = Instantiate(nameLabelPrefab) as GameObject;
 		nameLabel.transform.FindChild("sceneNamelabel").GetComponent<UILabel>().text = sts.dropStatus.name;
@@ -163,7 +163,7 @@ public class Birth : MonoBehaviour
 		GameObject o = Instantiate(whitePrefab) as GameObject;
 		o.transform.parent = panel.transform;
 		
-		effect.transform.gameObject.SetActive(false);
+		effect.SetActive(false);
 	}
 	
 	/**
@@ -178,7 +178,6 @@ public class Birth : MonoBehaviour
 		
 		wordsLabel.enabled = true;
 		
-		bool b = sts.dropStatus.isCameraDrop;
 		spread.SetActive(true);
 		
 		nameLabel.SetActive(true);

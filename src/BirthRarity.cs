@@ -16,6 +16,6 @@ public class BirthRarity : MonoBehaviour {
 	
 	public void setRarity(RarityConst rarity)
 	{
-		transform.gameObject.GetComponent<SpriteRenderer>().sprite = raritySprite[(int)rarity - 1];
+		GetComponent<SpriteRenderer>().sprite = raritySprite[(int)rarity - 1];
 	}
 }

@@ -20,10 +20,7 @@ public class ButtonGift : NGUIButtonBase {
         
         if(scrollView == null){
             // BGからScollViewを取得
-            GameObject go1 =  gameObject.transform.parent.gameObject;
-			GameObject go2 =  go1.transform.parent.gameObject;
-			GameObject go3 =  go2.transform.parent.gameObject;
-			GameObject go =  go3.transform.parent.gameObject;
+            GameObject go =  transform.parent.parent.parent.parent.gameObject;
 			scrollView = go.GetComponent<UIScrollView>();
 			defaultPosition = scrollView.gameObject.transform.localPosition;
         }

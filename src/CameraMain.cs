@@ -160,11 +160,9 @@ public class CameraMain : MonoBehaviour {
 			cameraBannerManager.gameObject.SetActive(false);
 		}
 		Util.setHitEnable (true);
-		string _colorType = this.detectResult.colorType;
 		detectResult.fishNeed = 0;
-		var _fishNeed = this.detectResult.fishNeed;
 
-		sceneResult.setData (_colorType, detectResult.catRateStarCount, _fishNeed, GoldBellNow);
+		sceneResult.setData (detectResult.colorType, detectResult.catRateStarCount, detectResult.fishNeed, GoldBellNow);
 
 		decideFlg = false;
 

@@ -71,15 +71,13 @@ public class CatFaceDetectResult {
 	private static int getStarCount (double dfValue) {
 		int[] starCounts = new int[]{1,2,3,4,5};
 		int rank = getCatRateRank(dfValue);
-		var catRateStarCount = starCounts [rank];
-		return catRateStarCount;
+		return starCounts [rank];
 	}
 
 	private static int getFishNeed (double dfValue) {
-		int[] starCounts = new int[]{1,1,2,3,5};
+		int[] fishNeeds = new int[]{1,1,2,3,5};
 		int rank = getCatRateRank(dfValue);
-		var fishNeed = starCounts [rank];
-		return fishNeed;
+		return fishNeeds [rank];
 	}
 	
 	
@@ -103,8 +101,7 @@ public class CatFaceDetectResult {
 		case "青・灰":
 		{
 			System.Random random = new System.Random();
-			int result = random.Next(0, 100) > 50 ? 2 : 5;
-			return result;
+			return random.Next(0, 100) > 50 ? 2 : 5;
 		}
 		case "黒":
 			return 4;

@@ -31,7 +31,7 @@ public class CatSimple : MonoBehaviour
         GameObject obj = Instantiate(prefab,  pos , Quaternion.identity) as GameObject;
 
         //猫のデフォルト部品
-        CatSimple c = obj.transform.gameObject.GetComponent<CatSimple>();
+        CatSimple c = obj.GetComponent<CatSimple>();
         Transform pic = obj.transform.FindChild("pic");
         CatSimpleAnimation ca = pic.GetComponent<CatSimpleAnimation>();
         ca.OnChangeSprite += delegate(Sprite nextSprite) {
@@ -92,8 +92,7 @@ public class CatSimple : MonoBehaviour
             accObj.SetActive(true);
             
             //アクセサリデータ保存
-            CatSimpleAccessoryData tmpAccData = new CatSimpleAccessoryData(userAccessoryID, accessoryID, accObj);
-            _accessoryDataList.Add(tmpAccData);   
+            _accessoryDataList.Add(new CatSimpleAccessoryData(userAccessoryID, accessoryID, accObj));   
         }, "m");
     }
 

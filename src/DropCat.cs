@@ -25,7 +25,7 @@ public class DropCat : MonoBehaviour
 	public static GameObject Instantiate(GameObject prefab, Vector3 pos,DropStatus dropStatus)
 	{
 		GameObject newObject = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		DropCat dropCat = newObject.transform.gameObject.GetComponent<DropCat>();
+		DropCat dropCat = newObject.GetComponent<DropCat>();
 		dropCat.setSts(dropStatus);
 		return newObject;
 	}

@@ -13,7 +13,7 @@ public class GameObjectTable : MonoBehaviour
     private void Start()
     {
         //すしテーブルの親をPanelに設定
-        GameObject panelObject = GameObject.Find("Panel").gameObject;
+        GameObject panelObject = GameObject.Find("Panel");
         // Assigning transform.parent keeps the world position, so position and scale are reset
         // afterwards to put the table at the world origin with unit scale.
         transform.parent = panelObject.transform;

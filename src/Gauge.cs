@@ -56,7 +56,7 @@ public class Gauge : MonoBehaviour
     /// <param name="active">If set to <c>true</c> active.</param>
     public virtual void setActive(bool active)
     {
-        transform.gameObject.SetActive(active);
+        gameObject.SetActive(active);
     }
 
     /// <summary>

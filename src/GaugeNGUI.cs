@@ -45,7 +45,7 @@ public class GaugeNGUI : MonoBehaviour
     /// <param name="active">If set to <c>true</c> active.</param>
     public virtual void setActive(bool active)
     {
-        transform.gameObject.SetActive(active);
+        gameObject.SetActive(active);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public class HealText : MonoBehaviour
 	
 	public static GameObject Instantiate(GameObject prefab, Vector3 pos, string healVal) {
 		GameObject label = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		HealText ht = label.transform.gameObject.GetComponent<HealText>();
+		HealText ht = label.GetComponent<HealText>();
 		ht.setHealVal(healVal);
 		return label;
 	}

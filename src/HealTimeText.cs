@@ -23,7 +23,7 @@ public class HealTimeText : MonoBehaviour
 	
 	public static GameObject Instantiate(GameObject prefab, Vector3 pos, int timeVal) {
 		GameObject label = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-		HealTimeText ht = label.transform.gameObject.GetComponent<HealTimeText>();
+		HealTimeText ht = label.GetComponent<HealTimeText>();
 		ht.setTimeVal(timeVal);
 		return label;
 	}

@@ -20,10 +20,8 @@ public class LongPressButton : SimpleButton
     {
         if (!_execFlg)
         {
-            int touchID = _layerMask;
-            // The layer mask goes in and the tap result comes back in the same variable, and only
-            // a result of 1 advances the countdown.
-            touchID = Util.tapTest(_camera, collider, false, touchID);
+            // Only a tap result of 1 advances the countdown.
+            int touchID = Util.tapTest(_camera, collider, false, _layerMask);
 
             if (touchID == 1)
             {

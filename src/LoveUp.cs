@@ -13,15 +13,13 @@ public class LoveUp : MonoBehaviour {
     public static GameObject Instantiate(GameObject prefab, Vector3 pos, string val) {
         GameObject nadeEffect;
         nadeEffect = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
-        LoveUp loveUp = nadeEffect.transform.gameObject.GetComponent<LoveUp>();
+        LoveUp loveUp = nadeEffect.GetComponent<LoveUp>();
         loveUp.setVal(val);
         return nadeEffect;
     }
 
     void Start() {
-        GameObject nguiObj = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>().gameObject;
-
-        UILabel label = nguiObj.GetComponent<UILabel>();
+        UILabel label = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>();
 
         Vector3 test = SceneBase.NGUICamera.ScreenToWorldPoint(transform.position);
         label.text = "なつき+" + _val;

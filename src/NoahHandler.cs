@@ -40,7 +40,7 @@ public class NoahHandler : MonoBehaviour, NoahHandlerInterface
 
 	public void Awake()
 	{
-        DontDestroyOnLoad(transform.gameObject);
+        DontDestroyOnLoad(gameObject);
 	}
 
 	public void Start()

@@ -57,8 +57,7 @@ public class Pager : MonoBehaviour
 			for(int i = 0; i < getNumPage(); i++)
 			{
 				PagerPoint p = row.getGameObject(i).GetComponent<PagerPoint>();
-				bool b = (i == getNowPage()) ? true : false;
-				p.setSelected(b);
+				p.setSelected(i == getNowPage());
 			}
 		}
 		

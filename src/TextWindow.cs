@@ -14,7 +14,7 @@ public class TextWindow : MonoBehaviour {
 	
 	public static GameObject Instantiate(GameObject prefab, Vector3 pos, string text, float time){
 		GameObject gameObject = UnityEngine.Object.Instantiate (prefab, pos, Quaternion.identity)as GameObject;
-		TextWindow script = gameObject.transform.gameObject.GetComponent<TextWindow>();
+		TextWindow script = gameObject.GetComponent<TextWindow>();
 		script.setVal(text, time);
 		return gameObject;
 	}
