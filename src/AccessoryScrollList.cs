@@ -16,7 +16,7 @@ public class AccessoryScrollList : MonoBehaviour {
     Debug.Log("user food count : " + itemList.Length);
     foreach (var itemData in itemList)
     {
-      var item = FoodScrollItem.CreateAccessoryScrollItem(fooditemPrefab, itemData);
+      var item = FoodScrollItem.CreateFoodScrollItem(fooditemPrefab, itemData);
       item.name = "accessoryScrollItemFood" + Util.fillZero(foodNo, 3);
       ++foodNo;
       scrollListView.AddScrollItem(item);

@@ -59,11 +59,11 @@ public class BackGroundChangeData : LoadDataBase<BackGroundChangeData>
 
         TaskAsset task = new TaskAsset();
         // Preload BackGround parts
-        foreach (var owneData in this.BackGroundPartData)
+        foreach (var partData in this.BackGroundPartData)
         {
             // Copies the loop variable so each queued closure keeps its own part rather than
             // sharing the loop's last value.
-            var data = owneData;
+            var data = partData;
             task.add(() => {
                 Util.getRewardSprite((Sprite preloadSprite) => {
                     task.delete();

@@ -57,10 +57,10 @@ public class BackGroundChangeScrollItem : SimpleButton
 
     private void RequestUpdateLayout(BackGroundPartData bgData)
     {
-        UserHomeBgData newBackGroundPartDataList = LoadDataBase<BackGroundChangeData>.Instance.UserHomeBgData;
-        newBackGroundPartDataList.partsIds[bgData.partType - 1] = bgData.bgId;
+        UserHomeBgData newUserHomeBgData = LoadDataBase<BackGroundChangeData>.Instance.UserHomeBgData;
+        newUserHomeBgData.partsIds[bgData.partType - 1] = bgData.bgId;
 
-        LoadDataBase<BackGroundChangeData>.Instance.UpdateBgLayout(newBackGroundPartDataList);
+        LoadDataBase<BackGroundChangeData>.Instance.UpdateBgLayout(newUserHomeBgData);
     }
 
 }

@@ -10,6 +10,6 @@ public class ButtonCameraGachaList_Rare : ButtonBase {
 	// 処理実行
 	protected override void exec(){
 		UtilSound.playVolumeSE (SEConst.SE_BUTTON_SHORT);
-		cameraGachaListController.Instantinate( listPrefab, 0, 4 );
+		cameraGachaListController.Instantiate( listPrefab, 0, 4 );
 	}
 }

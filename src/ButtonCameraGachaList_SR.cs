@@ -9,6 +9,6 @@ public class ButtonCameraGachaList_SR : ButtonBase {
 	// 処理実行
 	protected override void exec(){
 		UtilSound.playVolumeSE (SEConst.SE_BUTTON_SHORT);
-		cameraGachaListController.Instantinate( listPrefab, 0, 4, true );
+		cameraGachaListController.Instantiate( listPrefab, 0, 4, true );
 	}
 }

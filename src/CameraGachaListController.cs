@@ -1,5 +1,5 @@
 /*
- * Scrolling list of the cats a camera draw can give. A caller spawns it through Instantinate with
+ * Scrolling list of the cats a camera draw can give. A caller spawns it through Instantiate with
  * a colour, a rank and filter flags. Start asks CameraGachaListData to build the list and then
  * creates a pool of 20 row objects. Every frame these rows are re-placed and re-filled from the
  * panel's clip offset, so 20 objects serve a list of any length. Cat icons come from a cache that
@@ -46,15 +46,15 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 	/// The fields are set right after Instantiate, which has run Awake but not Start, so init in
 	/// Start sees them.
 	/// </summary>
-	public static void Instantinate(GameObject prefab, int color, int rank, bool fOnlySR = false, bool freeTime = false){
+	public static void Instantiate(GameObject prefab, int color, int rank, bool fOnlySR = false, bool freeTime = false){
 		GameObject newGameObject = Object.Instantiate(prefab) as GameObject;
 		if( newGameObject != null ){
-			cameraGachaListController sugc = newGameObject.GetComponent<cameraGachaListController>();
-			if( sugc != null ){
-				sugc._cameraColor = color;
-				sugc._cameraRank = rank;
-				sugc._onlySR = fOnlySR;
-				sugc._freeTime = freeTime;
+			cameraGachaListController controller = newGameObject.GetComponent<cameraGachaListController>();
+			if( controller != null ){
+				controller._cameraColor = color;
+				controller._cameraRank = rank;
+				controller._onlySR = fOnlySR;
+				controller._freeTime = freeTime;
 			}
 		}
 	}
@@ -125,9 +125,9 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 				cObj.SetActive( false );
 			}else{
 				cObj.transform.localPosition = new Vector3( 0.0f , -(child * cDis ), 0.0f );
-				cameraGachaListItem aboud = cObj.GetComponent<cameraGachaListItem>();
-				if( aboud != null ){
-					aboud.setData( child );
+				cameraGachaListItem listItem = cObj.GetComponent<cameraGachaListItem>();
+				if( listItem != null ){
+					listItem.setData( child );
 				}
 				cObj.SetActive( true );
 			}
@@ -173,15 +173,15 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 	/// on every refresh, so the icon simply appears on a later frame.
 	/// </summary>
 	public Sprite getItemImage( int imageId ){
-		foreach (CAMERA_GACHA_IMAGE_DATA aboud in _itemImageList) {
-			if( aboud.cat_id == imageId ){
-				if( aboud.fLoad ){ return null; }
-				return aboud.image;
+		foreach (CAMERA_GACHA_IMAGE_DATA imageData in _itemImageList) {
+			if( imageData.cat_id == imageId ){
+				if( imageData.fLoad ){ return null; }
+				return imageData.image;
 			}
 		}
 
-		foreach (CAMERA_GACHA_IMAGE_DATA aboud in _itemImageList) {
-			if( aboud.fLoad ){ return null; }
+		foreach (CAMERA_GACHA_IMAGE_DATA imageData in _itemImageList) {
+			if( imageData.fLoad ){ return null; }
 		}
 
 		_itemImageList.Add( new CAMERA_GACHA_IMAGE_DATA( imageId, null, true ) );
@@ -189,10 +189,10 @@ public class cameraGachaListController : SingletonSceneLocalObject<cameraGachaLi
 			// The loaded sprite goes to the entry of the id it was asked for, which waits as loading.
 			// If none matches, a new entry is added under the requested id.
 			bool fFind = false;
-			foreach (CAMERA_GACHA_IMAGE_DATA aboud in _itemImageList) {
-				if( aboud.cat_id == imageId ){
-					aboud.image = sp;
-					aboud.fLoad = false;
+			foreach (CAMERA_GACHA_IMAGE_DATA imageData in _itemImageList) {
+				if( imageData.cat_id == imageId ){
+					imageData.image = sp;
+					imageData.fLoad = false;
 					fFind = true;
 					break;
 				}

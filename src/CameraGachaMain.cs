@@ -80,8 +80,8 @@ public class CameraGachaMain : SceneBase {
 		_canselShopCallBack = canselFunc;
 		
 		// カメラガチャ用のショップの呼び出し
-		CameraGachaOpenShop cgos = _shopGameObject.GetComponent<CameraGachaOpenShop>();
-		cgos.openShop( closeShop, reloadCameraGacha );
+		CameraGachaOpenShop cameraGachaOpenShop = _shopGameObject.GetComponent<CameraGachaOpenShop>();
+		cameraGachaOpenShop.openShop( closeShop, reloadCameraGacha );
 	}
 
 	// ショップを閉じる

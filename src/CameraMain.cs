@@ -83,17 +83,17 @@ public class CameraMain : MonoBehaviour {
 
 		Debug.Log ("+++++++++++++++++++++++++++:" + webcamTexture.width + ":" + webcamTexture.height + ":" + pixels.Length);
 
-		for (int iii = 0; iii < pixels.Length; iii++) {
+		for (int i = 0; i < pixels.Length; i++) {
 
 			int y = 0 ;
-			int x = iii % webcamTexture.width;
-			if(iii == 0) {
+			int x = i % webcamTexture.width;
+			if(i == 0) {
 			} else {
-				y = iii / webcamTexture.width;
+				y = i / webcamTexture.width;
 			}
 			int index = (webcamTexture.height - 1) + (webcamTexture.height * x) - y;
 
-			fixedPixels[index] = pixels[iii];
+			fixedPixels[index] = pixels[i];
 		}
 
 		Array.Reverse(fixedPixels);
@@ -253,11 +253,11 @@ public class CameraMain : MonoBehaviour {
 			{
 				var dict = (Dictionary<string, object>)i;
 				int catID = int.Parse (dict["cat_id"].ToString());
-				int ch = int.Parse (dict["cat_chara_id"].ToString());
-				var cl = (CatColorConst)(int.Parse (dict["cat_color"].ToString()));
-				var ra = (RarityConst)(int.Parse (dict["cat_rarity"].ToString()));
-				var na = dict["cat_name"].ToString();
-				string se = dbVoice.getValue<string>("serif", null);
+				int charaID = int.Parse (dict["cat_chara_id"].ToString());
+				var catColor = (CatColorConst)(int.Parse (dict["cat_color"].ToString()));
+				var rarity = (RarityConst)(int.Parse (dict["cat_rarity"].ToString()));
+				var catName = dict["cat_name"].ToString();
+				string serif = dbVoice.getValue<string>("serif", null);
 				int texNum = int.Parse(dict["TexNum"].ToString()); // テクスチャの種類
 				int sizeType = int.Parse(dict["SizeType"].ToString()); // サイズタイプ
 				int dressId = int.Parse(dict["dress_id"].ToString()); // 衣装
@@ -267,7 +267,7 @@ public class CameraMain : MonoBehaviour {
 				// 最後
 				if (count == catDataList.Count) {
 
-					Birth.addParam(new DropStatus(catID,ch,cl,ra,na,se,texNum,sizeType,dressId,true),(() =>{
+					Birth.addParam(new DropStatus(catID,charaID,catColor,rarity,catName,serif,texNum,sizeType,dressId,true),(() =>{
 
 
 						//名前入力画面
@@ -284,7 +284,7 @@ public class CameraMain : MonoBehaviour {
 				}
 				else //最後の猫でなければ
 				{
-					Birth.addParam(new DropStatus(catID,ch,cl,ra,na,se,texNum,sizeType,dressId,true),(() =>{
+					Birth.addParam(new DropStatus(catID,charaID,catColor,rarity,catName,serif,texNum,sizeType,dressId,true),(() =>{
 
 						//名前入力画面
 						GameObject newObject= Instantiate(userCatNameInputWindowPrefab) as GameObject;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-
-using UnityEngine;
-
 public class CameraTexture:MonoBehaviour
 {
 
@@ -61,7 +58,7 @@ public class CameraTexture:MonoBehaviour
 
 
 	/**
-	 * カメラTextureをセッティングしていないな状態で、直接栗皇貼った外見デバグ用法。
+	 * カメラTextureをセッティングしていない状態で、ピクセルを直接貼って見た目を確かめるデバッグ用。
 	 */
 	public void debugBindTexture (ref Color32[] pixels, int width, int height)
 	{

@@ -23,7 +23,7 @@ public class CatFaceDetectResult {
 		Debug.Log ("DEV: pluginReturnValue.dfValue" + pluginReturnValue.dfValue + " getCatRateRank " + getCatRateRank (pluginReturnValue.dfValue));
 	}
 
-	public int FinishCameraTutotial
+	public int FinishCameraTutorial
 	{
 		get{
 			return LoadDataBase<UserData>.Instance.status.cameraTutorial;

@@ -496,16 +496,16 @@ public class CatHome : MonoBehaviour
 		// The sprite arrives through a callback, so the accessory object is created only when the
 		// load finishes.
 		Util.getAccessorySprite(accessoryID, (obj) => {
-			var anm = new GameObject("accessory_" + accessoryID);
-			var aRenderer = anm.AddComponent<SpriteRenderer>();
+			var accObj = new GameObject("accessory_" + accessoryID);
+			var aRenderer = accObj.AddComponent<SpriteRenderer>();
 			aRenderer.sprite = obj;
 			
-			anm.transform.parent = parent.transform;
-			anm.AddComponent<AccessorySortOrder>();
-			anm.transform.localPosition = pos;
-			anm.transform.localScale = new Vector3(scale, scale);
-			anm.gameObject.layer = pic.gameObject.layer;
-			anm.transform.renderer.sortingLayerName = pic.transform.renderer.sortingLayerName;
+			accObj.transform.parent = parent.transform;
+			accObj.AddComponent<AccessorySortOrder>();
+			accObj.transform.localPosition = pos;
+			accObj.transform.localScale = new Vector3(scale, scale);
+			accObj.gameObject.layer = pic.gameObject.layer;
+			accObj.transform.renderer.sortingLayerName = pic.transform.renderer.sortingLayerName;
 			// Sort order follows the cat root's height. A root at y 1.2 gives -12 + 1 = -11, and
 			// one at y -1 gives 11, so lower cats draw in front and the accessory sits one above
 			// that base.

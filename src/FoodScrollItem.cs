@@ -4,7 +4,7 @@ public class FoodScrollItem : SimpleButton
 {
   public GameObject popUpDialog;
 
-  public static GameObject CreateAccessoryScrollItem(GameObject prefab, UserItemData userItemData)
+  public static GameObject CreateFoodScrollItem(GameObject prefab, UserItemData userItemData)
   {
     var item = Instantiate(prefab) as GameObject;
     var scrollItem = item.GetComponent<FoodScrollItem>();
@@ -47,7 +47,7 @@ public class FoodScrollItem : SimpleButton
               "おみせに買いに行くにゃ？",
               DialogPopup.Type.IIE_HAI);
           dialog.OnAgreeEvent += delegate{
-            LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Exchange,null,"tab1");;
+            LoadDataBase<ShopData>.Instance.shopInit(ShopMain.Mode.Exchange,null,"tab1");
           };
         }
       }

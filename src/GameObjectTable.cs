@@ -38,7 +38,7 @@ public class GameObjectTable : MonoBehaviour
         int col = arrayGameObject.GetLength(0);
         int row = arrayGameObject.GetLength(1);
 
-        bool notHasItem = false;
+        bool hasItem = false;
         for (int y = 0; y < col; y++)
         {
             for (int x = 0; x < row; x++)
@@ -49,7 +49,7 @@ public class GameObjectTable : MonoBehaviour
                     {
                         // The flag turns true as soon as one placed object is active, so the label
                         // below shows only when every cell is null or inactive.
-                        notHasItem = true;
+                        hasItem = true;
                     }
 
                     //すしテーブルの配置Objを子状態に
@@ -60,7 +60,7 @@ public class GameObjectTable : MonoBehaviour
                 }
             }
         }
-        uiLabelEmptyRoom.enabled = !notHasItem;
+        uiLabelEmptyRoom.enabled = !hasItem;
     }
 
     /// <summary>

@@ -21,9 +21,9 @@ public class LoveUp : MonoBehaviour {
     void Start() {
         UILabel label = labelPrefab.transform.FindChild("Label").GetComponent<UILabel>();
 
-        Vector3 test = SceneBase.NGUICamera.ScreenToWorldPoint(transform.position);
+        Vector3 worldPos = SceneBase.NGUICamera.ScreenToWorldPoint(transform.position);
         label.text = "なつき+" + _val;
-        GameObject labelObj = (GameObject)Instantiate(labelPrefab, new Vector3(test.x, test.y), Quaternion.identity);
+        GameObject labelObj = (GameObject)Instantiate(labelPrefab, new Vector3(worldPos.x, worldPos.y), Quaternion.identity);
         labelObj.transform.SetParent(SceneBase.NGUIPanel.transform);
         labelObj.transform.localScale = new Vector3(1f, 1f);
         Destroy(gameObject);

@@ -115,12 +115,12 @@ public class NadePoint : MonoBehaviour {
     }
 
     private void hpHealPushNotification(int userID, int secondTime) {
-        FelloPushMain Push = FelloPushMain.Instance();
+        FelloPushMain push = FelloPushMain.Instance();
 
         DateTime pushTime = System.DateTime.UtcNow;
         pushTime = pushTime.AddSeconds(secondTime);
 
-        Push.ScheduleLocalNotification("なでポイントが回復したにゃ！", pushTime, userID.ToString());
+        push.ScheduleLocalNotification("なでポイントが回復したにゃ！", pushTime, userID.ToString());
 
     }
     private void cancelLocalNotification(int userID) {

@@ -20,20 +20,20 @@ public class SwipeStarEffect : MonoBehaviour {
 	//一番前に
 	GameObject FindParentFromHierarchy()
 	{
-		GameObject Panel = GameObject.Find("Panel");
+		GameObject rootPanel = GameObject.Find("Panel");
 
-		Transform SwipeObject = Panel.transform.FindChild("SwipePanel");
+		Transform swipePanel = rootPanel.transform.FindChild("SwipePanel");
 
-		if(SwipeObject == null)
+		if(swipePanel == null)
 		{
 			GameObject handlingObject = new GameObject("SwipePanel");
 			handlingObject.layer = LayerMask.NameToLayer("UI");
-			handlingObject.transform.SetParent(Panel.transform, false);
+			handlingObject.transform.SetParent(rootPanel.transform, false);
 			UIPanel panel = handlingObject.AddComponent<UIPanel>();
 			panel.depth = 10001;
-			SwipeObject = handlingObject.transform;
+			swipePanel = handlingObject.transform;
 		}
-		return SwipeObject.gameObject;
+		return swipePanel.gameObject;
 	}
 
 	void Awake()

@@ -40,15 +40,15 @@ public class UrlBannerManager : MonoBehaviour {
 	}
 
     //バナーを切り替える
-    public void ShowBanner(int cameraBannerIndex) {
+    public void ShowBanner(int bannerIndex) {
         currentTime = 0;
         // An index outside the list hides every banner, but Update shows the current one again on
         // the next frame.
         if (currentBannerIndex >= bannerList.Count) { currentBannerIndex = 0; }
 
         for(int i=0; i<bannerList.Count; i++) {
-            if(i == cameraBannerIndex) {
-                currentBannerIndex = cameraBannerIndex;
+            if(i == bannerIndex) {
+                currentBannerIndex = bannerIndex;
                 bannerList[i].IsShow = true;
             }
             else {

@@ -50,14 +50,14 @@ public class cameraGachaListItem : ButtonBase {
 		
 		// アイコンを張る
 		if( _iconObj != null ){
-			UI2DSprite aboud = _iconObj.gameObject.GetComponent<UI2DSprite>();
-			if( aboud != null ){
+			UI2DSprite iconSprite = _iconObj.gameObject.GetComponent<UI2DSprite>();
+			if( iconSprite != null ){
 				if( id > 0 ){
 					// The controller returns null until the icon has loaded. Because localRefresh
 					// calls setData every frame, the sprite fills in on a later frame.
-					aboud.sprite2D = cameraGachaListController.Instance.getItemImage( id );
+					iconSprite.sprite2D = cameraGachaListController.Instance.getItemImage( id );
 				}else{
-					aboud.sprite2D = null;
+					iconSprite.sprite2D = null;
 				}
 			}
 			_iconObj.gameObject.SetActive(true);
