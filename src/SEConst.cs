@@ -2,12 +2,11 @@
 namespace SE {}
 
 /// <summary>
-/// 効果音の種類. UtilSound.SEDataTable のキー. SE_NONE (別名 None) は鳴らさない.
+/// 効果音の種類. UtilSound.SEDataTable のキー. SE_NONE は鳴らさない.
 /// </summary>
 public enum SEConst
 {
 	SE_NONE = 0,
-	None = SE_NONE,
 	SE_BUTTON_LONG,
 	SE_BUTTON_SHORT,
 	SE_OPEN_WINDOW,

@@ -87,7 +87,7 @@ public class SimpleButton : ButtonBase
 		
 		base.exec();
 		
-		if(clickSe != SEConst.None)
+		if(clickSe != SEConst.SE_NONE)
 		{
 			UtilSound.playVolumeSE(clickSe);
 		}
