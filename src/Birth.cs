@@ -198,6 +198,6 @@ public class Birth : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		Destroy(effect.gameObject);
+		Destroy(effect);
 	}
 }

@@ -65,7 +65,7 @@ public class CameraMain : MonoBehaviour {
 	
 	public void toSceneTakePhoto() {
 		cameraTexture.play();
-		sceneTakePhoto.gameObject.SetActive(true);
+		sceneTakePhoto.SetActive(true);
 		sceneResult.gameObject.SetActive(false);
 		if (cameraBannerManager != null)
 		{
@@ -135,7 +135,7 @@ public class CameraMain : MonoBehaviour {
 		LoadDataBase<HomeData>.Instance.homeReload(toSceneDetectResultCallback_Free);
 	}
 	void toSceneDetectResultCallback_Free() {
-		sceneTakePhoto.gameObject.SetActive(false);
+		sceneTakePhoto.SetActive(false);
 		if (LoadDataBase<HomeData>.Instance.SelfCameraGachaNum > 0) {
 			if (LoadDataBase<UserData>.Instance.status.catMax <= LoadDataBase<HomeData>.Instance.houseCatData.Count) {
 

@@ -504,7 +504,7 @@ public class CatHome : MonoBehaviour
 			accObj.AddComponent<AccessorySortOrder>();
 			accObj.transform.localPosition = pos;
 			accObj.transform.localScale = new Vector3(scale, scale);
-			accObj.gameObject.layer = pic.gameObject.layer;
+			accObj.layer = pic.gameObject.layer;
 			accObj.transform.renderer.sortingLayerName = pic.transform.renderer.sortingLayerName;
 			// Sort order follows the cat root's height. A root at y 1.2 gives -12 + 1 = -11, and
 			// one at y -1 gives 11, so lower cats draw in front and the accessory sits one above

@@ -86,7 +86,7 @@ public class CatSimple : MonoBehaviour
             accObj.transform.parent = _settingTransParent.transform;
             accObj.transform.localPosition = new Vector3(posX, posY);
             accObj.transform.localScale = new Vector3(_settingScale, _settingScale);
-            accObj.gameObject.layer = _settingTransPicture.gameObject.layer;
+            accObj.layer = _settingTransPicture.gameObject.layer;
             accObj.transform.renderer.sortingLayerName = _settingTransPicture.transform.renderer.sortingLayerName;
             accObj.transform.renderer.sortingOrder = _settingTransPicture.transform.renderer.sortingOrder + _settingOffsetOrder + orderOffset;
             accObj.SetActive(true);
